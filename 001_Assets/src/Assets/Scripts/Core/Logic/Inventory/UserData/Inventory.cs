@@ -1,0 +1,10 @@
+using UnityEngine;
+using MMO.Common;
+
+namespace Core
+{
+    public class Inventory
+    {
+
+    }
+}

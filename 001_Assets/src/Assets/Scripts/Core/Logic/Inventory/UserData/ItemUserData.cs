@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+namespace Core
+{
+
+    public class ItemUserData
+    {
+        public Transform m_unityObject = null;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace UI
+{
+    public class SniperAutoAttackIndicator : MonoBehaviour
+    {
+        public UnityEngine.UI.Image m_progress;
+
+        void Update()
+        {
+            Core.Weapon.TargeringModule module = Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.TargeringModule;
+            if (module != null)
+                m_progress.fillAmount = module.GetProgress();
+        }
+    }
+}

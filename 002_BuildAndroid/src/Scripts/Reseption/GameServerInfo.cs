@@ -1,0 +1,15 @@
+using MMO.Common.NetData;
+using MMO.Common.Operations;
+using MMO.Common.World;
+using MMO.Common.World.Rules;
+using MMO.Client.Unity.Core;
+
+namespace MMO.Client.Unity.Reseption
+{
+    public class GameServerInfo
+    {
+        public string name;
+        public string connectionString;
+        public int ping;
+    }
+}

@@ -1,0 +1,17 @@
+namespace MMO.Common.Operations
+{
+    public class Cl2Rc_AddFriendSuccess : BaseOperation
+    {
+        public class Request : OperationData
+        {
+           public int m_id;
+        }
+
+        public class Response : OperationData
+        {
+            
+        }
+
+        public override EType OpType { get { return EType.Cl2Rc_AddFriendSuccess; } }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+using LitJson;
+
+namespace MMO.DbProxy
+{
+    internal enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7
+    }
+}

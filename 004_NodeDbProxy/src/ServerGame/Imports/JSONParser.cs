@@ -1,0 +1,5 @@
+using LitJson;
+
+namespace MMO.DbProxy
+{
+}
