@@ -69,6 +69,8 @@ namespace MMO.Common.NetData
     {
       EDataType type = (EDataType)eventType;
       IEventHandler handler = eventDb.Instance(type);
+      if (handler == null)
+        return null;
       handler.Data = (EventDataReader)From(arData, eventType);
 
       return handler;

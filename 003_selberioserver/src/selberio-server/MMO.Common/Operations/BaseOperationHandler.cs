@@ -23,8 +23,8 @@ namespace MMO.Common.Operations
         }
         //========================================================================================================================
         //========================================================================================================================
-        public virtual EOpRet OnStart() { return EOpRet.SUCCESS; }
-        public virtual EOpRet OnUpdate() { return EOpRet.SUCCESS; }
+        public virtual EOpRet OnStart() { return EOpRet.Success; }
+        public virtual EOpRet OnUpdate() { return EOpRet.Success; }
         public virtual void OnEnd() { }
         public virtual void OnFauled(ReturnCode code) { }
         public virtual void OnWaitResponse() { }

@@ -21,6 +21,6 @@ namespace MMO.Common.Operations
             public Dictionary<int, SItemInfo> m_items;
         }
 
-        public override EType OpType { get { return EType.Cl2Sv_BuyBundle; } }
+        public override EType OpType { get { return EType.Cl2Rc_TryBuyBundle; } }
     }
 }

@@ -1,0 +1,43 @@
+namespace MMO.Common.NetData
+{
+    // Event codes, sent as the Photon event code; EventDataReader keeps a serializer for each of 39 codes
+    public enum EDataType : byte
+    {
+        ItemChangeState,
+        ItemChangeWeaponInSlot,
+        ItemDestroyed,
+        ItemJump,
+        ItemLookToPoint,
+        ItemMoved,
+        ItemProperties,
+        ItemPropertiesChanged,
+        ItemSubscribed,
+        ItemSynchPos,
+        ItemTeleport,
+        ItemUnsubscribed,
+        ItemWeaponChangeState,
+        NewObjectInVisibleArea,
+        GameEnd,
+        Sv2Cl_DamageInfo,
+        Sv2Cl_ShowEmoji,
+        SceneObjectEvent,
+        SceneObjectReplication,
+        WorldExited,
+        CreateInteractor,
+        DestroyInteractor,
+        Rc2Cl_JoinGame,
+        Rc2Cl_ChatMessage,
+        Rc2Cl_AddFriendRequest,
+        Rc2Cl_ChangeFriendState,
+        Rc2Cl_ChangeGroupState,
+        Rc2Cl_GroupRequest,
+        Rc2Cl_ChangeItemUpgrade,
+        Rc2Cl_UpdateStaticDb,
+        Rc2Cl_QuestionTask,
+        Rc2Cl_StartSale,
+        Rc2Cl_UpdateClanInfo,
+        Rc2Sv_AddPlayer,
+        Rc2Sv_CreateWorld,
+        Rc2Cmd_Message,
+    }
+}

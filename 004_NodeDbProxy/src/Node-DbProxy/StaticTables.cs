@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using Sql2Cs;
+
+// Records of the static database, one class per table
+namespace StaticData
+{
+    [System.Serializable]
+    public class item
+    {
+        public Variant<int> id;
+        public Variant<int> vehicle_id;
+        public Variant<int> weapon_id;
+        public Variant<int> custom_item_id;
+        public Variant<int> count;
+        public Variant<int> upgrade_armor;
+        public Variant<int> upgrade_engine;
+        public Variant<int> upgrade_gun;
+        public Variant<int> upgrade_tower;
+        public Variant<int> upgrade_track;
+    }
+
+    [System.Serializable]
+    public class vehicle
+    {
+        public Variant<int> id;
+    }
+
+    [System.Serializable]
+    public class weapon
+    {
+        public Variant<int> id;
+    }
+
+    [System.Serializable]
+    public class bullet
+    {
+        public Variant<int> id;
+    }
+
+    [System.Serializable]
+    public class interactor
+    {
+        public Variant<int> id;
+    }
+}
+
+namespace StaticData.Data
+{
+    // The tables the reception server replicates to the client (Rc2Cl_UpdateStaticDb)
+    [System.Serializable]
+    public class ReplicateTables
+    {
+        public Dictionary<long, bullet> bullet = new Dictionary<long, bullet>();
+        public Dictionary<long, interactor> interactor = new Dictionary<long, interactor>();
+        public Dictionary<long, vehicle> vehicle = new Dictionary<long, vehicle>();
+        public Dictionary<long, weapon> weapon = new Dictionary<long, weapon>();
+    }
+}
