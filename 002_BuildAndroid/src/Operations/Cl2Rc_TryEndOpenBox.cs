@@ -19,7 +19,7 @@ namespace MMO.Client.Unity.Operations
             {
                 m_rc.Money = Response.m_money;
                 m_rc.BoxSlots.SetRcState(Response.m_state);
-                return MMO.Common.EOpRet.SUCCESS;
+                return MMO.Common.EOpRet.Success;
             }
 
             public override void OnFauled(MMO.Common.ReturnCode code)

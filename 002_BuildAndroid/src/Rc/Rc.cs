@@ -468,7 +468,7 @@ namespace MMO.Client.Unity.Reseption
             DateTime calculateTime = System.DateTime.Now.AddMinutes(data.m_time - iMinute);
             msg.m_strTime = calculateTime.Hour.ToString() + ":" + ((calculateTime.Minute < 10) ? "0" : "") + calculateTime.Minute.ToString();
 
-            if (data.m_messageType == (int)EChatMessageType.MESSAGE)
+            if (data.m_messageType == (int)EChatMessageType.CMG_PERSONAL)
             {
                 List<SChatMessage> arMessages = null;
                 if (m_arChatMessages.TryGetValue(data.m_channelId, out arMessages) == false)

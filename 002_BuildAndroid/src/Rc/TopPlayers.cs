@@ -65,7 +65,7 @@ namespace MMO.Client.Unity.Reseption
 
         private void    OnReciveData(MMO.Common.IOperationHandler handler, MMO.Common.EOpRet opRet)
         {
-            if(opRet == MMO.Common.EOpRet.SUCCESS && onUpdateData != null)
+            if(opRet == MMO.Common.EOpRet.Success && onUpdateData != null)
             {
                 onUpdateData();
             }

@@ -23,6 +23,21 @@ namespace StaticData
     public class vehicle
     {
         public Variant<int> id;
+        public Variant<int> parts_to_craft;
+    }
+
+    [System.Serializable]
+    public class custom_item
+    {
+        public Variant<int> id;
+        public Variant<int> parts_to_craft;
+    }
+
+    [System.Serializable]
+    public class box
+    {
+        public Variant<int> id;
+        public Variant<int> open_time;
     }
 
     [System.Serializable]

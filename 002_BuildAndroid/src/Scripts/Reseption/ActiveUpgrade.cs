@@ -1,13 +1,8 @@
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
-using MMO.Common.World;
-using MMO.Common.World.Rules;
-using MMO.Client.Unity.Core;
 using System;
 using UnityEngine;
-using SystemEx;
-using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Operations;
 using StaticData.Upgrades;
 
@@ -81,12 +76,12 @@ namespace MMO.Client.Unity.Reseption
 
         public void TryBuyOpenBox(int slotId, bool useMoney = true)
         {
-            Cl2Rc_TryEndOpenBox.SendRequest(Rc.Instance, slotId, useMoney);
+            Operations.Cl2Rc_TryEndOpenBox.SendRequest(Rc.Instance, slotId, useMoney);
         }
 
         public void LoadAsynch(Action finish = null)
         {
-            Cl2Rc_GetBoxesState.SendRequest(Rc.Instance, delegate(IOperationHandler arg1, EOpRet arg2)
+            Operations.Cl2Rc_GetBoxesState.SendRequest(Rc.Instance, delegate(IOperationHandler arg1, EOpRet arg2)
             {
                 if (finish != null)
                 {

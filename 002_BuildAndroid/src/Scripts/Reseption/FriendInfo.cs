@@ -1,6 +1,4 @@
 using MMO.Common.NetData;
-using MMO.Common.World.Data;
-using MMO.Common.World.Rules;
 
 namespace MMO.Client.Unity.Reseption
 {

@@ -1,8 +1,5 @@
 using MMO.Common.NetData;
 using MMO.Common.Operations;
-using MMO.Common.World;
-using MMO.Common.World.Rules;
-using MMO.Client.Unity.Core;
 
 namespace MMO.Client.Unity.Reseption
 {

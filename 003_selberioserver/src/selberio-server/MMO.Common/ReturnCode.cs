@@ -5,7 +5,7 @@ namespace MMO.Common
     {
         Success = 0,
         UPGRADE_REQEST_STATUS = 1,
-        // the server has no handler for the operation
-        OperationInvalid = -2,
+        // the server has no handler for the operation, or its handler failed
+        Failed = -1,
     }
 }

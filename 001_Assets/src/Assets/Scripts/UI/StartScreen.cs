@@ -36,7 +36,7 @@ namespace UI
 
         public void Login()
         {
-            if (RcClient.Instance.ConnectState != ERcConnectState.Connected)
+            if (RcClient.Instance.ConnectState != ERcConnectState.CONNECT)
             {
                 if (!RcClient.Instance.Connect())
                 {
@@ -44,7 +44,7 @@ namespace UI
                 }
             }
             else
-                RcClient_OnChangeConnectState(ERcConnectState.Connected);
+                RcClient_OnChangeConnectState(ERcConnectState.CONNECT);
         }
 
         public void OnPressRefrash()
@@ -104,14 +104,14 @@ namespace UI
         {
             switch (state)
             {
-                case ERcConnectState.Connected:
+                case ERcConnectState.CONNECT:
                     MMO.Client.Unity.Operations.Login.SendRequest(RcClient.Instance.Rc, AccessToken, Login_Response);
                     break;
-                case ERcConnectState.Disconected:
+                case ERcConnectState.DISCONNECT:
                     RemoteSettings.ForceUpdate();
                     Invoke("RestartScene", 1f);
                     break;
-                case ERcConnectState.Connecting:
+                case ERcConnectState.WAITING_FOR_CONNECT:
                     break;
             }
         }

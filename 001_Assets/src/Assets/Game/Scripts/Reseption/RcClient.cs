@@ -4,7 +4,6 @@ using MMO.Client.Unity;
 using MMO.Client.Unity.Reseption;
 using MMO.Common.NetData;
 using UnityEngine;
-using UI.LogIn;
 using Core;
 
 namespace Reseption

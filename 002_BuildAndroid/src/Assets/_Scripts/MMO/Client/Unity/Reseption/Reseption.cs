@@ -3,9 +3,6 @@ using ExitGames.Client.Photon;
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
-using MMO.Common.World;
-using MMO.Common.World.Objects;
-using MMO.Common.World.Rules;
 using UnityEngine;
 
 namespace MMO.Client.Unity.Reseption

@@ -26,7 +26,7 @@ namespace MMO.Client.Unity.LocalGame.RC
 
             public override EOpRet OnStart()
             {
-                Response.m_eLoginType = ELoginType.Null;
+                Response.m_eLoginType = ELoginType.LoginType_Base;
                 Response.m_iAccontId = 0;
                 Response.m_strConnectionToken = Peer.Token;
                 Response.m_iGolds = Peer.m_gold;

@@ -13,7 +13,7 @@ namespace MMO.Client.Unity.Operations
                                         Action<IOperationHandler, EOpRet> callback = null )
     {
       Handler handler = new Handler( rc );
-      rc.RequestOperation ( EType.GetNextRewardInfo, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_GetNextRewardInfo, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -29,7 +29,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 
     }

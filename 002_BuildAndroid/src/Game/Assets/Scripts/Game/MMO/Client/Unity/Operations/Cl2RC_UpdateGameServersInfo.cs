@@ -16,7 +16,7 @@ namespace MMO.Client.Unity.Operations
     {
       Handler handler = new Handler( rc );
       handler.Request.m_serversInfo = serverName2Ping;
-      rc.RequestOperation ( EType.UpdateMatchMakerServersInfo, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_UpdateGameServersInfo, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -32,7 +32,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 
     }     

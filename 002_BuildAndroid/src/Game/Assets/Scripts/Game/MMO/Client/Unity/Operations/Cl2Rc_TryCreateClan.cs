@@ -17,7 +17,7 @@ namespace MMO.Client.Unity.Operations
       Handler handler = new Handler( rc );
       handler.Request.m_name = name;
       handler.Request.m_shortName = shortName;
-      rc.RequestOperation ( EType.TryCreateClan, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_TryCreateClan, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -33,7 +33,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 		}
 	}

@@ -20,7 +20,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_upgrateType = (byte) eType;
       handler.Request.m_itemId = iItemId;
       handler.Request.m_useMoney = bUseMoney;
-      rc.RequestOperation ( EType.TryEndUpgrade, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_TryEndUpgrade, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -54,12 +54,12 @@ namespace MMO.Client.Unity.Operations
 
           Rc.Instance.ActiveUpgrade = null;
 
-          return EOpRet.Ok;
+          return EOpRet.Success;
           }
 
 
         else
-          return EOpRet.Ok;
+          return EOpRet.Success;
       }
 
     }     

@@ -4,7 +4,6 @@ using MMO.Common;
 using MMO.Common.Operations;
 using StaticData.Upgrades;
 using MMO.Client.Unity.Reseption;
-using BoxGeneration;
 
 
 namespace MMO.Client.Unity.Operations
@@ -21,7 +20,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_account = socialId;
       handler.Request.m_type = (byte) type;
        
-      rc.RequestOperation( EType.TrySaveLoadAcc, handler, callback );
+      rc.RequestOperation( EType.Cl2Rc_TrySaveLoadAcc, handler, callback );
 
       return handler;
     }
@@ -51,7 +50,7 @@ namespace MMO.Client.Unity.Operations
         }
        
 
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 
     }     

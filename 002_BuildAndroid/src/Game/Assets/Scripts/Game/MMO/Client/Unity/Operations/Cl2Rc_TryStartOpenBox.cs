@@ -16,7 +16,7 @@ namespace MMO.Client.Unity.Operations
     {
       Handler handler = new Handler( rc );
       handler.Request.m_boxSlotIndex = slotIndex;
-      rc.RequestOperation ( EType.TryStartOpenBox, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_TryStartOpenBox, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -34,7 +34,7 @@ namespace MMO.Client.Unity.Operations
       {
         m_rc.BoxSlots.SetRcState( Response.m_state );
 
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 
       public override void OnFauled( ReturnCode code )

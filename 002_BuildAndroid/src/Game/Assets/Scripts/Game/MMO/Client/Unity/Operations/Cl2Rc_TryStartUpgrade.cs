@@ -21,7 +21,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_itemId          = itemId;
       handler.Request.m_checkStatusOnly = checkStatusOnly;
 
-      rc.RequestOperation ( EType.TryStartUpgrade, handler, callback );
+      rc.RequestOperation ( EType.Cl2Rc_TryStartUpgrade, handler, callback );
 
       return handler;
     }
@@ -71,23 +71,23 @@ namespace MMO.Client.Unity.Operations
 
               switch ( au.UpgradeType )
               {
-              case EUpgradeType.EUT_ARMOR: 
+              case EUpgradeType.eARMOR: 
                 item.upgrade_armor.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.EUT_GUN: 
+              case EUpgradeType.eCANNON: 
                 item.upgrade_gun.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.EUT_ENGINE: 
+              case EUpgradeType.eENGINE: 
                 item.upgrade_engine.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.EUT_TOWER: 
+              case EUpgradeType.eTOWER: 
                 item.upgrade_tower.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.EUT_TRACK: 
+              case EUpgradeType.eTRACK: 
                 item.upgrade_track.Value = -Response.m_upgradeLevel;
                 break;
               }
@@ -100,7 +100,7 @@ namespace MMO.Client.Unity.Operations
         }
 
 
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 
     }     

@@ -29,7 +29,7 @@ namespace MMO.Client.Unity.Operations
         handler.Request.m_iGolds = iCount;
       }
 
-      rc.RequestOperation ( EType.BuyGolds, handler, callback );
+      rc.RequestOperation ( EType.Cl2Sv_BuyGolds, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -93,7 +93,7 @@ namespace MMO.Client.Unity.Operations
         }
 
 
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 		}
 	}
