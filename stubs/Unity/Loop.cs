@@ -11,23 +11,13 @@ namespace UnityEngine
         internal static double s_time;
         internal static float s_deltaTime = 0.02f;
         internal static int s_frameCount;
-        internal static double s_levelLoadTime;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
         public static int frameCount { get { return s_frameCount; } }
-        public static float unscaledTime { get { return (float)s_time; } }
-        public static float unscaledDeltaTime { get { return s_deltaTime; } }
-        public static float fixedDeltaTime { get { return s_deltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_time; } }
-        public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_seconds;
 
@@ -37,73 +27,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
-        }
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_routine;
         internal bool m_done;
         internal int m_resumeFrame;
-        internal int m_stepFrame;
         internal double m_resumeTime;
-        internal Coroutine m_waitFor;
-        internal CustomYieldInstruction m_custom;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -121,11 +51,10 @@ namespace UnityEngine
         private sealed class InvokeEntry
         {
             public MonoBehaviour Owner;
-            public string Name;
             public MethodInfo Method;
             public double Due;
             public float Repeat;
-            public bool Cancelled;
+            public bool Done;
         }
 
         private struct PendingDestroy
@@ -134,26 +63,20 @@ namespace UnityEngine
             public double Due;
         }
 
-        private static float s_fixedStep = c_defaultStep;
         private static readonly List<GameObject> s_gameObjects = new List<GameObject>();
         private static readonly List<Component> s_behaviours = new List<Component>();
         private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         private static readonly List<PendingDestroy> s_destroys = new List<PendingDestroy>();
-        private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
         private static string s_pendingLevel;
-        private static bool s_dirty;
 
-        public static float FixedStep
-        {
-            get { return s_fixedStep; }
-            set { s_fixedStep = value; }
-        }
+        public static float FixedStep { get; set; } = c_defaultStep;
 
         public static void Frame()
         {
-            Time.s_deltaTime = s_fixedStep;
-            Time.s_time += s_fixedStep;
+            Time.s_deltaTime = FixedStep;
+            Time.s_time += FixedStep;
             Time.s_frameCount++;
 
             Component[] behaviours = s_behaviours.ToArray();
@@ -189,28 +112,19 @@ namespace UnityEngine
                 }
                 go.m_destroyed = true;
             }
-            foreach (Coroutine co in s_coroutines)
-            {
-                co.m_done = true;
-            }
             s_gameObjects.Clear();
             s_behaviours.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();
             s_destroys.Clear();
             s_pendingLevel = null;
-            s_dirty = false;
-            s_fixedStep = c_defaultStep;
+            FixedStep = c_defaultStep;
             Time.s_time = 0;
             Time.s_deltaTime = c_defaultStep;
             Time.s_frameCount = 0;
-            Time.s_levelLoadTime = 0;
             Application.ResetState();
             RemoteSettings.ResetState();
             Analytics.Analytics.Events.Clear();
-            QualitySettings.ResetState();
-            AudioListener.ResetState();
-            Screen.ResetState();
         }
 
         private static void CallAll(Component[] behaviours, string message)
@@ -226,7 +140,7 @@ namespace UnityEngine
 
         private static bool IsDue(double due)
         {
-            return Time.s_time >= due - s_fixedStep * 0.01;
+            return Time.s_time >= due - FixedStep * 0.01;
         }
 
         internal static void RegisterGameObject(GameObject go)
@@ -242,45 +156,38 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Object> FindLive(Type type)
+        // The components of type T on active objects.
+        internal static List<T> FindLive<T>() where T : Object
         {
-            bool wantObjects = type.IsAssignableFrom(typeof(GameObject));
-            foreach (GameObject go in s_gameObjects.ToArray())
+            List<T> found = new List<T>();
+            foreach (GameObject go in s_gameObjects)
             {
                 if (!go.activeInHierarchy)
                 {
                     continue;
                 }
-                if (wantObjects)
+                foreach (Component c in go.m_components)
                 {
-                    yield return go;
-                }
-                foreach (Component c in go.m_components.ToArray())
-                {
-                    if (!c.m_destroyed && type.IsInstanceOfType(c))
+                    if (!c.m_destroyed && c is T)
                     {
-                        yield return c;
+                        found.Add((T)(Object)c);
                     }
                 }
             }
+            return found;
         }
 
         // ---- messages ----
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        // Messages are found by name up to the engine's own classes, private ones too.
+        private static MethodInfo FindMethod(Type type, string name)
         {
-            Dictionary<string, MethodInfo> cache;
-            if (!s_methods.TryGetValue(type, out cache))
-            {
-                cache = new Dictionary<string, MethodInfo>();
-                s_methods[type] = cache;
-            }
             MethodInfo found;
-            if (cache.TryGetValue(name, out found))
+            if (s_methods.TryGetValue((type, name), out found))
             {
                 return found;
             }
-            for (Type t = type; t != null && !IsEngineBase(t); t = t.BaseType)
+            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 found = t.GetMethod(name, c_methodFlags, null, Type.EmptyTypes, null);
                 if (found != null)
@@ -288,23 +195,17 @@ namespace UnityEngine
                     break;
                 }
             }
-            cache[name] = found;
+            s_methods[(type, name)] = found;
             return found;
         }
 
-        private static bool IsEngineBase(Type t)
-        {
-            return t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component)
-                || t == typeof(ScriptableObject) || t == typeof(Object) || t == typeof(object);
-        }
-
-        internal static object SendMessage(Object target, string name)
+        private static object SendMessage(Component target, string name)
         {
             MethodInfo m = FindMethod(target.GetType(), name);
             return m != null ? Call(target, m) : null;
         }
 
-        private static object Call(Object target, MethodInfo m)
+        private static object Call(Component target, MethodInfo m)
         {
             try
             {
@@ -368,6 +269,7 @@ namespace UnityEngine
             }
         }
 
+        // OnDisable, and the object's coroutines stop.
         internal static void DeactivateTree(GameObject go)
         {
             foreach (Component c in go.m_components.ToArray())
@@ -376,7 +278,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if ((object)mb != null)
                 {
-                    StopCoroutines(mb, null, null);
+                    StopCoroutines(mb, null);
                 }
             }
             foreach (Transform child in go.m_transform.m_children.ToArray())
@@ -393,38 +295,23 @@ namespace UnityEngine
             {
                 return;
             }
-            PendingDestroy p;
-            p.Target = obj;
-            p.Due = Time.s_time + delay;
-            s_destroys.Add(p);
+            s_destroys.Add(new PendingDestroy { Target = obj, Due = Time.s_time + delay });
         }
 
+        // Several passes, for objects destroyed from OnDestroy.
         private static void RunDestroys()
         {
-            for (int pass = 0; pass < 10 && s_destroys.Count > 0; pass++)
+            for (int pass = 0; pass < 10; pass++)
             {
-                PendingDestroy[] pending = s_destroys.ToArray();
-                s_destroys.Clear();
-                bool any = false;
-                foreach (PendingDestroy p in pending)
-                {
-                    if (!Object.IsAlive(p.Target))
-                    {
-                        continue;
-                    }
-                    if (IsDue(p.Due))
-                    {
-                        DestroyNow(p.Target);
-                        any = true;
-                    }
-                    else
-                    {
-                        s_destroys.Add(p);
-                    }
-                }
-                if (!any)
+                List<PendingDestroy> due = s_destroys.FindAll(p => IsDue(p.Due));
+                if (due.Count == 0)
                 {
                     break;
+                }
+                s_destroys.RemoveAll(p => IsDue(p.Due));
+                foreach (PendingDestroy p in due)
+                {
+                    DestroyNow(p.Target);
                 }
             }
         }
@@ -442,37 +329,26 @@ namespace UnityEngine
                 return;
             }
             Component c = obj as Component;
-            if ((object)c != null)
+            if ((object)c == null)
             {
-                if (c is Transform)
-                {
-                    Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                    return;
-                }
-                Disable(c);
-                EndComponent(c);
-                c.m_destroyed = true;
-                c.m_gameObject.m_components.Remove(c);
-                s_dirty = true;
+                obj.m_destroyed = true;
                 return;
             }
-            obj.m_destroyed = true;
-        }
-
-        private static void EndComponent(Component c)
-        {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if ((object)mb != null)
+            if (c is Transform)
             {
-                StopCoroutines(mb, null, null);
-                CancelInvokes(mb, null);
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                return;
             }
+            Disable(c);
             if (c.m_awoken)
             {
                 SendMessage(c, "OnDestroy");
             }
+            c.m_destroyed = true;
+            c.m_gameObject.m_components.Remove(c);
         }
 
+        // OnDisable on the whole tree first, then OnDestroy.
         private static void DestroyGameObject(GameObject go)
         {
             List<GameObject> tree = new List<GameObject>();
@@ -491,9 +367,9 @@ namespace UnityEngine
             {
                 foreach (Component c in g.m_components.ToArray())
                 {
-                    if (!c.m_destroyed)
+                    if (!c.m_destroyed && c.m_awoken)
                     {
-                        EndComponent(c);
+                        SendMessage(c, "OnDestroy");
                     }
                 }
             }
@@ -510,7 +386,6 @@ namespace UnityEngine
             {
                 parent.m_children.Remove(go.m_transform);
             }
-            s_dirty = true;
         }
 
         private static void CollectTree(GameObject go, List<GameObject> tree)
@@ -524,16 +399,11 @@ namespace UnityEngine
 
         private static void Compact()
         {
-            if (!s_dirty)
-            {
-                return;
-            }
-            s_dirty = false;
             s_gameObjects.RemoveAll(g => g.m_destroyed);
             s_behaviours.RemoveAll(b => b.m_destroyed);
         }
 
-        // ---- coroutines ----
+        // ---- coroutines: they yield null or WaitForSeconds ----
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -545,7 +415,6 @@ namespace UnityEngine
 
         private static void Step(Coroutine co)
         {
-            co.m_stepFrame = Time.s_frameCount;
             bool more;
             try
             {
@@ -562,53 +431,9 @@ namespace UnityEngine
                 co.m_done = true;
                 return;
             }
-            object y = co.m_routine.Current;
-            co.m_waitFor = null;
-            co.m_custom = null;
+            WaitForSeconds seconds = co.m_routine.Current as WaitForSeconds;
             co.m_resumeFrame = Time.s_frameCount + 1;
-            co.m_resumeTime = double.MinValue;
-            WaitForSeconds seconds = y as WaitForSeconds;
-            Coroutine nested = y as Coroutine;
-            CustomYieldInstruction custom = y as CustomYieldInstruction;
-            IEnumerator enumerator = y as IEnumerator;
-            if (seconds != null)
-            {
-                co.m_resumeTime = Time.s_time + seconds.m_seconds;
-            }
-            else if (nested != null)
-            {
-                co.m_waitFor = nested;
-            }
-            else if (custom != null)
-            {
-                co.m_custom = custom;
-            }
-            else if (enumerator != null)
-            {
-                co.m_waitFor = StartCoroutine(co.m_owner, enumerator);
-            }
-        }
-
-        private static bool IsReady(Coroutine co)
-        {
-            if (co.m_waitFor != null)
-            {
-                return co.m_waitFor.m_done;
-            }
-            if (co.m_custom != null)
-            {
-                try
-                {
-                    return !co.m_custom.keepWaiting;
-                }
-                catch (Exception e)
-                {
-                    co.m_done = true;
-                    Debug.LogException(e);
-                    return false;
-                }
-            }
-            return Time.s_frameCount >= co.m_resumeFrame && IsDue(co.m_resumeTime);
+            co.m_resumeTime = seconds != null ? Time.s_time + seconds.m_seconds : double.MinValue;
         }
 
         private static void RunCoroutines()
@@ -624,38 +449,20 @@ namespace UnityEngine
                     co.m_done = true;
                     continue;
                 }
-                if (IsReady(co))
+                if (Time.s_frameCount >= co.m_resumeFrame && IsDue(co.m_resumeTime))
                 {
                     Step(co);
-                }
-            }
-            // A coroutine waiting on a nested one that ended in this pass resumes in the same frame.
-            bool resumed = true;
-            for (int pass = 0; pass < 8 && resumed; pass++)
-            {
-                resumed = false;
-                foreach (Coroutine co in s_coroutines.ToArray())
-                {
-                    if (!co.m_done && co.m_waitFor != null && co.m_waitFor.m_done && co.m_stepFrame != Time.s_frameCount
-                        && Object.IsAlive(co.m_owner) && co.m_owner.m_gameObject.activeInHierarchy)
-                    {
-                        Step(co);
-                        resumed = true;
-                    }
                 }
             }
             s_coroutines.RemoveAll(c => c.m_done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which, IEnumerator routine)
+        // Stops one coroutine of the owner, or all of them when which is null.
+        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which)
         {
             foreach (Coroutine co in s_coroutines)
             {
-                if (!ReferenceEquals(co.m_owner, owner))
-                {
-                    continue;
-                }
-                if ((which == null && routine == null) || ReferenceEquals(co, which) || ReferenceEquals(co.m_routine, routine))
+                if (ReferenceEquals(co.m_owner, owner) && (which == null || ReferenceEquals(co, which)))
                 {
                     co.m_done = true;
                 }
@@ -672,29 +479,18 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
                 return;
             }
-            InvokeEntry e = new InvokeEntry();
-            e.Owner = owner;
-            e.Name = name;
-            e.Method = m;
-            e.Due = Time.s_time + time;
-            e.Repeat = repeat;
-            s_invokes.Add(e);
+            s_invokes.Add(new InvokeEntry { Owner = owner, Method = m, Due = Time.s_time + time, Repeat = repeat });
         }
 
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in s_invokes.ToArray())
             {
-                if (e.Cancelled)
-                {
-                    continue;
-                }
                 if (!Object.IsAlive(e.Owner))
                 {
-                    e.Cancelled = true;
-                    continue;
+                    e.Done = true;
                 }
-                if (!IsDue(e.Due))
+                if (e.Done || !IsDue(e.Due))
                 {
                     continue;
                 }
@@ -704,34 +500,11 @@ namespace UnityEngine
                 }
                 else
                 {
-                    e.Cancelled = true;
+                    e.Done = true;
                 }
                 Call(e.Owner, e.Method);
             }
-            s_invokes.RemoveAll(e => e.Cancelled);
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string name)
-        {
-            foreach (InvokeEntry e in s_invokes)
-            {
-                if (ReferenceEquals(e.Owner, owner) && (name == null || e.Name == name))
-                {
-                    e.Cancelled = true;
-                }
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            foreach (InvokeEntry e in s_invokes)
-            {
-                if (!e.Cancelled && ReferenceEquals(e.Owner, owner) && (name == null || e.Name == name))
-                {
-                    return true;
-                }
-            }
-            return false;
+            s_invokes.RemoveAll(e => e.Done);
         }
 
         // ---- level loads ----
@@ -741,6 +514,7 @@ namespace UnityEngine
             s_pendingLevel = name;
         }
 
+        // Every root object goes, except those kept by DontDestroyOnLoad; then the host builds the level.
         private static void RunLevelLoad()
         {
             if (s_pendingLevel == null)
@@ -757,8 +531,7 @@ namespace UnityEngine
                 }
             }
             Compact();
-            Time.s_levelLoadTime = Time.s_time;
-            Application.SetLoaded(level);
+            Application.loadedLevelName = level;
             Action<string> hook = Application.LevelLoaded;
             if (hook != null)
             {

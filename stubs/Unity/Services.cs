@@ -2,132 +2,35 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 
 namespace UnityEngine
 {
     public static class Debug
     {
-        private static void Write(string kind, object message)
-        {
-            Write(kind, message, KindToType(kind), "");
-        }
-
-        private static void Write(string kind, object message, LogType type, string stackTrace)
-        {
-            string text = message == null ? "Null" : message.ToString();
-            Console.Out.WriteLine("[" + kind + "] " + text);
-            Application.RaiseLog(text, stackTrace, type);
-        }
-
-        private static LogType KindToType(string kind)
-        {
-            switch (kind)
-            {
-                case "Error":
-                    return LogType.Error;
-                case "Warning":
-                    return LogType.Warning;
-                case "Assert":
-                    return LogType.Assert;
-                default:
-                    return LogType.Log;
-            }
-        }
-
         public static void Log(object message)
         {
-            Write("Log", message);
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Write("Log", message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("Log", string.Format(format, args));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning", message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            Write("Warning", message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write("Warning", string.Format(format, args));
+            Write("Log", message, LogType.Log);
         }
 
         public static void LogError(object message)
         {
-            Write("Error", message);
+            Write("Error", message, LogType.Error);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Write("Error", message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error", string.Format(format, args));
-        }
-
+        // Prints the first line of the stack trace too.
         public static void LogException(Exception exception)
         {
-            string where = "";
-            if (exception != null && exception.StackTrace != null)
-            {
-                string[] lines = exception.StackTrace.Split('\n');
-                if (lines.Length > 0)
-                {
-                    where = " (" + lines[0].Trim() + ")";
-                }
-            }
-            if (exception == null)
-            {
-                Write("Exception", "Null", LogType.Exception, "");
-                return;
-            }
             string text = exception.GetType().FullName + ": " + exception.Message;
+            string where = exception.StackTrace != null ? " (" + exception.StackTrace.Split('\n')[0].Trim() + ")" : "";
             Console.Out.WriteLine("[Exception] " + text + where);
             Application.RaiseLog(text, exception.StackTrace ?? "", LogType.Exception);
         }
 
-        public static void LogException(Exception exception, Object context)
+        private static void Write(string kind, object message, LogType type)
         {
-            LogException(exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write("Assert", "Assertion failed");
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write("Assert", message);
-            }
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
+            string text = message == null ? "Null" : message.ToString();
+            Console.Out.WriteLine("[" + kind + "] " + text);
+            Application.RaiseLog(text, "", type);
         }
     }
 
@@ -153,11 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
-        {
-            return Get(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue)
         {
             return Get(key, defaultValue);
@@ -168,26 +66,6 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static float GetFloat(string key)
-        {
-            return Get(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static string GetString(string key)
-        {
-            return Get(key, "");
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return Get(key, defaultValue);
@@ -196,22 +74,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            lock (s_values)
-            {
-                return s_values.ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_values)
-            {
-                s_values.Remove(key);
-            }
         }
 
         public static void DeleteAll()
@@ -251,60 +113,10 @@ namespace UnityEngine
             return s_values.ContainsKey(key);
         }
 
-        public static string[] GetKeys()
-        {
-            return new List<string>(s_values.Keys).ToArray();
-        }
-
-        public static int GetCount()
-        {
-            return s_values.Count;
-        }
-
-        public static bool GetBool(string key)
-        {
-            return GetBool(key, false);
-        }
-
         public static bool GetBool(string key, bool defaultValue)
         {
-            object v;
-            if (!s_values.TryGetValue(key, out v) || v == null)
-            {
-                return defaultValue;
-            }
-            if (v is bool)
-            {
-                return (bool)v;
-            }
-            string s = v as string;
-            if (s != null)
-            {
-                bool b;
-                if (bool.TryParse(s.Trim(), out b))
-                {
-                    return b;
-                }
-                double d;
-                if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-                {
-                    return d != 0.0;
-                }
-                return defaultValue;
-            }
-            try
-            {
-                return Convert.ToDouble(v, CultureInfo.InvariantCulture) != 0.0;
-            }
-            catch (Exception)
-            {
-                return defaultValue;
-            }
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
+            double d;
+            return TryGetNumber(key, out d) ? d != 0.0 : defaultValue;
         }
 
         public static int GetInt(string key, int defaultValue)
@@ -313,26 +125,10 @@ namespace UnityEngine
             return TryGetNumber(key, out d) ? (int)d : defaultValue;
         }
 
-        public static long GetLong(string key, long defaultValue)
-        {
-            double d;
-            return TryGetNumber(key, out d) ? (long)d : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             double d;
             return TryGetNumber(key, out d) ? (float)d : defaultValue;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
         }
 
         public static string GetString(string key, string defaultValue)
@@ -346,6 +142,7 @@ namespace UnityEngine
             return f != null ? f.ToString(null, CultureInfo.InvariantCulture) : v.ToString();
         }
 
+        // Host values may be bools, numbers or strings of either ("true", "1.5").
         private static bool TryGetNumber(string key, out double value)
         {
             value = 0.0;
@@ -354,39 +151,20 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (v is bool)
+            string s = Convert.ToString(v, CultureInfo.InvariantCulture).Trim();
+            bool b;
+            if (bool.TryParse(s, out b))
             {
-                value = (bool)v ? 1.0 : 0.0;
+                value = b ? 1.0 : 0.0;
                 return true;
             }
-            string s = v as string;
-            if (s != null)
-            {
-                bool b;
-                if (bool.TryParse(s.Trim(), out b))
-                {
-                    value = b ? 1.0 : 0.0;
-                    return true;
-                }
-                return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-            }
-            try
-            {
-                value = Convert.ToDouble(v, CultureInfo.InvariantCulture);
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
     }
 
     public enum LogType
     {
         Error,
-        Assert,
-        Warning,
         Log,
         Exception
     }
@@ -394,75 +172,21 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
-    }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
     }
 
     public enum SystemLanguage
     {
-        Afrikaans,
-        Arabic,
-        Basque,
         Belarusian,
-        Bulgarian,
-        Catalan,
-        Chinese,
-        Czech,
-        Danish,
-        Dutch,
         English,
-        Estonian,
-        Faroese,
-        Finnish,
-        French,
-        German,
-        Greek,
-        Hebrew,
-        Hungarian,
-        Icelandic,
-        Indonesian,
-        Italian,
-        Japanese,
-        Korean,
-        Latvian,
-        Lithuanian,
-        Norwegian,
         Polish,
-        Portuguese,
-        Romanian,
         Russian,
-        SerboCroatian,
-        Slovak,
         Slovenian,
-        Spanish,
-        Swedish,
-        Thai,
-        Turkish,
-        Ukrainian,
-        Vietnamese,
-        ChineseSimplified,
-        ChineseTraditional,
-        Unknown
+        Ukrainian
     }
 
     public static class Application
     {
-        private static string s_loadedLevelName = "";
-        private static int s_loadedLevel = -1;
-        private static int s_targetFrameRate = -1;
-
         // Host API (not Unity's): level numbers map to these names.
         public static string[] Levels = new[] { "Start" };
 
@@ -473,7 +197,6 @@ namespace UnityEngine
         public static string version = "1.0";
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
@@ -496,42 +219,11 @@ namespace UnityEngine
             }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
+        public static string loadedLevelName { get; internal set; } = "";
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
+        public static int targetFrameRate { get; set; } = -1;
 
-        public static bool isMobilePlatform
-        {
-            get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-        }
-
-        public static string loadedLevelName
-        {
-            get { return s_loadedLevelName; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return s_loadedLevel; }
-        }
-
-        public static int targetFrameRate
-        {
-            get { return s_targetFrameRate; }
-            set { s_targetFrameRate = value; }
-        }
-
-        public static string persistentDataPath
-        {
-            get { return System.IO.Path.GetTempPath(); }
-        }
-
+        // The load happens at the end of the frame.
         public static void LoadLevel(string name)
         {
             EngineLoop.QueueLevel(name);
@@ -539,7 +231,7 @@ namespace UnityEngine
 
         public static void LoadLevel(int index)
         {
-            if (Levels == null || index < 0 || index >= Levels.Length)
+            if (index < 0 || index >= Levels.Length)
             {
                 Debug.LogError("Level " + index + " couldn't be loaded: it is not in Application.Levels");
                 return;
@@ -552,54 +244,22 @@ namespace UnityEngine
             Debug.Log("OpenURL " + url);
         }
 
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
-        }
-
-        internal static void SetLoaded(string name)
-        {
-            s_loadedLevelName = name;
-            s_loadedLevel = Levels != null ? Array.IndexOf(Levels, name) : -1;
-        }
-
         internal static void ResetState()
         {
-            s_loadedLevelName = "";
-            s_loadedLevel = -1;
-            s_targetFrameRate = -1;
+            loadedLevelName = "";
             Levels = new[] { "Start" };
             LevelLoaded = null;
             logMessageReceived = null;
             version = "1.0";
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             systemLanguage = SystemLanguage.English;
-            platform = RuntimePlatform.LinuxPlayer;
         }
     }
 
     public static class QualitySettings
     {
-        private static int s_level;
-
         public static void SetQualityLevel(int index)
         {
-            s_level = index;
-        }
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
-        {
-            s_level = index;
-        }
-
-        public static int GetQualityLevel()
-        {
-            return s_level;
-        }
-
-        internal static void ResetState()
-        {
-            s_level = 0;
         }
     }
 
@@ -607,25 +267,15 @@ namespace UnityEngine
     {
         public static float volume = 1f;
         public static bool pause;
-
-        internal static void ResetState()
-        {
-            volume = 1f;
-            pause = false;
-        }
     }
 
     public static class Screen
     {
-        public static int width = 1920;
-        public static int height = 1080;
-        public static float dpi = 96f;
+        public static int width { get { return 1920; } }
 
-        internal static void ResetState()
+        internal static int height
         {
-            width = 1920;
-            height = 1080;
-            dpi = 96f;
+            get { return 1080; }
         }
     }
 
@@ -633,74 +283,24 @@ namespace UnityEngine
     {
         public static string deviceModel = "Console";
         public static string operatingSystem = Environment.OSVersion.ToString();
-        public static string deviceUniqueIdentifier = "00000000000000000000000000000000";
     }
 
     // No input device: nothing is ever pressed.
     public static class Input
     {
-        public static Vector3 mousePosition
-        {
-            get { return Vector3.zero; }
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static bool GetKeyDown(KeyCode key)
         {
             return false;
         }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return false;
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return false;
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return 0f;
-        }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        LeftShift = 304,
-        LeftControl = 306,
-        Mouse0 = 323, Mouse1, Mouse2
+        U = 117
     }
 }
 
@@ -708,14 +308,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok,
-        NotInitialized,
-        AnalyticsDisabled,
-        TooManyItems,
-        SizeLimitReached,
-        TooManyRequests,
-        InvalidData,
-        UnsupportedPlatform
+        Ok
     }
 
     // Stands in for the analytics service: events are logged and kept in Events.
@@ -724,42 +317,28 @@ namespace UnityEngine.Analytics
         // Host API (not Unity's): every event sent, in order; cleared by EngineLoop.Reset.
         public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
-        public static AnalyticsResult CustomEvent(string customEventName)
-        {
-            return CustomEvent(customEventName, null);
-        }
-
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             Dictionary<string, object> copy = eventData != null ? new Dictionary<string, object>(eventData) : new Dictionary<string, object>();
-            StringBuilder sb = new StringBuilder("[Analytics] ").Append(customEventName).Append(" {");
-            bool first = true;
+            List<string> fields = new List<string>();
             foreach (KeyValuePair<string, object> kv in copy)
             {
-                if (!first)
-                {
-                    sb.Append(", ");
-                }
-                first = false;
-                IFormattable f = kv.Value as IFormattable;
-                sb.Append(kv.Key).Append('=').Append(f != null ? f.ToString(null, CultureInfo.InvariantCulture) : (kv.Value == null ? "null" : kv.Value.ToString()));
+                fields.Add(kv.Key + "=" + (kv.Value == null ? "null" : Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
             }
-            sb.Append('}');
-            Debug.Log(sb.ToString());
+            Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", fields) + "}");
             Events.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, copy));
             return AnalyticsResult.Ok;
         }
     }
 }
 
+// The game only imports these two namespaces.
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
         Off,
-        On,
-        TwoSided,
-        ShadowsOnly
+        On
     }
 }
 
@@ -767,9 +346,5 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name
-        {
-            get { return Application.loadedLevelName; }
-        }
     }
 }
