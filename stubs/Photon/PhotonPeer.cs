@@ -59,21 +59,16 @@ namespace ExitGames.Client.Photon
         private bool m_connected;
 
         public IPhotonPeerListener Listener { get; private set; }
-        public ConnectionProtocol UsedProtocol { get; private set; }
         public int DisconnectTimeout { get; set; }
-        public string ServerAddress { get; private set; }
-        public bool IsConnected { get { return m_connected; } }
 
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
             Listener = listener;
-            UsedProtocol = protocolType;
             DisconnectTimeout = 10000;
         }
 
         public virtual bool Connect(string serverAddress, string applicationName)
         {
-            ServerAddress = serverAddress;
             PhotonServer.Attach(this, serverAddress, applicationName);
             m_incoming.Enqueue(delegate
             {

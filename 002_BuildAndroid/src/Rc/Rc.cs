@@ -291,6 +291,18 @@ namespace MMO.Client.Unity.Reseption
             return -1;
         }        
 
+        // the equipment as the server sends it: slot type to item instance id
+        public static Dictionary<MMO.DbProxy.StaticData.EWeaponSlotType, int> ToEquip(Dictionary<byte, int> equip)
+        {
+            if (equip == null)
+                return null;
+
+            Dictionary<MMO.DbProxy.StaticData.EWeaponSlotType, int> result = new Dictionary<MMO.DbProxy.StaticData.EWeaponSlotType, int>();
+            foreach (var pair in equip)
+                result.Add((MMO.DbProxy.StaticData.EWeaponSlotType)pair.Key, pair.Value);
+            return result;
+        }
+
         public void                 Update()
         {
             if(m_peer != null)

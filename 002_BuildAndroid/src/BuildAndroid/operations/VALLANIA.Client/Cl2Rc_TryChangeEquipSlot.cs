@@ -2,7 +2,6 @@ using UnityEngine;
 using MMO.Common;
 using MMO.Common.Operations;
 using MMO.Client.Unity.Reseption;
-using System.Collections.Generic;
 
 namespace MMO.Client.Unity.Operations
 {
@@ -30,11 +29,7 @@ public class Cl2Rc_TryChangeEquipSlot : MMO.Common.Operations.Cl2Rc_TryChangeEqu
 		public override EOpRet OnStart ()
 		{
 			if ( Response.m_equip != null )
-			{
-				m_rc.Equip = new Dictionary<MMO.DbProxy.StaticData.EWeaponSlotType, int>();
-				foreach (var pair in Response.m_equip)
-					m_rc.Equip.Add((MMO.DbProxy.StaticData.EWeaponSlotType)pair.Key, pair.Value);
-			}
+				m_rc.Equip = Rc.ToEquip(Response.m_equip);
 			return EOpRet.Success;
 		}
 				

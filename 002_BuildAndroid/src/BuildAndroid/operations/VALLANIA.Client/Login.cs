@@ -57,13 +57,7 @@ public class Login : MMO.Common.Operations.Login
 			m_rc.VipEndSecondsTime = Response.m_vipEndSecondsTime;
 			m_rc.Sales = Response.m_sales;
 
-			m_rc.Equip = null;
-			if ( Response.m_equip != null )
-			{
-				m_rc.Equip = new Dictionary<MMO.DbProxy.StaticData.EWeaponSlotType, int>();
-				foreach (var pair in Response.m_equip)
-					m_rc.Equip.Add((MMO.DbProxy.StaticData.EWeaponSlotType)pair.Key, pair.Value);
-			}
+			m_rc.Equip = Rc.ToEquip(Response.m_equip);
 
 			m_rc.ClanId = Response.m_clanId;
 			if ( m_rc.ClanId > 0 )
