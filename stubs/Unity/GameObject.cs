@@ -82,7 +82,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        private Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType)
         {
             if (m_destroyed)
             {

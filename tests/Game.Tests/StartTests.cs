@@ -30,7 +30,7 @@ namespace Game.Tests
 
         void Start()
         {
-            StartScene.Open();
+            Levels.Open();
             System.Action<string> build = Application.LevelLoaded;
             Application.LevelLoaded = delegate(string level) { m_levels.Add(level); build(level); };
         }
@@ -106,7 +106,7 @@ namespace Game.Tests
             Login.Response answer = new Login.Response();
             answer.m_eLoginType = ELoginType.LoginType_BadVersion;
 
-            StartScene.Open();
+            Levels.Open();
             Program.AnswerLogin(answer);
             Frames(200);
 

@@ -1,0 +1,354 @@
+// Does Unity's scene loading for the example and the tests: Application.LoadLevel of a level builds the
+// objects of its row in the level table (Levels.txt) and fills their serialized fields still null, as the
+// scene file would:
+//   - a field of one of the game's components points at the level's component of that type, where the
+//     level already holds one; otherwise (and for the engine's components: Text, Button, ...) it gets a
+//     new child object carrying that component, built in turn;
+//   - a GameObject or Transform field gets a new child object, with the components the table names;
+//   - an array or list of objects gets the number of elements the table gives, else a few;
+//   - a Sprite, Texture, Material, AudioClip or other asset gets a blank placeholder;
+//   - a prefab field is built under an inactive holder, out of the scene, so that instantiating it
+//     gives an active copy; a field of a type that holds it is left null there.
+// A level's objects wake up once all of them are built.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using MMO.Client.Unity.Reseption;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Example
+{
+    public static class Levels
+    {
+        private const int c_defaultCount = 3;
+        private const BindingFlags c_fieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        // How an object or a field is built: the words of its line in the table
+        private sealed class Spec
+        {
+            public readonly List<Type> Types = new List<Type>();
+            public int Count = -1;
+            public bool Inactive;
+            public bool Prefab;
+            public bool Null;
+            public string Value;
+            public Type Owner;
+            public FieldInfo Field;
+        }
+
+        private sealed class Row
+        {
+            public readonly List<KeyValuePair<string, Spec>> Roots = new List<KeyValuePair<string, Spec>>();
+            public readonly List<Spec> Fields = new List<Spec>();
+
+            public Spec Field(Type owner, FieldInfo field)
+            {
+                Spec found = Fields.Find(it => it.Field == field && it.Owner.IsAssignableFrom(owner));
+                return found ?? s_none;
+            }
+        }
+
+        private static readonly Spec s_none = new Spec();
+        private static Dictionary<string, Row> s_table;
+        private static GameObject s_prefabs;
+        // the types of the objects being built, that a prefab can't hold again
+        private static readonly List<Type> s_building = new List<Type>();
+
+        // Loads the Start level, as the game starts
+        public static void Open()
+        {
+            Application.LevelLoaded = Build;
+            Application.LoadLevel("Start");
+            EngineLoop.Frame();
+        }
+
+        public static void Build(string level)
+        {
+            Console.WriteLine("Level loaded: " + level);
+            Row row;
+            if (!Table().TryGetValue(level, out row))
+            {
+                Console.WriteLine("Level \"" + level + "\" has no row in the level table: it loads empty");
+                return;
+            }
+
+            List<Component> scene = new List<Component>();
+            List<GameObject> roots = new List<GameObject>();
+            foreach (KeyValuePair<string, Spec> root in row.Roots)
+            {
+                GameObject go = new GameObject(root.Key);
+                go.SetActive(false);
+                foreach (Type type in root.Value.Types)
+                    scene.Add(go.AddComponent(type));
+                roots.Add(go);
+            }
+            foreach (Component c in scene.ToArray())
+                Fill(row, c, c.gameObject, scene);
+            for (int i = 0; i < roots.Count; i++)
+                roots[i].SetActive(!row.Roots[i].Value.Inactive);
+        }
+
+        private static Dictionary<string, Row> Table()
+        {
+            if (s_table != null)
+                return s_table;
+            s_table = new Dictionary<string, Row>();
+            Row row = null;
+            using (StreamReader reader = new StreamReader(typeof(Levels).Assembly.GetManifestResourceStream("Levels.txt")))
+            {
+                for (string line = reader.ReadLine(); line != null; line = reader.ReadLine())
+                {
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith("#"))
+                        continue;
+                    if (line.StartsWith("level "))
+                    {
+                        row = new Row();
+                        s_table.Add(line.Substring(6).Trim(), row);
+                        continue;
+                    }
+                    int colon = line.IndexOf(':');
+                    int equals = line.IndexOf('=');
+                    int at = colon < 0 || (equals >= 0 && equals < colon) ? equals : colon;
+                    string key = line.Substring(0, at).Trim();
+                    Spec spec = new Spec();
+                    if (at == equals)
+                        spec.Value = line.Substring(at + 1).Trim();
+                    else
+                        foreach (string word in line.Substring(at + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                            Read(spec, word);
+
+                    int dot = key.LastIndexOf('.');
+                    if (dot < 0)
+                    {
+                        row.Roots.Add(new KeyValuePair<string, Spec>(key, spec));
+                        continue;
+                    }
+                    spec.Owner = FindType(key.Substring(0, dot));
+                    spec.Field = FindField(spec.Owner, key.Substring(dot + 1));
+                    if (spec.Field == null)
+                        throw new ArgumentException("Levels.txt: no field " + key);
+                    row.Fields.Add(spec);
+                }
+            }
+            return s_table;
+        }
+
+        private static void Read(Spec spec, string word)
+        {
+            int count;
+            if (word == "inactive")
+                spec.Inactive = true;
+            else if (word == "prefab")
+                spec.Prefab = true;
+            else if (word == "null")
+                spec.Null = true;
+            else if (int.TryParse(word, out count))
+                spec.Count = count;
+            else
+                spec.Types.Add(FindType(word));
+        }
+
+        // The fields Unity serializes: public or [SerializeField], declared below the engine's classes
+        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t.Assembly != typeof(object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(c_fieldFlags))
+                {
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                        yield return f;
+                }
+            }
+        }
+
+        private static void Fill(Row row, object target, GameObject owner, List<Component> scope)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                Spec spec = row.Field(target.GetType(), f);
+                Type type = f.FieldType;
+                object value = f.GetValue(target);
+                if (spec.Value != null)
+                {
+                    f.SetValue(target, Parse(spec.Value, type));
+                }
+                else if (spec.Null || type.IsValueType)
+                {
+                }
+                else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+                {
+                    Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    bool build = typeof(Object).IsAssignableFrom(element) || IsSerializable(element);
+                    if (value != null && (!build || ((IList)value).Count > 0))
+                        continue;
+                    int count = !build ? 0 : spec.Count >= 0 ? spec.Count : c_defaultCount;
+                    IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+                    for (int i = 0; i < count; i++)
+                    {
+                        object item = Make(row, element, f.Name + "[" + i + "]", spec, owner, scope, false);
+                        if (type.IsArray)
+                            list[i] = item;
+                        else
+                            list.Add(item);
+                    }
+                    f.SetValue(target, list);
+                }
+                else if (value == null)
+                {
+                    f.SetValue(target, type == typeof(string) ? "" : Make(row, type, f.Name, spec, owner, scope, true));
+                }
+                else if (IsSerializable(type))
+                {
+                    Fill(row, value, owner, scope);
+                }
+            }
+        }
+
+        // The value of a field or an element: a level's component, a new child object, a placeholder asset or a [Serializable] class
+        private static object Make(Row row, Type type, string name, Spec spec, GameObject owner, List<Component> scope, bool shared)
+        {
+            if (IsSerializable(type))
+            {
+                if (s_building.Contains(type))
+                    return null;
+                object value = Activator.CreateInstance(type, true);
+                s_building.Add(type);
+                Fill(row, value, owner, scope);
+                s_building.Remove(type);
+                return value;
+            }
+            if (!typeof(Object).IsAssignableFrom(type))
+                return null;
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                Type asset = spec.Types.Count > 0 ? spec.Types[0] : type;
+                if (asset.IsAbstract)
+                    return null;
+                Object placeholder = asset == typeof(Material) ? new Material(null) : (Object)Activator.CreateInstance(asset, true);
+                placeholder.name = name;
+                return placeholder;
+            }
+
+            bool game = type.Assembly != typeof(Component).Assembly;
+            if (shared && game && spec.Types.Count == 0 && !spec.Prefab)
+            {
+                Component found = scope.Find(type.IsInstanceOfType);
+                if (found != null)
+                    return found;
+            }
+            if (s_building.Exists(type.IsAssignableFrom))
+                return null;
+            List<Type> types = new List<Type>(spec.Types);
+            if (type == typeof(RectTransform) || (!typeof(Transform).IsAssignableFrom(type) && type != typeof(GameObject) && !types.Exists(type.IsAssignableFrom)))
+            {
+                if (type.IsAbstract)
+                    return null;
+                types.Insert(0, type);
+            }
+
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(spec.Prefab ? Prefabs() : owner.transform, false);
+            go.SetActive(!spec.Inactive);
+            List<Component> own = spec.Prefab ? new List<Component>() : scope;
+            List<Component> added = new List<Component>();
+            foreach (Type t in types)
+                added.Add(go.AddComponent(t));
+            own.AddRange(added);
+            s_building.AddRange(types);
+            foreach (Component c in added)
+                Fill(row, c, go, own);
+            s_building.RemoveRange(s_building.Count - types.Count, types.Count);
+            if (type == typeof(GameObject))
+                return go;
+            return typeof(Transform).IsAssignableFrom(type) ? go.transform : added.Find(type.IsInstanceOfType);
+        }
+
+        private static bool IsSerializable(Type type)
+        {
+            return type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type);
+        }
+
+        // Prefabs are not in the scene: they sit under an inactive holder that level loads keep
+        private static Transform Prefabs()
+        {
+            if (s_prefabs == null)
+            {
+                s_prefabs = new GameObject("Prefabs");
+                s_prefabs.SetActive(false);
+                Object.DontDestroyOnLoad(s_prefabs);
+            }
+            return s_prefabs.transform;
+        }
+
+        // ---- lookups shared with the command line's steps ----
+
+        // A type of the game or the engine, by its name or its full name
+        public static Type FindType(string name)
+        {
+            List<Type> found = new List<Type>();
+            foreach (Assembly assembly in new[] { typeof(Rc).Assembly, typeof(Component).Assembly })
+            {
+                foreach (Type t in assembly.GetTypes())
+                {
+                    if (t.FullName == name)
+                        return t;
+                    if (t.Name == name)
+                        found.Add(t);
+                }
+            }
+            if (found.Count != 1)
+                throw new ArgumentException((found.Count == 0 ? "no type " : "more than one type ") + name + (found.Count == 0 ? "" : ": " + string.Join(", ", found)));
+            return found[0];
+        }
+
+        public static FieldInfo FindField(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, c_fieldFlags);
+                if (f != null)
+                    return f;
+            }
+            return null;
+        }
+
+        // The one active and enabled component of that type
+        public static Component Active(Type type)
+        {
+            List<Component> found = new List<Component>();
+            foreach (Component c in Object.FindObjectsOfType<Component>())
+            {
+                Behaviour b = c as Behaviour;
+                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled))
+                    found.Add(c);
+            }
+            if (found.Count != 1)
+                throw new ArgumentException((found.Count == 0 ? "no active " : "more than one active ") + type.Name);
+            return found[0];
+        }
+
+        // A number, a text, an enum value or an x,y,z vector
+        public static object Parse(string text, Type type)
+        {
+            if (type == typeof(string))
+                return text;
+            if (type.IsEnum)
+                return Enum.Parse(type, text);
+            if (type == typeof(Vector3) || type == typeof(Vector2))
+            {
+                string[] v = text.Split(',');
+                float x = float.Parse(v[0], CultureInfo.InvariantCulture);
+                float y = float.Parse(v[1], CultureInfo.InvariantCulture);
+                if (type == typeof(Vector2))
+                    return new Vector2(x, y);
+                return new Vector3(x, y, v.Length > 2 ? float.Parse(v[2], CultureInfo.InvariantCulture) : 0f);
+            }
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using Example;
+using ExitGames.Client.Photon;
+using MMO.Client.Unity.Reseption;
+using Reseption;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The example program as the README runs it: the level table and the command line's steps
+    public class HostTests
+    {
+        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":7,\"m_strUserName\":\"Ann\",\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1}},\"m_friends\":{},\"m_friendsStates\":{}}";
+
+        static string Run(int expected, params string[] args)
+        {
+            EngineLoop.Reset();
+            PhotonServer.Reset();
+            PlayerPrefs.DeleteAll();
+            RcClient.Instance = null;
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                string[] settings = { "Server_v1.0=localhost:5055", "Protocol_1.0.4=true", "--frames", "50" };
+                string[] all = new string[settings.Length + args.Length];
+                settings.CopyTo(all, 0);
+                args.CopyTo(all, settings.Length);
+                Assert.Equal(expected, Program.Main(all));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        [Fact]
+        public void PrintShowsTheStartScreenAndAnUnknownTypeFailsTheRun()
+        {
+            string output = Run(1, "Message=Servers are updating", "frames", "5", "print", "StartScreen", "call", "NoSuchType.Method");
+
+            Assert.Contains("StartScreen:" + Environment.NewLine + "  m_serverWorksText: Servers are updating", output);
+            Assert.Contains("Step failed: no type NoSuchType", output);
+        }
+
+        [Fact]
+        public void AnsweredLoginAndPushedEventReachRc()
+        {
+            string output = Run(0, "answer", "Login", c_login, "wait", "MechAngar",
+                "event", "Rc2Cl_ChatMessage", "{\"m_messageType\":1,\"m_channelId\":1002,\"m_name\":\"Bob\",\"m_message\":\"hello\"}", "frames", "1", "print", "rc");
+
+            Assert.Equal(7, Rc.Instance.AccountId);
+            Assert.Equal("hello", Assert.Single(Rc.Instance.GetChatMessages(1002)).m_strMessage);
+            Assert.Contains("Account 7 \"Ann\"", output);
+            Assert.Contains("Unread chat 1002: Bob: hello", output);
+        }
+
+        [Fact]
+        public void StartRowFillsTheScreenFieldsAndALevelWithNoRowLoadsEmpty()
+        {
+            Run(0, "frames", "1");
+            UI.StartScreen screen = UnityEngine.Object.FindObjectOfType<UI.StartScreen>();
+
+            Assert.False(screen.m_wifiErrorDlg.gameObject.activeSelf);
+            Assert.NotSame(screen.m_wifiErrorDlg, screen.m_versionErrorDlg);
+            Assert.Same(screen.transform, screen.m_versionErrorDlg.parent);
+            Assert.Same(screen.transform, screen.m_serverWorksText.transform.parent);
+            Assert.NotNull(EntryPoint.AppEntry.Instance.m_clickSound);
+
+            Application.LoadLevel("Lobby");
+            EngineLoop.Frame();
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UI.StartScreen>());
+            Assert.NotNull(EntryPoint.AppEntry.Instance);
+        }
+
+        [Fact]
+        public void RefusedAnswersAndBadStepsFailTheRun()
+        {
+            string refused = Run(1, "answer", "Login", "!3", "wait", "MechAngar");
+            Assert.Contains("Login FAULED", refused);
+            Assert.Contains("Step failed: level MechAngar not loaded after 50 frames", refused);
+
+            Assert.Contains("Step failed: unknown step bogus", Run(1, "bogus"));
+            Assert.Contains("Step failed: no method StartScreen.Nope with 0 arguments", Run(1, "call", "StartScreen.Nope"));
+            Assert.Contains("Step failed: no active StartScreen", Run(1, "call", "AppEntry.DestroyGameObject", "@StartScreen", "0", "frames", "1", "print", "StartScreen"));
+        }
+    }
+}
