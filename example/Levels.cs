@@ -1,14 +1,15 @@
 // Does Unity's scene loading for the example and the tests: Application.LoadLevel of a level builds the
 // objects of its row in the level table (Levels.txt) and fills their serialized fields still null, as the
 // scene file would:
-//   - a field of one of the game's components points at the level's component of that type, where the
-//     level already holds one; otherwise (and for the engine's components: Text, Button, ...) it gets a
-//     new child object carrying that component, built in turn;
+//   - a field of a component type points at the component of that type on the same object, else on one
+//     of the level's root objects (a dialog's reference to its screen); else it gets a new child object
+//     carrying that component, built in turn;
 //   - a GameObject or Transform field gets a new child object, with the components the table names;
 //   - an array or list of objects gets the number of elements the table gives, else a few;
 //   - a Sprite, Texture, Material, AudioClip or other asset gets a blank placeholder;
 //   - a prefab field is built under an inactive holder, out of the scene, so that instantiating it
-//     gives an active copy; a field of a type that holds it is left null there.
+//     gives an active copy; its own root stands for the level's roots, and a field of a type that
+//     holds it is left null there.
 // A level's objects wake up once all of them are built.
 using System;
 using System.Collections;
@@ -18,6 +19,7 @@ using System.IO;
 using System.Reflection;
 using MMO.Client.Unity.Reseption;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace Example
@@ -234,10 +236,9 @@ namespace Example
                 return placeholder;
             }
 
-            bool game = type.Assembly != typeof(Component).Assembly;
-            if (shared && game && spec.Types.Count == 0 && !spec.Prefab)
+            if (shared && spec.Types.Count == 0 && !spec.Prefab && !typeof(Transform).IsAssignableFrom(type) && type != typeof(GameObject))
             {
-                Component found = scope.Find(type.IsInstanceOfType);
+                Component found = Array.Find(owner.GetComponents<Component>(), type.IsInstanceOfType) ?? scope.Find(type.IsInstanceOfType);
                 if (found != null)
                     return found;
             }
@@ -254,11 +255,10 @@ namespace Example
             GameObject go = new GameObject(name);
             go.transform.SetParent(spec.Prefab ? Prefabs() : owner.transform, false);
             go.SetActive(!spec.Inactive);
-            List<Component> own = spec.Prefab ? new List<Component>() : scope;
             List<Component> added = new List<Component>();
             foreach (Type t in types)
                 added.Add(go.AddComponent(t));
-            own.AddRange(added);
+            List<Component> own = spec.Prefab ? added : scope;
             s_building.AddRange(types);
             foreach (Component c in added)
                 Fill(row, c, go, own);
@@ -317,19 +317,49 @@ namespace Example
             return null;
         }
 
-        // The one active and enabled component of that type
-        public static Component Active(Type type)
+        // The one active and enabled component of that type; "Type[text]" picks the one whose object shows that text
+        public static Component Active(string name)
         {
+            int open = name.IndexOf('[');
+            Type type = FindType(open < 0 ? name : name.Substring(0, open));
+            string label = open < 0 ? null : name.Substring(open + 1).TrimEnd(']');
             List<Component> found = new List<Component>();
             foreach (Component c in Object.FindObjectsOfType<Component>())
             {
                 Behaviour b = c as Behaviour;
-                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled))
+                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled) && (label == null || Texts(c).Exists(t => t.Value == label)))
                     found.Add(c);
             }
             if (found.Count != 1)
-                throw new ArgumentException((found.Count == 0 ? "no active " : "more than one active ") + type.Name);
+                throw new ArgumentException((found.Count == 0 ? "no active " : "more than one active ") + name);
             return found[0];
+        }
+
+        // The texts that show under a component's object (Text and InputField), each with its object's name:
+        // active, and not under a CanvasGroup that hides them
+        public static List<KeyValuePair<string, string>> Texts(Component component)
+        {
+            List<KeyValuePair<string, string>> texts = new List<KeyValuePair<string, string>>();
+            foreach (Component c in component.GetComponentsInChildren<Component>())
+            {
+                string text = c is Text ? ((Text)c).text : c is InputField ? ((InputField)c).text : null;
+                if (text != null && Shows(c.transform))
+                    texts.Add(new KeyValuePair<string, string>(c.name, text));
+            }
+            return texts;
+        }
+
+        private static bool Shows(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                {
+                    if (group.alpha <= 0f)
+                        return false;
+                }
+            }
+            return true;
         }
 
         // A number, a text, an enum value or an x,y,z vector

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using ExitGames.Client.Photon;
@@ -14,22 +15,33 @@ namespace Game.Tests
     {
         const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":7,\"m_strUserName\":\"Ann\",\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1}},\"m_friends\":{},\"m_friendsStates\":{}}";
 
-        static string Run(int expected, params string[] args)
+        internal static string Run(int expected, params string[] args)
         {
             EngineLoop.Reset();
             PhotonServer.Reset();
             PlayerPrefs.DeleteAll();
             RcClient.Instance = null;
+            string[] settings = { "Server_v1.0=localhost:5055", "Protocol_1.0.4=true", "--frames", "50" };
+            string[] all = new string[settings.Length + args.Length];
+            settings.CopyTo(all, 0);
+            args.CopyTo(all, settings.Length);
+            return Capture(delegate { Assert.Equal(expected, Program.Main(all)); });
+        }
+
+        // More steps on the run before
+        internal static string Continue(params string[] steps)
+        {
+            return Capture(delegate { Program.Run(new List<string>(steps)); });
+        }
+
+        static string Capture(Action run)
+        {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                string[] settings = { "Server_v1.0=localhost:5055", "Protocol_1.0.4=true", "--frames", "50" };
-                string[] all = new string[settings.Length + args.Length];
-                settings.CopyTo(all, 0);
-                args.CopyTo(all, settings.Length);
-                Assert.Equal(expected, Program.Main(all));
+                run();
             }
             finally
             {

@@ -25,7 +25,7 @@ namespace UI.Clan {
             m_group.interactable = false;
             m_group.alpha = 0.5f;
             m_waiter.gameObject.SetActive(true);
-            Cl2Rc_TryCreateClan.SendRequest(Reseption.RcClient.Instance.Rc, m_clanName.text, m_clanShortName.text, Responce_TryCreateClan);
+            MMO.Client.Unity.Operations.Cl2Rc_TryCreateClan.SendRequest(Reseption.RcClient.Instance.Rc, m_clanName.text, m_clanShortName.text, Responce_TryCreateClan);
         }
 
         void Responce_TryCreateClan(IOperationHandler handler, EOpRet retCode)
@@ -38,33 +38,33 @@ namespace UI.Clan {
                 return;
             }
 
-            Cl2Rc_TryCreateClan.Response resp = handler.GetResponse() as Cl2Rc_TryCreateClan.Response;
+            MMO.Common.Operations.Cl2Rc_TryCreateClan.Response resp = handler.GetResponse() as MMO.Common.Operations.Cl2Rc_TryCreateClan.Response;
 
-            if(resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kSuccess)
+            if(resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.OK)
             {
                 OnPressCancel();
             }
-            else if(resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kClanNameNotAvailable)
+            else if(resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.INVALID_NAME)
             {
                 m_err.text = "Invalid symbol in NAME!";
             }
-            else if (resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kClanSameNameExists)
+            else if (resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.DUBLICATE_NAME)
             {
                 m_err.text = "A clan with that NAME already exists!";
             }
-            else if (resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kClanShortNameNotAvailable)
+            else if (resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.INVALID_SHORT_NAME)
             {
                 m_err.text = "Invalid symbol in SHORT NAME!";
             }
-            else if (resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kClanSameNameExists)
+            else if (resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.DUBLICATE_SHORT_NAME)
             {
                 m_err.text = "A clan with that SHORT NAME already exists!";
             }
-            else if(resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kNotVip)
+            else if(resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.USER_NOT_VIP)
             {
                 m_err.text = "You Not VIP!";
             }
-            else if (resp.m_retCode == (int)Cl2Rc_TryCreateClan.Response.Ret.kInvalidState)
+            else if (resp.m_retCode == (int)MMO.Common.Operations.Cl2Rc_TryCreateClan.ErrCode.UNKNOWN_ERR)
             {
                 m_err.text = "Unknown error!:( Relogin or try later.";
             }

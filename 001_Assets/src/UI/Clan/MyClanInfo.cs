@@ -14,7 +14,7 @@ namespace UI.Clan
 
         private void OnEnable()
         {
-            Cl2Rc_GetClanInfo.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.ClanId, Responce_GetClanInfo);
+            MMO.Client.Unity.Operations.Cl2Rc_GetClanInfo.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.ClanId, Responce_GetClanInfo);
         }
 
         void Responce_GetClanInfo(MMO.Common.IOperationHandler arg1, MMO.Common.EOpRet arg2)
@@ -37,7 +37,7 @@ namespace UI.Clan
 
         public void OnPressLeave()
         {
-            Cl2Rc_KickFromClan.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.AccountId, Reseption.RcClient.Instance.Rc.ClanId, null);
+            MMO.Client.Unity.Operations.Cl2Rc_KickFromClan.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.AccountId, Reseption.RcClient.Instance.Rc.ClanId, null);
             m_parent.gameObject.SetActive(false);
         }
 

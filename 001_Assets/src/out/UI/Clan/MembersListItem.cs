@@ -18,12 +18,12 @@ namespace UI.Clan
         public void OnPressKick()
         {
             m_kick.interactable = false;
-            Cl2Rc_KickFromClan.SendRequest(Reseption.RcClient.Instance.Rc, Id, Reseption.RcClient.Instance.Rc.ClanId, Responce_KickFromClan);
+            MMO.Client.Unity.Operations.Cl2Rc_KickFromClan.SendRequest(Reseption.RcClient.Instance.Rc, Id, Reseption.RcClient.Instance.Rc.ClanId, Responce_KickFromClan);
         }
 
         void Responce_KickFromClan(MMO.Common.IOperationHandler arg1, MMO.Common.EOpRet arg2)
         {
-            Cl2Rc_GetClanInfo.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.ClanId, Responce_GetClanInfo);
+            MMO.Client.Unity.Operations.Cl2Rc_GetClanInfo.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.ClanId, Responce_GetClanInfo);
         }
 
         void Responce_GetClanInfo(MMO.Common.IOperationHandler arg1, MMO.Common.EOpRet arg2)

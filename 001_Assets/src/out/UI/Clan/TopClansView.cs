@@ -13,7 +13,7 @@ namespace UI.Clan
 
         private void OnEnable()
         {
-            Cl2Rc_GetTopClans.SendRequest(Reseption.RcClient.Instance.Rc, Responce_GetTopClans);
+            MMO.Client.Unity.Operations.Cl2Rc_GetTopClans.SendRequest(Reseption.RcClient.Instance.Rc, Responce_GetTopClans);
         }
 
         void Responce_GetTopClans(IOperationHandler arg1, EOpRet arg2)

@@ -7,7 +7,7 @@ namespace MMO.Client.Unity.Operations
 {
 public class Cl2Rc_ChatState : MMO.Common.Operations.Cl2Rc_ChatState
 {
-	public static Cl2Rc_ChatState.Handler SendRequest( Rc rc, int iChannelId, EChatSatet state, int iLastMsg,
+	public static Cl2Rc_ChatState.Handler SendRequest( Rc rc, int iChannelId, EChatSatet state, int iLastMsg = -1,
 		System.Action<IOperationHandler, EOpRet> callback = null)
 	{
 		var handler= new Cl2Rc_ChatState.Handler(rc);

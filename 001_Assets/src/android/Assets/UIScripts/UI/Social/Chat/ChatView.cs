@@ -100,7 +100,7 @@ namespace UI.Social.Chat
 			StopAllCoroutines();
 			m_headerChatName.text = strName;
 			ActivateChannel(eType, iChannelId);
-			SChatMessage[] chatMessages = RcClient.Instance.Rc.GetChatMessages(iChannelId);
+			SChatMessage[] chatMessages = RcClient.Instance.Rc.GetChatMessages(iChannelId).ToArray();
 			foreach (SChatMessage message in chatMessages)
 			{
 				OnChatMessageResponce(message);
@@ -109,7 +109,7 @@ namespace UI.Social.Chat
 
 		public void OnPressAddToGroup()
 		{
-			Cl2Rc_TryAddToGroup.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId);
+			MMO.Client.Unity.Operations.Cl2Rc_TryAddToGroup.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId);
 			Invoke("SetActiveInteractableBtn", 2f);
 		}
 
@@ -122,7 +122,7 @@ namespace UI.Social.Chat
 			m_lastMessageId = -1;
 			if (m_iActiveChannelId != 0 && m_activeType == EChatMessageType.CMG_NONE)
 			{
-				Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.LEAVE);
+				MMO.Client.Unity.Operations.Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.LEAVE);
 			}
 			if (eType != EChatMessageType.CMG_NONE)
 			{
@@ -133,7 +133,7 @@ namespace UI.Social.Chat
 			m_input.gameObject.SetActive(value: true);
 			if (eType == EChatMessageType.CMG_NONE)
 			{
-				Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.NEW_MESSAGES);
+				MMO.Client.Unity.Operations.Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.NEW_MESSAGES);
 			}
 			m_messagesList.sizeDelta = new Vector2(m_messagesList.sizeDelta.x, 0f);
 			for (int i = 0; i < m_messagesList.childCount; i++)
@@ -146,7 +146,7 @@ namespace UI.Social.Chat
 		{
 			if (m_iActiveChannelId != 0 && m_activeType == EChatMessageType.CMG_NONE)
 			{
-				Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.LEAVE);
+				MMO.Client.Unity.Operations.Cl2Rc_ChatState.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, EChatSatet.LEAVE);
 			}
 		}
 
@@ -159,11 +159,11 @@ namespace UI.Social.Chat
 			if (m_activeType == EChatMessageType.CMG_NONE && RcClient.Instance.Rc.ChatBannedMinutesTime > 0)
 			{
 				DateTime dateTime = DateTime.Now.AddMinutes(RcClient.Instance.Rc.ChatBannedMinutesTime);
-				StartCoroutine(OnNewMessage(0, 99, string.Empty, LocalizedText.GetText("SOCIAL.CHAT_BANNED") + dateTime.ToShortDateString(), 0, "--:--", 999, isVip: false));
+				StartCoroutine(OnNewMessage(0, 99, string.Empty, LocalizedText.GetText("SOCIAL.CHAT_BANNED") + dateTime.ToString(), 0, "--:--", 999, isVip: false));
 			}
 			else
 			{
-				Cl2Rc_ChatMessage.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, m_activeType, m_input.text);
+				MMO.Client.Unity.Operations.Cl2Rc_ChatMessage.SendRequest(RcClient.Instance.Rc, m_iActiveChannelId, m_activeType, m_input.text);
 				m_input.text = string.Empty;
 			}
 		}
@@ -228,19 +228,19 @@ namespace UI.Social.Chat
 
 		public void OnPressInviteToClan()
 		{
-			Cl2Rc_InviteToClan.SendRequest(RcClient.Instance.Rc, m_menuUserId);
+			MMO.Client.Unity.Operations.Cl2Rc_InviteToClan.SendRequest(RcClient.Instance.Rc, m_menuUserId);
 			m_menu.gameObject.SetActive(value: false);
 		}
 
 		public void OnPressInviteToGroup()
 		{
-			Cl2Rc_TryAddToGroup.SendRequest(RcClient.Instance.Rc, m_menuUserId);
+			MMO.Client.Unity.Operations.Cl2Rc_TryAddToGroup.SendRequest(RcClient.Instance.Rc, m_menuUserId);
 			m_menu.gameObject.SetActive(value: false);
 		}
 
 		public void OnPressInviteToFriend()
 		{
-			Cl2Rc_TryAddFriend.SendRequest(RcClient.Instance.Rc, m_menuUserId);
+			MMO.Client.Unity.Operations.Cl2Rc_TryAddFriend.SendRequest(RcClient.Instance.Rc, m_menuUserId);
 			m_menu.gameObject.SetActive(value: false);
 		}
 

@@ -89,6 +89,7 @@ namespace UI.Social.Friends
 				{
 					if (friendListItem.Online != state.m_online)
 					{
+						friendListItem.Online = state.m_online;
 						UpdateSort();
 					}
 					friendListItem.Online = state.m_online;
