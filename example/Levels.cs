@@ -39,6 +39,7 @@ namespace Example
             public bool Null;
             public string Value;
             public Type Owner;
+            public string OwnerName;
             public FieldInfo Field;
         }
 
@@ -47,9 +48,9 @@ namespace Example
             public readonly List<KeyValuePair<string, Spec>> Roots = new List<KeyValuePair<string, Spec>>();
             public readonly List<Spec> Fields = new List<Spec>();
 
-            public Spec Field(Type owner, FieldInfo field)
+            public Spec Field(Type owner, GameObject go, FieldInfo field)
             {
-                Spec found = Fields.Find(it => it.Field == field && it.Owner.IsAssignableFrom(owner));
+                Spec found = Fields.Find(it => it.Field == field && it.Owner.IsAssignableFrom(owner) && (it.OwnerName == null || it.OwnerName == go.name));
                 return found ?? s_none;
             }
         }
@@ -65,7 +66,7 @@ namespace Example
         {
             Application.LevelLoaded = Build;
             Application.LoadLevel("Start");
-            EngineLoop.Frame();
+            EngineLoop.LoadPendingLevel();
         }
 
         public static void Build(string level)
@@ -88,6 +89,8 @@ namespace Example
                     scene.Add(go.AddComponent(type));
                 roots.Add(go);
             }
+            foreach (GameObject go in roots)
+                Fill(row, go.transform, go, scene);
             foreach (Component c in scene.ToArray())
                 Fill(row, c, c.gameObject, scene);
             for (int i = 0; i < roots.Count; i++)
@@ -130,7 +133,9 @@ namespace Example
                         row.Roots.Add(new KeyValuePair<string, Spec>(key, spec));
                         continue;
                     }
-                    spec.Owner = FindType(key.Substring(0, dot));
+                    string owner = key.Substring(0, dot);
+                    spec.Owner = FindType(TypeName(owner));
+                    spec.OwnerName = Selector(owner);
                     spec.Field = FindField(spec.Owner, key.Substring(dot + 1));
                     if (spec.Field == null)
                         throw new ArgumentException("Levels.txt: no field " + key);
@@ -172,7 +177,7 @@ namespace Example
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
-                Spec spec = row.Field(target.GetType(), f);
+                Spec spec = row.Field(target.GetType(), owner, f);
                 Type type = f.FieldType;
                 object value = f.GetValue(target);
                 if (spec.Value != null)
@@ -310,29 +315,42 @@ namespace Example
         {
             for (Type t = type; t != null; t = t.BaseType)
             {
-                FieldInfo f = t.GetField(name, c_fieldFlags);
+                FieldInfo f = t.GetField(name, c_fieldFlags) ?? t.GetField("<" + name + ">k__BackingField", c_fieldFlags);
                 if (f != null)
                     return f;
             }
             return null;
         }
 
-        // The one active and enabled component of that type; "Type[text]" picks the one whose object shows that text
+        // The one active and enabled component of that type (else its static Instance, made on first use);
+        // "Type[name]" picks the one whose object has that name or shows that text
         public static Component Active(string name)
         {
-            int open = name.IndexOf('[');
-            Type type = FindType(open < 0 ? name : name.Substring(0, open));
-            string label = open < 0 ? null : name.Substring(open + 1).TrimEnd(']');
+            Type type = FindType(TypeName(name));
+            string label = Selector(name);
             List<Component> found = new List<Component>();
             foreach (Component c in Object.FindObjectsOfType<Component>())
             {
                 Behaviour b = c as Behaviour;
-                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled) && (label == null || Texts(c).Exists(t => t.Value == label)))
+                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled) && (label == null || c.name == label || Texts(c).Exists(t => t.Value == label)))
                     found.Add(c);
             }
+            PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
+            if (found.Count == 0 && label == null && instance != null)
+                found.Add((Component)instance.GetValue(null));
             if (found.Count != 1)
                 throw new ArgumentException((found.Count == 0 ? "no active " : "more than one active ") + name);
             return found[0];
+        }
+
+        public static string TypeName(string name)
+        {
+            return name.IndexOf('[') < 0 ? name : name.Substring(0, name.IndexOf('['));
+        }
+
+        private static string Selector(string name)
+        {
+            return name.IndexOf('[') < 0 ? null : name.Substring(name.IndexOf('[') + 1).TrimEnd(']');
         }
 
         // The texts that show under a component's object (Text and InputField), each with its object's name:
@@ -362,11 +380,28 @@ namespace Example
             return true;
         }
 
-        // A number, a text, an enum value or an x,y,z vector
+        // A number, a text, an enum value, an x,y,z vector, a comma-separated list or an object's JSON
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string))
                 return text;
+            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                string[] parts = text.Split(',');
+                IList list = type.IsArray ? Array.CreateInstance(element, parts.Length) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    object item = element.GetConstructor(new[] { typeof(string) }) != null ? Activator.CreateInstance(element, parts[i]) : Parse(parts[i], element);
+                    if (type.IsArray)
+                        list[i] = item;
+                    else
+                        list.Add(item);
+                }
+                return list;
+            }
+            if (text.StartsWith("{"))
+                return Newtonsoft.Json.JsonConvert.DeserializeObject(text, type);
             if (type.IsEnum)
                 return Enum.Parse(type, text);
             if (type == typeof(Vector3) || type == typeof(Vector2))

@@ -61,6 +61,9 @@ namespace ExitGames.Client.Photon
         public IPhotonPeerListener Listener { get; private set; }
         public int DisconnectTimeout { get; set; }
 
+        // in process, an answer takes no time
+        public int RoundTripTime { get { return 0; } }
+
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
             Listener = listener;

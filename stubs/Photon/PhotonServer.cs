@@ -1,7 +1,7 @@
 // Stand-in for the game's servers (the reception server and the game servers) behind the Photon peer:
 // in process, no network and no answers of its own. The host (a test or the example program) says
 // how each operation code is answered; an operation nobody answers gets a non-zero return code.
-// It can push events to the connected peers and drop their connections.
+// It can push events to the connected peers and drop their connections, those of one application or all.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +13,7 @@ namespace ExitGames.Client.Photon
         public const short NoAnswer = -2;
 
         private static readonly Dictionary<byte, Func<Dictionary<byte, object>, OperationResponse>> s_answers = new Dictionary<byte, Func<Dictionary<byte, object>, OperationResponse>>();
-        private static readonly List<PhotonPeer> s_peers = new List<PhotonPeer>();
+        private static readonly Dictionary<PhotonPeer, string> s_peers = new Dictionary<PhotonPeer, string>();
 
         // address and application of every connect, in order
         public static readonly List<string> Connects = new List<string>();
@@ -34,16 +34,28 @@ namespace ExitGames.Client.Photon
             });
         }
 
-        public static void PushEvent(byte code, Dictionary<byte, object> parameters)
+        // to the peers connected to that application (the reception server, a game server), or to all
+        public static void PushEvent(byte code, Dictionary<byte, object> parameters, string application = null)
         {
-            foreach (PhotonPeer peer in s_peers)
-                peer.Push(new EventData { Code = code, Parameters = parameters });
+            foreach (KeyValuePair<PhotonPeer, string> peer in s_peers)
+            {
+                if (application == null || peer.Value == application)
+                    peer.Key.Push(new EventData { Code = code, Parameters = parameters });
+            }
         }
 
         public static void DropConnections(StatusCode reason)
         {
-            foreach (PhotonPeer peer in s_peers.ToArray())
-                peer.Drop(reason);
+            DropConnections(reason, null);
+        }
+
+        public static void DropConnections(StatusCode reason, string application)
+        {
+            foreach (KeyValuePair<PhotonPeer, string> peer in new List<KeyValuePair<PhotonPeer, string>>(s_peers))
+            {
+                if (application == null || peer.Value == application)
+                    peer.Key.Drop(reason);
+            }
         }
 
         public static void Reset()
@@ -57,8 +69,7 @@ namespace ExitGames.Client.Photon
         internal static void Attach(PhotonPeer peer, string serverAddress, string applicationName)
         {
             Connects.Add(serverAddress + " " + applicationName);
-            if (!s_peers.Contains(peer))
-                s_peers.Add(peer);
+            s_peers[peer] = applicationName;
         }
 
         internal static void Detach(PhotonPeer peer)

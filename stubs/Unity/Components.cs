@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components. Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components (an Animator keeps the state it last played; Gizmos draw nothing). Not Unity's code; written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -349,5 +349,24 @@ namespace UnityEngine
 
         [field: SerializeField] public bool interactable { get; set; } = true;
         [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public class Animator : Behaviour
+    {
+        public string currentState { get; private set; }
+
+        public void Play(string stateName)
+        {
+            currentState = stateName;
+        }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+
+        public static void DrawCube(Vector3 center, Vector3 size)
+        {
+        }
     }
 }

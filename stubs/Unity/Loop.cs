@@ -79,6 +79,8 @@ namespace UnityEngine
             Time.s_time += FixedStep;
             Time.s_frameCount++;
 
+            // as in Unity, a level load asked for in the last frame happens before this frame's messages
+            LoadPendingLevel();
             Component[] behaviours = s_behaviours.ToArray();
             foreach (Component b in behaviours)
             {
@@ -98,7 +100,6 @@ namespace UnityEngine
             RunCoroutines();
             CallAll(behaviours, "LateUpdate");
             RunDestroys();
-            RunLevelLoad();
             Compact();
         }
 
@@ -514,8 +515,10 @@ namespace UnityEngine
             s_pendingLevel = name;
         }
 
-        // Every root object goes, except those kept by DontDestroyOnLoad; then the host builds the level.
-        private static void RunLevelLoad()
+        // Host API: the level load asked for, done now (the next frame would do it first; the host loads
+        // the first level so). Every root object goes, except those kept by DontDestroyOnLoad; then the
+        // host builds the level.
+        public static void LoadPendingLevel()
         {
             if (s_pendingLevel == null)
             {

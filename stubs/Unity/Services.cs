@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug, PlayerPrefs, RemoteSettings, Application, settings holders, Input, Analytics and placeholder namespaces. Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Debug, PlayerPrefs, RemoteSettings, Application, settings holders, Input, WWW, Analytics and placeholder namespaces. Not Unity's code; written from the game's calls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -283,6 +283,27 @@ namespace UnityEngine
     {
         public static string deviceModel = "Console";
         public static string operatingSystem = Environment.OSVersion.ToString();
+    }
+
+    // An HTTP GET, done at once (it waits at most 2 seconds): isDone is true when it is made, error says why it failed.
+    public sealed class WWW
+    {
+        public WWW(string url)
+        {
+            try
+            {
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(2) })
+                    text = client.GetStringAsync(url).GetAwaiter().GetResult();
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+        }
+
+        public bool isDone { get { return true; } }
+        public string error { get; private set; }
+        public string text { get; private set; }
     }
 
     // No input device: nothing is ever pressed.

@@ -276,7 +276,11 @@ namespace UnityEngine.UI
         {
             [SerializeField] private string m_text;
 
-            internal OptionData(string text)
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
             {
                 m_text = text;
             }

@@ -44,12 +44,19 @@ namespace StaticData
     public class weapon
     {
         public Variant<int> id;
+        public Variant<int> bullet_id;
+        public Variant<int> bullets_count;
+        public Variant<int> bullets_per_attack;
+        public Variant<float> cooldown;
+        public Variant<float> reload_time;
     }
 
     [System.Serializable]
     public class bullet
     {
         public Variant<int> id;
+        public Variant<int> power;
+        public Variant<float> life_time;
     }
 
     [System.Serializable]

@@ -103,8 +103,8 @@ namespace UI
 				gameListItem.m_mapName.text = rr.m_map;
 				gameListItem.m_ping.text = GetServerPing(rr.m_region).ToString();
 				gameListItem.m_playersCount.text = rr.m_player + "/" + rr.m_maxPlayer;
-				gameListItem.transform.SetSiblingIndex(GetServerPing(rr.m_region));
 				gameListItem.transform.SetParent(m_gameList, worldPositionStays: false);
+				gameListItem.transform.SetSiblingIndex(GetServerPing(rr.m_region));
 				gameListItem.Init(rr.m_guid, this, rr.m_isPrivate);
 			}
 			m_gameListLocker.gameObject.SetActive(value: false);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MMO.Client.Unity.Components;
 using MMO.Common;
 using UnityEngine;
 using MMO.Common.World.SceneObjectTypes;
@@ -12,7 +11,7 @@ namespace MMO.Client.Unity.World.Objects
         public EActivationRule activationRule;
 
         [SynchProperty]
-        public Mathv.Vec3 bound;
+        public MMO.Common.Mathv.Vec3 bound;
 
 		[SynchProperty]
 		public List<int> objects;

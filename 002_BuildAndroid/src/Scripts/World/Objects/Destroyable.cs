@@ -17,7 +17,7 @@ namespace MMO.Client.Unity.World.Objects
         [SynchProperty]
         public bool isDead;
         [SynchProperty]
-        public Mathv.Vec3 bound;
+        public MMO.Common.Mathv.Vec3 bound;
 
         public EDamageAnimMode m_eDamageAnimMode;
         public Transform m_damageEffect;

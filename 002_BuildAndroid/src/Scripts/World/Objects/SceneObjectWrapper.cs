@@ -44,11 +44,11 @@ namespace MMO.Client.Unity.World.Objects
             get { return GetComponent<UniqueId>().rulesId; }
         }
 
-        public Mathv.Vec3 Pos
+        public Vec3 Pos
         {
             get { return new Vec3(transform.position.x, transform.position.y, transform.position.z); }
         }
-        public Mathv.Vec3 RotEuler
+        public Vec3 RotEuler
         {
             get { return new Vec3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z); }
         }

@@ -1,4 +1,3 @@
-using MMO.Client.Unity.World.Components;
 using UnityEngine;
 using MMO.Common.World.SceneObjectTypes;
 using MMO.Client.Unity.Items;

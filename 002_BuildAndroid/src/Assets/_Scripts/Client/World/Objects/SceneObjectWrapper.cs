@@ -1,4 +1,3 @@
-using MMO.Client.Unity.StaticData;
 using MMO.Client.Unity.Items;
 using MMO.Common.World;
 using MMO.Common.NetData;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MMO.Client.Unity.StaticData;
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;

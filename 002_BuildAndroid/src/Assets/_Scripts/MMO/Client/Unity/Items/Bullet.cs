@@ -14,7 +14,7 @@ namespace MMO.Client.Unity.Items
         {
             TargetItemId = -1;
 
-            m_record = StaticData.StaticDb.Instance.bullet[replication.m_id];
+            m_record = StaticDb.Instance.bullet[replication.m_id];
             m_casterId = replication.m_casterId;
             WeaponDbId = replication.m_weaponId;
             SlotId = replication.m_slotId;

@@ -1,7 +1,6 @@
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
-using MMO.Client.Unity.StaticData;
 
 namespace MMO.Client.Unity.Items
 {

@@ -16,6 +16,11 @@ namespace MMO.Client.Unity.LocalGame
                 Add(new RC.Login(peer));
                 Add(new RC.Cl2Sv_BuyGolds(peer));
             }
+            else
+            {
+                Add(new SV.EnterToWorld(peer));
+                Add(new SV.TryPickUp(peer));
+            }
         }
 
         private void Add(BaseOperation operation)

@@ -3,6 +3,7 @@ using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
 using MMO.Server.World.Objects;
+using MMO.Client.Unity.World.Objects;
 using UnityEngine;
 
 namespace MMO.Client.Unity.LocalGame.SV
@@ -30,10 +31,14 @@ namespace MMO.Client.Unity.LocalGame.SV
 
             public override EOpRet OnStart()
             {
+                // the avatar comes in at one of the level's spawn points
+                PlayerSpawnPoint[] spawnPoints = GameObject.FindObjectsOfType<PlayerSpawnPoint>();
+                Vector3 spawn = spawnPoints.Length > 0 ? spawnPoints[Random.Range(0, spawnPoints.Length)].transform.position : Vector3.zero;
+
                 Response.m_itemId = 0;
-                Response.m_fPositionX = 0f;
-                Response.m_fPositionY = 0f;
-                Response.m_fPositionZ = 0f;
+                Response.m_fPositionX = spawn.x;
+                Response.m_fPositionY = spawn.y;
+                Response.m_fPositionZ = spawn.z;
 
                 Response.m_strWorldName = "local";
 
@@ -55,9 +60,9 @@ namespace MMO.Client.Unity.LocalGame.SV
                     itemSubscribed.m_itemId = 0;
                     itemSubscribed.m_itemType = (int)EItemType.Avatar;
 
-                    itemSubscribed.m_positionX = 0;
-                    itemSubscribed.m_positionY = 0;
-                    itemSubscribed.m_positionZ = 0;
+                    itemSubscribed.m_positionX = spawn.x;
+                    itemSubscribed.m_positionY = spawn.y;
+                    itemSubscribed.m_positionZ = spawn.z;
                     itemSubscribed.m_rotation = 0;
 
                     itemSubscribed.m_propertiesRevision = -1;
@@ -65,7 +70,7 @@ namespace MMO.Client.Unity.LocalGame.SV
                     itemSubscribed.m_avatarsItemId = 1;
 
                     itemSubscribed.m_replication = new ItemReplicationSnapshot();
-                    itemSubscribed.m_replication.m_state = (int)Operations.EAvatarState.Idle;
+                    itemSubscribed.m_replication.m_state = (int)EAvatarState.Idle;
                 }
                 Peer.SendEvent2Client(itemSubscribed);
 

@@ -22,7 +22,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_fromY = vFrom.y;
       handler.Request.m_fromZ = vFrom.z;
 
-      game.RequestOperation ( EType.AiRequest, handler, callback );
+      game.RequestOperation ( EType.Cl2Sv_AiRequest, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -38,7 +38,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 		}
 	}

@@ -14,7 +14,7 @@ namespace MMO.Client.Unity.Operations
     {
       Handler handler = new Handler( game );
       handler.Request.m_weaponId = weaponId;
-      game.RequestOperation ( EType.ChangeActiveWeapon, handler, callback );
+      game.RequestOperation ( EType.Cl2Sv_ChangeActiveWeapon, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -30,7 +30,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
     }
   }

@@ -16,7 +16,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_weaponId = weaponId;
       handler.Request.m_slotId = slotId;
       handler.Request.m_state = (byte)state;
-      game.RequestOperation ( EType.ChangeWeaponState, handler, callback );
+      game.RequestOperation ( EType.Cl2Sv_ChangeWeaponState, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -32,7 +32,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
     }
   }

@@ -18,7 +18,7 @@ namespace MMO.Client.Unity.Operations
       handler.Request.m_fPosX = vPos.x;
       handler.Request.m_fPosY = vPos.y;
       handler.Request.m_fPosZ = vPos.z;
-      game.RequestOperation ( EType.CheatsDetected, handler, callback );
+      game.RequestOperation ( EType.Cl2Sv_CheatsDetected, handler, callback );
       return handler;
     }
     //--------------------------------------------------------------------
@@ -34,7 +34,7 @@ namespace MMO.Client.Unity.Operations
 
       override public EOpRet OnStart()
       {
-        return EOpRet.Ok;
+        return EOpRet.Success;
       }
 		}
 	}

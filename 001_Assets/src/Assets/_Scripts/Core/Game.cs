@@ -1,0 +1,166 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using MMO.Client.Unity;
+using MMO.Client.Unity.World;
+using MMO.Client.Unity.World.Objects;
+using MMO.Client.Unity.World.Rules;
+using MMO.Common;
+using MMO.Common.NetData;
+using UnityEngine;
+using Utils;
+
+namespace Core {
+    // The battle client for the whole run (kept across level loads): starts NetGame on a game server,
+    // pumps it each frame and turns its listener calls into the events the battle's screens subscribe
+    public class Game : MonoBehaviour, IGameListener, IPoolObjectsFactory {
+        private static Game s_instance;
+
+        private List<Action<Item>> m_waitPlayerConnected = new List<Action<Item>>();
+
+        public static Game Instance {
+            get {
+                if (s_instance == null) {
+                    GameObject go = new GameObject("Game");
+                    DontDestroyOnLoad(go);
+                    s_instance = go.AddComponent<Game>();
+                }
+                return s_instance;
+            }
+        }
+
+        public NetGame NetGame { get; private set; }
+
+        public Action<bool> OnConnectingResult;
+        public Action<Item> OnConnectPlayer;
+        public Action<int, List<PlayerInfo>> OnGameEndResult;
+        public Action OnLocalPlayerDeath;
+        public Action<string, string, int> GameRules_OnKill;
+        public Action<string, object> onGameRulesPropertyChanged;
+
+        // Starts the battle client on the settings' game server (the local server in a local game)
+        public void Init(GameSettings settings) {
+            EndGame();
+            m_waitPlayerConnected.Clear();
+            NetGame = new NetGame(this, this, settings);
+            NetGame.Connect();
+        }
+
+        // The review mode, as RcClient decides it
+        public bool IsAppleReviw() {
+            return RemoteSettings.GetBool("AppleReviewMode_v" + Application.version, false);
+        }
+
+        public void EndGame() {
+            NetGame game = NetGame;
+            NetGame = null;
+            if (game != null)
+                game.SetDisconnected(StatusCode.Disconnect);
+        }
+
+        // Calls back with the local player's item once it is in the world
+        public void WaitPlayerConnected(Action<Item> onConnected) {
+            if (NetGame != null && NetGame.Avatar != null)
+                onConnected(NetGame.Avatar);
+            else
+                m_waitPlayerConnected.Add(onConnected);
+        }
+
+        void Update() {
+            if (NetGame != null)
+                NetGame.Update();
+        }
+
+        // ---- IGameListener ----
+
+        public bool IsDebugLogEnabled { get { return true; } }
+
+        public void LogDebug(NetGame game, string message) {
+            Debug.Log(message);
+        }
+
+        public void LogError(NetGame game, string message) {
+            Debug.LogError(message);
+        }
+
+        public void OnConnect(NetGame game) {
+            if (OnConnectingResult != null)
+                OnConnectingResult(true);
+        }
+
+        public void OnSpawnLocalPlayer(NetGame game, Item item, string strPrefabName, Vector3 pos) {
+            Debug.Log("Local player " + item.Id + " spawned at " + pos);
+            item.StateChanged += OnLocalPlayerStateChanged;
+            OnPlayerConnected(item);
+            List<Action<Item>> waiting = new List<Action<Item>>(m_waitPlayerConnected);
+            m_waitPlayerConnected.Clear();
+            foreach (Action<Item> onConnected in waiting)
+                onConnected(item);
+        }
+
+        public void OnDisconnect(NetGame game, StatusCode returnCode) {
+            Debug.Log("Disconnect from game server. Code:" + returnCode.ToString());
+            if (game != NetGame)
+                return;
+            NetGame = null;
+            if (OnConnectingResult != null)
+                OnConnectingResult(false);
+        }
+
+        public void OnItemAdded(NetGame game, Item item) {
+            Debug.Log(item.Type + " " + item.Id + " added at " + item.Position);
+            if (item.Type == EItemType.Avatar)
+                OnPlayerConnected(item);
+        }
+
+        public void OnItemRemoved(NetGame game, Item item) {
+            Debug.Log(item.Type + " " + item.Id + " removed");
+        }
+
+        public void OnSceneObjectAdded(SceneObjectWrapper so) {
+            if (NetGame != null)
+                NetGame.Scene.Add(so);
+        }
+
+        public void ShowKillInfo(NetGame game, string killer, string target, int weaponId) {
+            if (GameRules_OnKill != null)
+                GameRules_OnKill(killer, target, weaponId);
+        }
+
+        public void OnGameEnd(int iWinnerTeam, List<PlayerInfo> arPlayersInfo) {
+            Debug.Log("Game end, winner team " + iWinnerTeam);
+            if (OnGameEndResult != null)
+                OnGameEndResult(iWinnerTeam, arPlayersInfo);
+        }
+
+        public void OnGameRulerEvent(NetGame game, int iEvent, Hashtable param) {
+        }
+
+        public void OnGameRulesPropertyChanged(NetGame game, string name, object value) {
+            if (onGameRulesPropertyChanged != null)
+                onGameRulesPropertyChanged(name, value);
+        }
+
+        public void OnPlayerDamageInfo(Item caster, Sv2Cl_DamageInfo data) {
+        }
+
+        // ---- IPoolObjectsFactory ----
+
+        public ObjectInPool SpawnEffect(Transform prefab, Vector3 vPos, Quaternion qRol, float fNotUseTime) {
+            Transform effect = Instantiate(prefab, vPos, qRol);
+            Destroy(effect.gameObject, fNotUseTime);
+            return effect.gameObject.AddComponent<ObjectInPool>();
+        }
+
+        private void OnPlayerConnected(Item item) {
+            if (OnConnectPlayer != null)
+                OnConnectPlayer(item);
+        }
+
+        private void OnLocalPlayerStateChanged(Item item) {
+            if (item.State == EItemStates.Dead && OnLocalPlayerDeath != null)
+                OnLocalPlayerDeath();
+        }
+    }
+}
