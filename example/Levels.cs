@@ -90,7 +90,10 @@ namespace Example
                 roots.Add(go);
             }
             foreach (GameObject go in roots)
+            {
+                Fill(row, go, go, scene);
                 Fill(row, go.transform, go, scene);
+            }
             foreach (Component c in scene.ToArray())
                 Fill(row, c, c.gameObject, scene);
             for (int i = 0; i < roots.Count; i++)
@@ -175,16 +178,18 @@ namespace Example
 
         private static void Fill(Row row, object target, GameObject owner, List<Component> scope)
         {
+            // the values the table sets, on any field (a GameObject's layer too)
+            foreach (Spec spec in row.Fields)
+            {
+                if (spec.Value != null && spec.Owner.IsInstanceOfType(target) && (spec.OwnerName == null || spec.OwnerName == owner.name))
+                    spec.Field.SetValue(target, Parse(spec.Value, spec.Field.FieldType));
+            }
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 Spec spec = row.Field(target.GetType(), owner, f);
                 Type type = f.FieldType;
                 object value = f.GetValue(target);
-                if (spec.Value != null)
-                {
-                    f.SetValue(target, Parse(spec.Value, type));
-                }
-                else if (spec.Null || type.IsValueType)
+                if (spec.Value != null || spec.Null || type.IsValueType)
                 {
                 }
                 else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
@@ -263,6 +268,8 @@ namespace Example
             List<Component> added = new List<Component>();
             foreach (Type t in types)
                 added.Add(go.AddComponent(t));
+            Fill(row, go, go, scope);
+            Fill(row, go.transform, go, scope);
             List<Component> own = spec.Prefab ? added : scope;
             s_building.AddRange(types);
             foreach (Component c in added)
@@ -323,7 +330,7 @@ namespace Example
         }
 
         // The one active and enabled component of that type (else its static Instance, made on first use);
-        // "Type[name]" picks the one whose object has that name or shows that text
+        // "Type[name]" picks the one whose object has that name (an instance of that prefab) or shows that text
         public static Component Active(string name)
         {
             Type type = FindType(TypeName(name));
@@ -332,7 +339,7 @@ namespace Example
             foreach (Component c in Object.FindObjectsOfType<Component>())
             {
                 Behaviour b = c as Behaviour;
-                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled) && (label == null || c.name == label || Texts(c).Exists(t => t.Value == label)))
+                if (type.IsInstanceOfType(c) && ((object)b == null || b.enabled) && (label == null || c.name == label || c.name == label + "(Clone)" || Texts(c).Exists(t => t.Value == label)))
                     found.Add(c);
             }
             PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
@@ -350,7 +357,8 @@ namespace Example
 
         private static string Selector(string name)
         {
-            return name.IndexOf('[') < 0 ? null : name.Substring(name.IndexOf('[') + 1).TrimEnd(']');
+            int open = name.IndexOf('[');
+            return open < 0 ? null : name.Substring(open + 1, name.LastIndexOf(']') - open - 1);
         }
 
         // The texts that show under a component's object (Text and InputField), each with its object's name:
@@ -380,7 +388,7 @@ namespace Example
             return true;
         }
 
-        // A number, a text, an enum value, an x,y,z vector, a comma-separated list or an object's JSON
+        // A number, a text, an enum value, an x,y(,z,w) vector, a comma-separated list or an object's JSON
         public static object Parse(string text, Type type)
         {
             if (type == typeof(string))
@@ -404,14 +412,17 @@ namespace Example
                 return Newtonsoft.Json.JsonConvert.DeserializeObject(text, type);
             if (type.IsEnum)
                 return Enum.Parse(type, text);
-            if (type == typeof(Vector3) || type == typeof(Vector2))
+            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Vector4))
             {
                 string[] v = text.Split(',');
-                float x = float.Parse(v[0], CultureInfo.InvariantCulture);
-                float y = float.Parse(v[1], CultureInfo.InvariantCulture);
+                float[] f = new float[4];
+                for (int i = 0; i < v.Length && i < 4; i++)
+                    f[i] = float.Parse(v[i], CultureInfo.InvariantCulture);
                 if (type == typeof(Vector2))
-                    return new Vector2(x, y);
-                return new Vector3(x, y, v.Length > 2 ? float.Parse(v[2], CultureInfo.InvariantCulture) : 0f);
+                    return new Vector2(f[0], f[1]);
+                if (type == typeof(Vector4))
+                    return new Vector4(f[0], f[1], f[2], f[3]);
+                return new Vector3(f[0], f[1], f[2]);
             }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }

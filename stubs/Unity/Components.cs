@@ -274,7 +274,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         // Unity's default vertical field of view, in degrees.
-        private const float c_fieldOfView = 60f;
+        [field: SerializeField] public float fieldOfView { get; set; } = 60f;
 
         // The first enabled camera (there are no tags here).
         public static Camera main
@@ -296,7 +296,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = p.z * (float)Math.Tan(c_fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfHeight = p.z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             if (Math.Abs(halfHeight) < 1e-10f)
             {
                 return new Vector3(0.5f, 0.5f, p.z);
@@ -351,9 +351,19 @@ namespace UnityEngine
         [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
     }
 
+    public enum AnimatorCullingMode
+    {
+        AlwaysAnimate,
+        CullUpdateTransforms,
+        CullCompletely
+    }
+
     public class Animator : Behaviour
     {
+        // Host API (not Unity's): the state it last played
         public string currentState { get; private set; }
+
+        public AnimatorCullingMode cullingMode { get; set; }
 
         public void Play(string stateName)
         {

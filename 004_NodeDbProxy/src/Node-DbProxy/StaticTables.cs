@@ -49,6 +49,11 @@ namespace StaticData
         public Variant<int> bullets_per_attack;
         public Variant<float> cooldown;
         public Variant<float> reload_time;
+        public Variant<int> weapon_slot_type_id;
+        public Variant<int> weapon_type_id;
+        public Variant<float> shoot_delay;
+        public Variant<float> scatter;
+        public Variant<float> scatter_in_move;
     }
 
     [System.Serializable]
@@ -57,6 +62,7 @@ namespace StaticData
         public Variant<int> id;
         public Variant<int> power;
         public Variant<float> life_time;
+        public Variant<float> speed;
     }
 
     [System.Serializable]

@@ -20,7 +20,12 @@ namespace MMO.DbProxy.StaticData
         /// <summary>
         /// Пассивные снаряды, такие как миниганы самоходки
         /// </summary>
-        PASSIVE = 4
+        PASSIVE = 4,
+
+        /// <summary>
+        /// Аптечка: только разовое применение
+        /// </summary>
+        SANIPACK = 5
     }
 
     public enum EWeaponSlotType

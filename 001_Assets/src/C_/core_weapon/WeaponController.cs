@@ -7,6 +7,7 @@ using MMO.Common;
 using MMO.DbProxy.StaticData;
 using Reseption;
 using LevelObjects;
+using MMO.Client.Unity.Items;
 using System;
 using UnityEngine;
 
@@ -95,7 +96,7 @@ namespace Core.Weapon
 
         public bool IsInReload
         {
-            get { return BaseWeapon.State == EWeaponState.RELOAD; }
+            get { return BaseWeapon.State == EWeaponState.Reload; }
         }
 
         public void Init(BaseWeapon baseWeapon, WeaponSlot slot, ItemView owner)
@@ -134,7 +135,7 @@ namespace Core.Weapon
         {
             if (!IsEnable) return;
 
-            if (WeaponType == EWeaponType.EWT_SaniPack) return;
+            if (WeaponType == EWeaponType.SANIPACK) return;
 
             if (IsCanFire())
             {
@@ -155,7 +156,7 @@ namespace Core.Weapon
                         item.count.Value > 0 &&
                         BaseWeapon.CurrBulletsCount <= item.count.Value)
                     {
-                        Cl2Rc_ConsumeWeapon.SendRequest(rc, item.weapon_id.Value);
+                        MMO.Client.Unity.Operations.Cl2Rc_ConsumeWeapon.SendRequest(rc, item.weapon_id.Value);
                     }
                 }
                 float shootDelay = WeaponRecord.shoot_delay.Value;
@@ -181,10 +182,10 @@ namespace Core.Weapon
             if (m_inFire)
                 return;
 
-            if (BaseWeapon.State == EWeaponState.RELOAD) return;
+            if (BaseWeapon.State == EWeaponState.Reload) return;
 
 
-            if (WeaponType == EWeaponType.EWT_SaniPack) return;
+            if (WeaponType == EWeaponType.SANIPACK) return;
 
 
             m_inFire = true;
@@ -196,7 +197,7 @@ namespace Core.Weapon
 
             if (m_baseWeapon.Owner.IsMine)
             {
-                Cl2Sv_ChangeWeaponState.SendRequest(Game.Instance.NetGame, m_baseWeapon.Id, (byte)Slot.Type, EWeaponState.FIRE);
+                MMO.Client.Unity.Operations.Cl2Sv_ChangeWeaponState.SendRequest(Game.Instance.NetGame, m_baseWeapon.Id, (byte)Slot.Type, EWeaponState.Fire);
             }
         }
 
@@ -241,7 +242,7 @@ namespace Core.Weapon
 
             if (m_baseWeapon.Owner.IsMine)
             {
-                Cl2Sv_ChangeWeaponState.SendRequest(Game.Instance.NetGame, m_baseWeapon.Id, (byte)Slot.Type, EWeaponState.IDLE);
+                MMO.Client.Unity.Operations.Cl2Sv_ChangeWeaponState.SendRequest(Game.Instance.NetGame, m_baseWeapon.Id, (byte)Slot.Type, EWeaponState.Idle);
             }
         }
 
@@ -290,7 +291,7 @@ namespace Core.Weapon
                 m_targeting.OnUpdate();
 
             if (!m_inFire) return;
-            if (BaseWeapon.State == EWeaponState.RELOAD) return;
+            if (BaseWeapon.State == EWeaponState.Reload) return;
             
             float shootDelay = WeaponRecord.shoot_delay.Value;
             
@@ -554,7 +555,7 @@ namespace Core.Weapon
                     {
                         if (view.Item.Team == Owner.Item.Team) return -1;
 
-                        if (view.Item.State == EItemStates.IS_Normal)
+                        if (view.Item.State == EItemStates.Alive)
                         {
                             return view.Item.Id;
                         }
@@ -618,7 +619,7 @@ namespace Core.Weapon
 
         protected void BaseWeapon_OnChangeState(EWeaponState oldState)
         {
-            if (oldState == EWeaponState.IDLE && m_baseWeapon.State == EWeaponState.FIRE)
+            if (oldState == EWeaponState.Idle && m_baseWeapon.State == EWeaponState.Fire)
             {
                 if (!BaseWeapon.Owner.IsMine)
                 {
@@ -626,12 +627,12 @@ namespace Core.Weapon
                 }
             }
 
-            if (oldState == EWeaponState.FIRE && m_baseWeapon.State == EWeaponState.IDLE)
+            if (oldState == EWeaponState.Fire && m_baseWeapon.State == EWeaponState.Idle)
             {
                 EndFire(true);
             }
 
-            if (m_baseWeapon.State == EWeaponState.RELOAD)
+            if (m_baseWeapon.State == EWeaponState.Reload)
             {
                 EndFire(true);
             }

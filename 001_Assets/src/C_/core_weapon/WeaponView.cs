@@ -90,7 +90,7 @@ namespace Core.Weapon
 
 				float startTime = Time.time;
 
-				while (true)
+				while (loop || Time.time - startTime < m_animationTime * 2f)
 				{
 					saw.localRotation = Quaternion.Euler(0f, 0f, -Time.time * m_animationTime);
 

@@ -151,7 +151,7 @@ namespace MMO.Client.Unity.Weapon
             {
                 m_fStartReloadTime = Time.time;
             }
-            if (oldState == EWeaponState.Reload && state == EWeaponState.Normal)
+            if (oldState == EWeaponState.Reload && state == EWeaponState.Idle)
             {
                 if (m_storageBulletsCount >= MaxBulletsCount)
                 {

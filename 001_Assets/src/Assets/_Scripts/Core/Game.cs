@@ -92,6 +92,8 @@ namespace Core {
         public void OnSpawnLocalPlayer(NetGame game, Item item, string strPrefabName, Vector3 pos) {
             Debug.Log("Local player " + item.Id + " spawned at " + pos);
             item.StateChanged += OnLocalPlayerStateChanged;
+            if (LevelObjects.Factory.Instance != null)
+                Instantiate(LevelObjects.Factory.Instance.m_playerPref, pos, Quaternion.identity).Init((MMO.Client.Unity.Items.MyItem)item);
             OnPlayerConnected(item);
             List<Action<Item>> waiting = new List<Action<Item>>(m_waitPlayerConnected);
             m_waitPlayerConnected.Clear();
@@ -110,8 +112,11 @@ namespace Core {
 
         public void OnItemAdded(NetGame game, Item item) {
             Debug.Log(item.Type + " " + item.Id + " added at " + item.Position);
-            if (item.Type == EItemType.Avatar)
-                OnPlayerConnected(item);
+            if (item.Type != EItemType.Avatar)
+                return;
+            if (LevelObjects.Factory.Instance != null)
+                Instantiate(LevelObjects.Factory.Instance.m_foreignPlayerPref, item.Position, Quaternion.identity).Init(item);
+            OnPlayerConnected(item);
         }
 
         public void OnItemRemoved(NetGame game, Item item) {

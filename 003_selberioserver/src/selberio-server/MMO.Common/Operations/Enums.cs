@@ -11,9 +11,9 @@ namespace MMO.Common.Operations
     // Cl2Sv_ChangeWeaponState.Request.m_state, ItemWeaponChangeState.m_state
     public enum EWeaponState : byte
     {
-        Normal,
-        Reload,
         Idle,
+        Reload,
+        Fire,
     }
 
     // ItemReplicationSnapshot.m_state of an avatar

@@ -34,7 +34,7 @@ namespace LevelObjects
 		
 		public bool IsOwerrideVisual(EWeaponSlotType slot)
         {
-            if( slot == EWeaponSlotType.HAT && m_activeHat != null  && m_activeHat.m_isHat )
+            if( slot == EWeaponSlotType.ARMOR_HEAD && m_activeHat != null  && m_activeHat.m_isHat )
                 return true;
 
             return false;
@@ -64,7 +64,7 @@ namespace LevelObjects
             if( Factory.Instance.m_hats[id] == null)
                 return;
 
-            WeaponSlot hats = GetWeaponSlot(EWeaponSlotType.HAT);
+            WeaponSlot hats = GetWeaponSlot(EWeaponSlotType.ARMOR_HEAD);
 
             for (int i = 0; i < hats.transform.childCount; i++)
             {
@@ -116,7 +116,7 @@ namespace LevelObjects
 
             foreach (WeaponSlot slot in m_weaponSlots)
             {
-                if( slot.Type == EWeaponSlotType.LEFT_GUN || slot.Type == EWeaponSlotType.HAT)
+                if( slot.Type == EWeaponSlotType.AUTO2 || slot.Type == EWeaponSlotType.ARMOR_HEAD)
                  slot.gameObject.SetActive(hide ? false : true);
             }
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using LevelObjects;
+using MMO.Client.Unity.Items;
 using MMO.Common;
 using MMO.Common.NetData;
 
@@ -239,7 +240,7 @@ namespace Core {
                 return up;
             }
 
-            if ( Time.deltaTime - m_serverPosTime > 1f ) {
+            if ( Time.time - m_serverPosTime > 1f ) {
                 m_requestMove = 0.0f;
                 m_itemView.transform.position = m_serverPos;
                 return up;

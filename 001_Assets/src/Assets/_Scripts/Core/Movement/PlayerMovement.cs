@@ -12,6 +12,7 @@ namespace Core {
         public override void Update() {
             UpdateRequests();
             m_serverPos = m_itemView.transform.position;
+            m_serverPosTime = Time.time;
             SetServerRotateTarget( m_requestRotate );
             base.Update();
         }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LevelObjects.Game
+{
+    // A hat or a mask a robot wears
+    public class HatView : MonoBehaviour
+    {
+        public bool m_isHat;
+        public bool m_isMask;
+    }
+}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using LevelObjects;
+using MMO.Common.Operations;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Playing a battle: our robot (avatar 5, team 1) with a cannon, a sniper rifle and mines, driven and fired
+    // from the stick, and another robot (6, team 2) 20 ahead
+    public class PlayTests
+    {
+        const string c_equip = "{\"m_itemId\":5,\"m_equip\":{\"0\":{\"m_weaponId\":1,\"m_params\":{\"m_armoredBullets\":2,\"m_storageBullets\":6}},"
+            + "\"1\":{\"m_weaponId\":2,\"m_params\":{\"m_armoredBullets\":1,\"m_storageBullets\":3}},\"3\":{\"m_weaponId\":3,\"m_params\":{\"m_armoredBullets\":1}}}}";
+        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":1001,\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1},"
+            + "\"2\":{\"m_vehicleId\":-1,\"m_weaponId\":3,\"m_customItemId\":-1,\"m_count\":2}},\"m_friends\":{},\"m_friendsStates\":{}}";
+
+        static Player Battle(params string[] steps)
+        {
+            List<string> args = new List<string> { "answer", "Login", c_login, "answer", "Cl2Rc_GetGameServersList", "{\"m_servers\":{}}", "answer", "GameRequest", "{}",
+                "answer", "EnterToWorld", c_equip, "wait", "MechAngar", "call", "Application.LoadLevel", "Lobby", "wait", "Lobby", "frames", "2",
+                "event", "Rc2Cl_JoinGame", "{\"m_host\":\"localhost:5056\",\"m_levelName\":\"Map\"}", "wait", "Map", "frames", "2",
+                "event", "ItemProperties", "{\"m_itemId\":5,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"move_speed\":10,\"team\":1}}}",
+                "event", "ItemSubscribed", "{\"m_itemId\":6,\"m_itemType\":0,\"m_positionZ\":20,\"m_replication\":{}}",
+                "event", "ItemProperties", "{\"m_itemId\":6,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"move_speed\":10,\"team\":2}}}", "frames", "1" };
+            args.AddRange(steps);
+            HostTests.Run(0, args.ToArray());
+            return Object.FindObjectOfType<Player>();
+        }
+
+        static List<Dictionary<byte, object>> Sent(EType op)
+        {
+            return PhotonServer.Requests.FindAll(r => r.Key == (byte)op).ConvertAll(r => r.Value);
+        }
+
+        static T Last<T>(EType op) where T : OperationData
+        {
+            List<Dictionary<byte, object>> sent = Sent(op);
+            return (T)OperationData.From(typeof(T), sent[sent.Count - 1]);
+        }
+
+        [Fact]
+        public void RobotAppearsWithItsWeaponsAndTheFirstActive()
+        {
+            Player player = Battle();
+
+            Assert.Equal(Vector3.zero, player.transform.position);
+            Assert.Equal(new[] { 1, 2, 3 }, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
+            Assert.Equal(1, player.ActiveWeapon.Id);
+            Assert.Equal(1, Last<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
+            Assert.Equal(Core.Game.Instance.NetGame.Avatar, player.Item);
+        }
+
+        [Fact]
+        public void StickDrivesTheRobotAndItsRequestsAreSpacedAndADeadRobotStays()
+        {
+            Player player = Battle("call", "Joystick.SetValue", "move", "0,1,0,0", "frames", "50", "call", "Joystick.SetValue", "jump", "1,0,0,0", "frames", "1",
+                "call", "Joystick.SetValue", "jump", "0,0,0,0");
+
+            Assert.InRange(player.transform.position.z, 5f, 7f);
+            Assert.InRange(Sent(EType.Move).Count, 2, 3);
+            Assert.Single(Sent(EType.LookToPoint));
+            Assert.Single(Sent(EType.Cl2Sv_Jump));
+            Assert.Equal(0.6f, Last<Move.Request>(EType.Move).MovePower, 1);
+
+            HostTests.Continue("event", "ItemChangeState", "{\"m_itemId\":5,\"m_itemType\":0,\"m_iNewState\":1}", "frames", "2");
+            float z = player.transform.position.z;
+            HostTests.Continue("frames", "20");
+            Assert.Equal(z, player.transform.position.z);
+        }
+
+        [Fact]
+        public void ForeignRobotFollowsTheServerAndSnapsToAStalePosition()
+        {
+            Battle("event", "ItemMoved", "{\"m_itemId\":6,\"m_itemType\":0,\"m_position\":{\"x\":2,\"y\":0,\"z\":20},\"m_requestVel\":127}", "frames", "10");
+            ForeignPlayer robot = Object.FindObjectOfType<ForeignPlayer>();
+            Assert.InRange(robot.transform.position.z, 20.5f, 22f);
+
+            HostTests.Continue("frames", "60");
+            Assert.Equal(new Vector3(2, 0, 20), robot.transform.position);
+        }
+
+        [Fact]
+        public void AttackFiresAtTheWeaponsRateReloadsWhenEmptyAndStopsWhenReleased()
+        {
+            Player player = Battle("answer", "TryAttack", "{\"m_bSuccess\":true,\"m_bulletsCount\":1,\"m_storateBulletsCount\":6}",
+                "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "30", "call", "Joystick.SetValue", "attack", "0,0,0,0", "frames", "1");
+            MMO.Client.Unity.Weapon.BaseWeapon cannon = player.ActiveWeapon.BaseWeapon;
+            Assert.Single(Sent(EType.TryAttack));
+            Assert.Equal(1, cannon.CurrBulletsCount);
+
+            HostTests.Continue("answer", "TryAttack", "{\"m_bSuccess\":true,\"m_bulletsCount\":0,\"m_storateBulletsCount\":6}",
+                "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "60", "call", "Joystick.SetValue", "attack", "0,0,0,0");
+            Assert.Equal(2, Sent(EType.TryAttack).Count);
+            Assert.Equal(EWeaponState.Reload, cannon.State);
+            Assert.Equal(new[] { EWeaponState.Fire, EWeaponState.Idle, EWeaponState.Fire, EWeaponState.Reload, EWeaponState.Idle },
+                Sent(EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => (EWeaponState)((Cl2Sv_ChangeWeaponState.Request)OperationData.From(typeof(Cl2Sv_ChangeWeaponState.Request), r)).m_state));
+
+            HostTests.Continue("frames", "160");
+            Assert.Equal(EWeaponState.Idle, cannon.State);
+            Assert.Equal(6, cannon.CurrBulletsCount);
+
+            HostTests.Continue("call", "Player.SetActiveWeapon", "@WeaponController[m_weapons[3]]", "call", "WeaponController[m_weapons[3]].OneShoot", "frames", "1");
+            Assert.Equal(3, Last<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
+            Assert.Equal(3, Last<Cl2Rc_ConsumeWeapon.Request>(EType.Cl2Rc_ConsumeWeapon).m_weaponId);
+            TryAttack.Request mine = Last<TryAttack.Request>(EType.TryAttack);
+            Assert.Equal(Vector3.zero, new Vector3(mine.m_fSpawnPosX, mine.m_fSpawnPosY, mine.m_fSpawnPosZ));
+        }
+
+        [Fact]
+        public void SniperLocksOnARobotInViewAndLosesItOutOfViewAndZooms()
+        {
+            Player player = Battle("call", "Player.SetActiveWeapon", "@WeaponController[m_weapons[2]]", "frames", "30");
+            Core.Weapon.TargeringModule lockOn = player.ActiveWeapon.TargeringModule;
+            Assert.InRange(lockOn.GetProgress(), 0.2f, 0.4f);
+
+            HostTests.Continue("event", "ItemMoved", "{\"m_itemId\":6,\"m_itemType\":0,\"m_position\":{\"x\":30,\"y\":0,\"z\":20}}", "frames", "10",
+                "call", "Camera3d.SetSniperMode", "True");
+            Assert.Equal(0f, lockOn.GetProgress());
+            Assert.Equal(20f, player.Camera3d.Camera.fieldOfView);
+        }
+    }
+}
