@@ -379,4 +379,8 @@ namespace UnityEngine
         {
         }
     }
+
+    public class Light : Behaviour
+    {
+    }
 }

@@ -334,4 +334,10 @@ namespace UnityEngine
             return max <= min ? min : s_random.Next(min, max);
         }
     }
+
+    // Kept only: nothing is projected with it.
+    public struct Matrix4x4
+    {
+        public static Matrix4x4 identity { get { return new Matrix4x4(); } }
+    }
 }

@@ -34,6 +34,7 @@ public class StaticDb
     public Dictionary<long, interactor>     interactor;
     public Dictionary<long, custom_item>    custom_item = new Dictionary<long, custom_item>();
     public Dictionary<long, box>            box = new Dictionary<long, box>();
+    public Dictionary<long, levelup>        levelup = new Dictionary<long, levelup>();
 
     public StaticDb()
     {

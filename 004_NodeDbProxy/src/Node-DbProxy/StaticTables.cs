@@ -41,6 +41,13 @@ namespace StaticData
     }
 
     [System.Serializable]
+    public class levelup
+    {
+        public Variant<int> id;
+        public Variant<int> xp;
+    }
+
+    [System.Serializable]
     public class weapon
     {
         public Variant<int> id;
@@ -54,6 +61,7 @@ namespace StaticData
         public Variant<float> shoot_delay;
         public Variant<float> scatter;
         public Variant<float> scatter_in_move;
+        public Variant<float> reticle_zoom;
     }
 
     [System.Serializable]

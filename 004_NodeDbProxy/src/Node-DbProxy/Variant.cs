@@ -17,6 +17,11 @@ namespace Sql2Cs
         {
         }
 
+        public static implicit operator T(Variant<T> variant)
+        {
+            return variant.Value;
+        }
+
         public Variant(T value, bool isNull)
         {
             Value = value;

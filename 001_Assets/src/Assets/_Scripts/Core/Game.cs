@@ -32,6 +32,13 @@ namespace Core {
 
         public NetGame NetGame { get; private set; }
 
+        // the game rules of the battle level, set by them
+        public global::Rules.GameRules Rules { get; set; }
+
+        public Vector3 LocalPlayerPos {
+            get { return Rules != null && Rules.LocalPlayer != null ? Rules.LocalPlayer.transform.position : Vector3.zero; }
+        }
+
         public Action<bool> OnConnectingResult;
         public Action<Item> OnConnectPlayer;
         public Action<int, List<PlayerInfo>> OnGameEndResult;
@@ -45,6 +52,21 @@ namespace Core {
             m_waitPlayerConnected.Clear();
             NetGame = new NetGame(this, this, settings);
             NetGame.Connect();
+        }
+
+        // A text that may be a key of the game's texts (a server's name for a bot)
+        public string LocalizeString(string text) {
+            return string.IsNullOrEmpty(text) ? string.Empty : LocalizedText.GetText(text);
+        }
+
+        // The level a player's xp has reached (the levelup table's last level at or under it), as shown
+        public static string Xp2LevelName(int xp) {
+            long level = 1;
+            foreach (KeyValuePair<long, StaticData.levelup> pair in StaticDb.Instance.levelup) {
+                if (pair.Value.xp.Value <= xp && pair.Key > level)
+                    level = pair.Key;
+            }
+            return level.ToString();
         }
 
         // The review mode, as RcClient decides it
@@ -92,8 +114,12 @@ namespace Core {
         public void OnSpawnLocalPlayer(NetGame game, Item item, string strPrefabName, Vector3 pos) {
             Debug.Log("Local player " + item.Id + " spawned at " + pos);
             item.StateChanged += OnLocalPlayerStateChanged;
-            if (LevelObjects.Factory.Instance != null)
-                Instantiate(LevelObjects.Factory.Instance.m_playerPref, pos, Quaternion.identity).Init((MMO.Client.Unity.Items.MyItem)item);
+            if (LevelObjects.Factory.Instance != null) {
+                LevelObjects.Player player = Instantiate(LevelObjects.Factory.Instance.m_playerPref, pos, Quaternion.identity);
+                player.Init((MMO.Client.Unity.Items.MyItem)item);
+                if (Rules != null)
+                    Rules.OnCreatePlayer(player);
+            }
             OnPlayerConnected(item);
             List<Action<Item>> waiting = new List<Action<Item>>(m_waitPlayerConnected);
             m_waitPlayerConnected.Clear();
@@ -105,13 +131,18 @@ namespace Core {
             Debug.Log("Disconnect from game server. Code:" + returnCode.ToString());
             if (game != NetGame)
                 return;
-            NetGame = null;
             if (OnConnectingResult != null)
                 OnConnectingResult(false);
+            NetGame = null;
         }
 
         public void OnItemAdded(NetGame game, Item item) {
             Debug.Log(item.Type + " " + item.Id + " added at " + item.Position);
+            if (item.Type == EItemType.Static && LevelObjects.Factory.Instance != null) {
+                LevelObjects.Weapon weapon = Instantiate(LevelObjects.Factory.Instance.m_weaponPref, item.Position, Quaternion.identity);
+                weapon.AttachItem(item);
+                item.OnDestroy += removed => Destroy(weapon.gameObject);
+            }
             if (item.Type != EItemType.Avatar)
                 return;
             if (LevelObjects.Factory.Instance != null)
@@ -140,6 +171,8 @@ namespace Core {
         }
 
         public void OnGameRulerEvent(NetGame game, int iEvent, Hashtable param) {
+            if (Rules != null)
+                Rules.OnGameRulerEvent(iEvent, param);
         }
 
         public void OnGameRulesPropertyChanged(NetGame game, string name, object value) {
@@ -148,6 +181,8 @@ namespace Core {
         }
 
         public void OnPlayerDamageInfo(Item caster, Sv2Cl_DamageInfo data) {
+            if (Rules != null)
+                Rules.OnPlayerDamageInfo(caster, data);
         }
 
         // ---- IPoolObjectsFactory ----

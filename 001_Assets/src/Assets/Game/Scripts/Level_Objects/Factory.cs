@@ -4,15 +4,35 @@ using Core.Weapon;
 
 namespace LevelObjects
 {
-    // The level's prefabs and art: the robots, and the weapons and hats by their static-data ids
+    // The level's prefabs and art: the robots, a dropped weapon, the weapons and hats by their
+    // static-data ids, and the emojis by name
     public class Factory : MonoBehaviour
     {
+        [System.Serializable]
+        public struct Emoji
+        {
+            public string m_name;
+            public Sprite m_sprite;
+        }
+
         public Player m_playerPref;
         public ForeignPlayer m_foreignPlayerPref;
+        public Weapon m_weaponPref;
         public WeaponController[] m_weapons;
         public HatView[] m_hats;
+        public Emoji[] m_emojis;
 
         public static Factory Instance { get; private set; }
+
+        public Emoji? FindEmoji(string name)
+        {
+            foreach (Emoji emoji in m_emojis)
+            {
+                if (emoji.m_name == name)
+                    return emoji;
+            }
+            return null;
+        }
 
         private void Awake()
         {

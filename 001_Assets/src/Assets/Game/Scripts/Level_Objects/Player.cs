@@ -21,12 +21,16 @@ namespace LevelObjects
 
         private PlayerMovement m_movement;
         private List<WeaponController> m_weapons = new List<WeaponController>();
+        private List<Weapon> m_pickUps = new List<Weapon>();
 
         public Action onChangeActiveWeapon;
 
         public WeaponController ActiveWeapon { get; private set; }
 
         public IEnumerable<WeaponController> WeaponControllers { get { return m_weapons; } }
+
+        // the dropped weapons whose area the robot is in
+        public IEnumerable<Weapon> ActivePickUpBonuses { get { return m_pickUps; } }
 
         public Camera3d Camera3d { get; private set; }
 
@@ -54,20 +58,47 @@ namespace LevelObjects
             if (Camera3d != null)
                 Camera3d.Target = transform;
 
-            if (item.Inventory != null)
+            UpdateWeapons();
+            item.onChangeWeapon += UpdateWeapons;
+        }
+
+        public void OnEnterToPickUpArea(Weapon weapon)
+        {
+            if (!m_pickUps.Contains(weapon))
+                m_pickUps.Add(weapon);
+        }
+
+        public void OnExitFromPickUpArea(Weapon weapon)
+        {
+            m_pickUps.Remove(weapon);
+        }
+
+        // a controller for each weapon of the inventory, on the mount of its slot
+        private void UpdateWeapons()
+        {
+            MyItem item = (MyItem)Item;
+            List<BaseWeapon> weapons = new List<BaseWeapon>();
+            foreach (KeyValuePair<int, MMO.Common.InventorySlot> pair in item.Inventory.Slots)
             {
-                foreach (KeyValuePair<int, MMO.Common.InventorySlot> pair in item.Inventory.Slots)
-                {
-                    BaseWeapon weapon = ((InventorySlot)pair.Value).Weapon;
-                    WeaponSlot mount = View.GetWeaponSlot(pair.Key);
-                    if (weapon == null || mount == null || weapon.Id >= Factory.Instance.m_weapons.Length || Factory.Instance.m_weapons[weapon.Id] == null)
-                        continue;
-                    WeaponController controller = Instantiate(Factory.Instance.m_weapons[weapon.Id], mount.transform);
-                    controller.Init(weapon, mount, this);
-                    m_weapons.Add(controller);
-                }
+                BaseWeapon weapon = ((InventorySlot)pair.Value).Weapon;
+                WeaponSlot mount = View.GetWeaponSlot(pair.Key);
+                if (weapon == null || mount == null || weapon.Id >= Factory.Instance.m_weapons.Length || Factory.Instance.m_weapons[weapon.Id] == null)
+                    continue;
+                weapons.Add(weapon);
+                if (m_weapons.Exists(w => w.BaseWeapon == weapon))
+                    continue;
+                WeaponController controller = Instantiate(Factory.Instance.m_weapons[weapon.Id], mount.transform);
+                controller.Init(weapon, mount, this);
+                m_weapons.Add(controller);
             }
-            if (m_weapons.Count > 0)
+            foreach (WeaponController controller in m_weapons.FindAll(w => !weapons.Contains(w.BaseWeapon)))
+            {
+                m_weapons.Remove(controller);
+                if (ActiveWeapon == controller)
+                    ActiveWeapon = null;
+                Destroy(controller.gameObject);
+            }
+            if (ActiveWeapon == null && m_weapons.Count > 0)
                 SetActiveWeapon(m_weapons[0]);
         }
 
@@ -122,6 +153,12 @@ namespace LevelObjects
         {
             if (m_movement != null)
                 m_movement.LateUpdate();
+        }
+
+        private void OnDestroy()
+        {
+            if (Item != null)
+                ((MyItem)Item).onChangeWeapon -= UpdateWeapons;
         }
 
         private void OnControllerColliderHit(ControllerColliderHit hit)

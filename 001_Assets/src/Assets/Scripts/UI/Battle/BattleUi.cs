@@ -12,7 +12,6 @@ using Rules;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UI.Login;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
@@ -298,7 +297,7 @@ namespace UI.Battle
         }
         public void OnPressReload()
         {
-            Cl2Sv_ChangeWeaponState.SendRequest(MMO.Client.Unity.NetGame.Instance, Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.Id, (byte)Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.Slot.Type, EWeaponState.EWS_Reload);
+            MMO.Client.Unity.Operations.Cl2Sv_ChangeWeaponState.SendRequest(MMO.Client.Unity.NetGame.Instance, Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.Id, (byte)Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.Slot.Type, EWeaponState.Reload);
         }
 
         public void OnChangeViewBtn()

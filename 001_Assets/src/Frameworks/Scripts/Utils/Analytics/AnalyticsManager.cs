@@ -26,5 +26,33 @@ namespace Utils.Analytics
                 { "result", result },
             });
         }
+
+        public void SetCurrentScreen(string screen, string screenClass)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("Screen", new Dictionary<string, object>
+            {
+                { "screen", screen },
+                { "class", screenClass },
+            });
+        }
+
+        public void OnDisconnectFromBattle(string server)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("DisconnectFromBattle", new Dictionary<string, object>
+            {
+                { "server", server },
+            });
+        }
+
+        public void OnBattleEnd(MMO.Client.Unity.World.Rules.PlayerInfo result, int maxPing, int accumPing)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("BattleEnd", new Dictionary<string, object>
+            {
+                { "kills", result != null ? result.Kills : 0 },
+                { "deads", result != null ? result.Deads : 0 },
+                { "maxPing", maxPing },
+                { "accumPing", accumPing },
+            });
+        }
     }
 }

@@ -25,9 +25,9 @@ namespace UI
                     continue;
                 else if (w.Slot.Type == m_weaponSlotType)
                 {
-                    if (w.Slot.Type == MMO.DbProxy.StaticData.EWeaponSlotType.healbox)
+                    if (w.Slot.Type == MMO.DbProxy.StaticData.EWeaponSlotType.ITEM)
                         w.OneShoot();
-                    else if (w.Slot.Type == MMO.DbProxy.StaticData.EWeaponSlotType.attack)
+                    else if (w.Slot.Type == MMO.DbProxy.StaticData.EWeaponSlotType.GRENADE)
                         w.OneShoot();
                     else
                         Core.Game.Instance.Rules.LocalPlayer.SetActiveWeapon(w);
@@ -117,7 +117,7 @@ namespace UI
 
                     m_icon.sprite = controller.m_icon;
                     m_icon.color = Color.white;
-                    m_canvasGroup.interactable = !(controller.WeaponType == MMO.DbProxy.StaticData.EWeaponType.hit);
+                    m_canvasGroup.interactable = !(controller.WeaponType == MMO.DbProxy.StaticData.EWeaponType.PASSIVE);
                     m_canvasGroup.alpha = 1.0f;
                     if (m_dropWeapon != null)
                         m_dropWeapon.gameObject.SetActive(true);
@@ -137,7 +137,7 @@ namespace UI
                 {
                     m_cooldown.fillAmount = 0;
                 }
-                if (controller.BaseWeapon.State == MMO.Common.Operations.EWeaponState.reload)
+                if (controller.BaseWeapon.State == MMO.Common.Operations.EWeaponState.Reload)
                 {
                     m_cooldown.fillAmount = 1.0f - controller.BaseWeapon.ReloadProgress;
                 }

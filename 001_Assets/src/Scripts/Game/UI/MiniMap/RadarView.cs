@@ -46,7 +46,7 @@ namespace UI.MiniMap
                 foreach (var kv in m_cash)
                 {
                     Item item = null;
-                    if (!NetGame.Instance.TryGetItem(MMO.Common.EItemType.Vehicle, kv.Key, out item))
+                    if (!NetGame.Instance.TryGetItem(MMO.Common.EItemType.Avatar, kv.Key, out item))
                     {
                         Destroy(kv.Value.gameObject);
                         m_cash.Remove(kv.Key);
@@ -65,10 +65,10 @@ namespace UI.MiniMap
                 if (Core.Game.Instance.NetGame.Items == null)
                     continue;
 
-                if (!Core.Game.Instance.NetGame.Items.ContainsKey(MMO.Common.EItemType.Vehicle))
+                if (!Core.Game.Instance.NetGame.Items.ContainsKey(MMO.Common.EItemType.Avatar))
                     continue;
                 
-                foreach (var it in Core.Game.Instance.NetGame.Items[EItemType.Vehicle])
+                foreach (var it in Core.Game.Instance.NetGame.Items[EItemType.Avatar])
                 {
                     bool bFind = false;
                     if (it.Value.IsServerAiUser)
@@ -82,7 +82,7 @@ namespace UI.MiniMap
                         continue;
                     }
 
-                    if (it.Value.State == EItemStates.Spawned)
+                    if (it.Value.State == EItemStates.Alive)
                     {
                         var pos = it.Value.Position - Core.Game.Instance.LocalPlayerPos;
                         var magn = pos.sqrMagnitude;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 
-namespace Game.Shadows {
+namespace Shadows {
 	public class CameraShadows : MonoBehaviour {
 		public ShadowCollector defaultShadowCollector;
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Rendering;
 
-namespace Game.Shadows {
+namespace Shadows {
 	[AddComponentMenu("Game/Shadows/Shadow Collector")]
 	public class ShadowCollector : MonoBehaviour {
 

@@ -37,6 +37,17 @@ namespace MMO.Client.Unity.Items
             }
         }
 
+        public int Xp
+        {
+            get
+            {
+                if (Property[ItemPropertiesName.Xp] is int)
+                    return (int)Property[ItemPropertiesName.Xp];
+
+                return 0;
+            }
+        }
+
         public Action onChangeWeapon;
 
         public Action<int> onChangeActiveWeapon;
@@ -48,9 +59,9 @@ namespace MMO.Client.Unity.Items
             PropertyChanged += OnPropChanged;
             SetProperty += OnSetProperty;
 
+            Inventory = new Inventory(this);
             if (equip != null)
             {
-                Inventory = new Inventory(this);
                 foreach (var eq in equip)
                 {
                     Inventory.TryAddSlot(eq.Key);
@@ -69,6 +80,7 @@ namespace MMO.Client.Unity.Items
 
         public override void ChangeWeaponInSlot(ItemChangeWeaponInSlot data)
         {
+            Inventory.TryAddSlot(data.m_slot);
             var slot = Inventory.GetSlot(data.m_slot);
             if (slot != null)
                 slot.SetValue(data.m_value);
@@ -86,6 +98,10 @@ namespace MMO.Client.Unity.Items
 
         private void OnPropChanged(Item item, string name, object val)
         {
+            // the local server puts a weapon in a slot with a "$weapon_<slot>" property
+            if (name.StartsWith("$weapon_") && val is int)
+                ChangeWeaponInSlot(new ItemChangeWeaponInSlot { m_itemId = Id, m_slot = int.Parse(name.Substring(8)), m_value = new ItemEquipmentSlotInfo { m_weaponId = (int)val, m_params = { m_armoredBullets = -1 } } });
+
             if (name.Contains("$wpn_atv"))
             {
                 var value = val as Int32?;
