@@ -159,6 +159,8 @@ namespace Example
                 spec.Null = true;
             else if (int.TryParse(word, out count))
                 spec.Count = count;
+            else if (word.StartsWith("$"))
+                spec.Types.Add(FindType(RemoteSettings.GetString(word.Substring(1, word.IndexOf('=') - 1), word.Substring(word.IndexOf('=') + 1))));
             else
                 spec.Types.Add(FindType(word));
         }

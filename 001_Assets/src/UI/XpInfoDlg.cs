@@ -33,14 +33,14 @@ namespace UI.Battle
 
             m_text.gameObject.SetActive(true);
             string buf = string.Empty;
-            if (xp > 1)
+            if (xp >= 1)
             {
                 buf = "+" + ((int)xp).ToString() + " xp";
-                if (gold > 1)
+                if (gold >= 1)
                     buf += ", ";
 
             }
-            if (gold > 1)
+            if (gold >= 1)
                 buf += "+" + ((int)gold).ToString() + " gold";
 
             m_effect.ChangeText(buf);
