@@ -8,7 +8,7 @@ namespace StaticData.Bonuses
         public weapon m_recordWeapon;
     }
 
-    // The bonuses of the levels: one for each weapon of the static database
+    // The bonuses of the levels: one for each weapon of the static database (0 is no weapon)
     public static class BonusDb
     {
         public static List<Bonus> m_bonuses = Load();
@@ -17,7 +17,10 @@ namespace StaticData.Bonuses
         {
             List<Bonus> bonuses = new List<Bonus>();
             foreach (KeyValuePair<long, weapon> pair in StaticDb.Instance.weapon)
-                bonuses.Add(new Bonus { m_recordWeapon = pair.Value });
+            {
+                if (pair.Key > 0)
+                    bonuses.Add(new Bonus { m_recordWeapon = pair.Value });
+            }
             return bonuses;
         }
     }

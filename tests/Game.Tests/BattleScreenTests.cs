@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using LevelObjects;
+using MMO.Common.Operations;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The battle screen of the Map level over the battle of PlayTests (our robot 5, team 1)
+    public class BattleScreenTests
+    {
+        static string Battle(params string[] steps)
+        {
+            List<string> args = new List<string> { "--server", "answer", "Cl2Rc_GetGameServersList", "{\"m_servers\":{}}", "answer", "GameRequest", "{}",
+                "answer", "EnterToWorld", "{\"m_itemId\":5,\"m_equip\":{\"0\":{\"m_weaponId\":1,\"m_params\":{\"m_armoredBullets\":2,\"m_storageBullets\":6}},\"1\":{\"m_weaponId\":2,\"m_params\":{\"m_armoredBullets\":1}}}}",
+                "wait", "MechAngar", "call", "Application.LoadLevel", "Lobby", "wait", "Lobby", "frames", "2",
+                "event", "Rc2Cl_JoinGame", "{\"m_host\":\"localhost:5056\",\"m_levelName\":\"Map\"}", "wait", "Map", "frames", "2",
+                "event", "ItemProperties", "{\"m_itemId\":5,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"team\":1},\"m_strings\":{\"name\":\"Sample\"}}}", "frames", "1" };
+            args.AddRange(steps);
+            return HostTests.Run(0, args.ToArray());
+        }
+
+        [Fact]
+        public void RulesEventsSetTheTimerAndTheScores()
+        {
+            string output = Battle("event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":0,\"m_params\":{\"m_ints\":{\"timer\":95}}}",
+                "event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":1,\"m_params\":{\"m_ints\":{\"score1\":3,\"score2\":5}}}", "frames", "2", "print", "BattleUi");
+
+            Assert.IsType<Rules.TeamDeathmatch>(Core.Game.Instance.Rules);
+            Assert.Contains("m_roundTime: 1:35", output);
+            Assert.Contains("m_myScore: 3", output);
+            Assert.Contains("m_enamyScore: 5", output);
+        }
+
+        [Fact]
+        public void HudButtonsReloadToggleViewSetTheStickAndDriveTheWeapons()
+        {
+            string output = Battle("print", "LocalPlayerWeaponSlot[Slot0]", "call", "BattleUi.OnPressReload", "call", "BattleUi.OnChangeViewBtn",
+                "call", "BattleUi.OnHoldSprintBtn", "call", "BattleUi.OnPressShowMap", "call", "BattleUi.OnPressAutoAttack",
+                "call", "LocalPlayerWeaponSlot[Slot1].OnActivate", "call", "LocalPlayerWeaponSlot[Slot1].DropWeapon", "frames", "1");
+            Player player = Object.FindObjectOfType<Player>();
+
+            Assert.Contains("m_bulletsCount: 2/6", output);
+            Assert.Equal((byte)EWeaponState.Reload, (byte)PhotonServer.Requests.FindAll(x => x.Key == (byte)EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => ((Cl2Sv_ChangeWeaponState.Request)OperationData.From(typeof(Cl2Sv_ChangeWeaponState.Request), r.Value)).m_state)[0]);
+            Assert.True(player.FPSCamMode);
+            Assert.Equal(1f, Utils.Joystick.Joystick.GetValue("sprint").x);
+            Assert.True(Object.FindObjectOfType<UI.Battle.BattleUi>().m_map.gameObject.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt(Core.GameSettings.PlayerPrefs_AutoAttack, 0));
+            Assert.Equal(2, player.ActiveWeapon.Id);
+            KeyValuePair<byte, Dictionary<byte, object>> drop = PhotonServer.Requests.FindLast(x => x.Key == (byte)EType.Cl2Sv_DropWeapon);
+            Assert.Equal(1, ((Cl2Sv_DropWeapon.Request)OperationData.From(typeof(Cl2Sv_DropWeapon.Request), drop.Value)).m_slotId);
+        }
+
+        [Fact]
+        public void DamageKillsAndTheTeamListShow()
+        {
+            string output = Battle("event", "Sv2Cl_DamageInfo", "{\"casterItemId\":5,\"damage\":40,\"rewardXp\":1,\"rewardGold\":3}",
+                "event", "SceneObjectEvent", "{\"m_id\":0,\"m_params\":{\"m_strings\":{\"killer\":\"Bob\",\"target\":\"Sample\"},\"m_ints\":{\"weapon\":1}}}",
+                "event", "ItemPropertiesChanged", "{\"m_itemId\":5,\"m_itemType\":0,\"m_newValues\":{\"m_ints\":{\"kills\":2},\"m_strings\":{\"name\":\"Ann\"}}}",
+                "frames", "2", "print", "BattleUi", "print", "KillList");
+
+            Assert.Contains("m_damage: 40", output);
+            Assert.Contains("m_effect: +1 xp, +3 gold", output);
+            Assert.Contains("m_caster: Bob", output);
+            Assert.Contains("m_target: Sample", output);
+            Assert.Contains("m_name: Ann", output);
+            Assert.Contains("m_kills: 2", output);
+        }
+
+        [Fact]
+        public void GameEndShowsTheResultsAndLeavingShowsAReadyAdAndGoesToTheGarage()
+        {
+            Utils.ADS.VideoAdNetwork.Ready = 1;
+            Utils.ADS.VideoAdNetwork.Shown = 0;
+            string output = Battle("event", "GameEnd", "{\"m_winnerTeamId\":1,\"m_results\":[{\"m_accountId\":5,\"m_kills\":4,\"m_golds\":30}]}",
+                "frames", "2", "print", "GameFinalDlg", "call", "GameFinalDlg.OnExit", "wait", "MechAngar");
+
+            Assert.Contains("m_name: Sample", output);
+            Assert.Contains("m_golds: 30", output);
+            Assert.True(Object.FindObjectOfType<UI.Battle.GameFinalDlg>() == null);
+            Assert.Equal(1, Utils.ADS.VideoAdNetwork.Shown);
+            Assert.Null(Core.Game.Instance.NetGame);
+
+            Battle("call", "BattleUi.OnShowBattleMenu", "call", "BattleMenuDlg.OnPressExitGame", "wait", "Start");
+        }
+
+        [Fact]
+        public void PickUpShowsTheDroppedWeaponAndInReviewModeItBecomesTheRobots()
+        {
+            HostTests.Run(0, "AppleReviewMode_v1.0=true", "wait", "MechAngar", "call", "NetSettings.set_IsLocalGame", "True",
+                "call", "Game.Init", "{\"ServerAddress\":\"localhost\"}", "call", "Application.LoadLevel", "Map", "wait", "Map", "frames", "3",
+                "call", "LevelObjects.Weapon.OnTriggerEnter", "@Player", "frames", "1");
+            Player player = Object.FindObjectOfType<Player>();
+            LevelObjects.Weapon bonus = Assert.Single(player.ActivePickUpBonuses);
+            Assert.True(Object.FindObjectOfType<UI.ActivePickUpView>().m_slots[0].gameObject.activeSelf);
+
+            HostTests.Continue("call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2", "call", "LevelObjects.Weapon.OnTriggerExit", "@Player", "frames", "1");
+            Assert.Contains(bonus.Record.id.Value, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
+            Assert.Empty(player.ActivePickUpBonuses);
+            Assert.False(Object.FindObjectOfType<UI.ActivePickUpView>().m_slots[0].gameObject.activeSelf);
+        }
+    }
+}
