@@ -21,6 +21,8 @@ namespace Game.Tests
             PhotonServer.Reset();
             PlayerPrefs.DeleteAll();
             RcClient.Instance = null;
+            foreach (string control in new[] { "move", "attack", "sprint", "jump" })
+                Utils.Joystick.Joystick.SetValue(control, Vector4.zero);
             string[] settings = { "Server_v1.0=localhost:5055", "Protocol_1.0.4=true", "--frames", "50" };
             string[] all = new string[settings.Length + args.Length];
             settings.CopyTo(all, 0);
