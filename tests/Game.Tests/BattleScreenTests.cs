@@ -7,18 +7,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The battle screen of the Map level over the battle of PlayTests (our robot 5, team 1)
+    // The battle screen of the Map level over the battle of PlayTests (our robot 5 "Sample", team 1)
     public class BattleScreenTests
     {
         static string Battle(params string[] steps)
         {
-            List<string> args = new List<string> { "--server", "answer", "Cl2Rc_GetGameServersList", "{\"m_servers\":{}}", "answer", "GameRequest", "{}",
-                "answer", "EnterToWorld", "{\"m_itemId\":5,\"m_equip\":{\"0\":{\"m_weaponId\":1,\"m_params\":{\"m_armoredBullets\":2,\"m_storageBullets\":6}},\"1\":{\"m_weaponId\":2,\"m_params\":{\"m_armoredBullets\":1}}}}",
-                "wait", "MechAngar", "call", "Application.LoadLevel", "Lobby", "wait", "Lobby", "frames", "2",
-                "event", "Rc2Cl_JoinGame", "{\"m_host\":\"localhost:5056\",\"m_levelName\":\"Map\"}", "wait", "Map", "frames", "2",
-                "event", "ItemProperties", "{\"m_itemId\":5,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"team\":1},\"m_strings\":{\"name\":\"Sample\"}}}", "frames", "1" };
-            args.AddRange(steps);
-            return HostTests.Run(0, args.ToArray());
+            return PlayTests.BattleOutput(steps);
         }
 
         [Fact]
