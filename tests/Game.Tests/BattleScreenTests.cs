@@ -94,5 +94,27 @@ namespace Game.Tests
             Assert.Empty(player.ActivePickUpBonuses);
             Assert.False(Object.FindObjectOfType<UI.ActivePickUpView>().m_slots[0].gameObject.activeSelf);
         }
+
+        [Fact]
+        public void RadarShowsNearRobotsAlliesAndEnemiesApartAndDropsThoseThatLeave()
+        {
+            Battle("event", "ItemSubscribed", "{\"m_itemId\":7,\"m_itemType\":0,\"m_positionX\":30,\"m_replication\":{}}",
+                "event", "ItemProperties", "{\"m_itemId\":7,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"team\":1}}}", "frames", "20");
+            UI.MiniMap.RadarView radar = Object.FindObjectOfType<UI.MiniMap.RadarView>();
+            Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)", "m_enamyPref(Clone)" }, Elements(radar));
+
+            HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":500}", "frames", "20");
+            Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
+        }
+
+        static List<string> Elements(UI.MiniMap.RadarView radar)
+        {
+            List<string> names = new List<string>();
+            for (int i = 0; i < radar.m_elementsRoot.childCount; i++)
+                names.Add(radar.m_elementsRoot.GetChild(i).name);
+            names.Sort();
+            names.Reverse();
+            return names;
+        }
     }
 }
