@@ -284,7 +284,8 @@ namespace Example
 
         private static bool IsSerializable(Type type)
         {
-            return type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type);
+            bool gameStruct = type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.Assembly != typeof(Component).Assembly;
+            return (type.IsClass || gameStruct) && type.IsSerializable && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type);
         }
 
         // Prefabs are not in the scene: they sit under an inactive holder that level loads keep

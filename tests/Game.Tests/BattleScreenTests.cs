@@ -107,6 +107,26 @@ namespace Game.Tests
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
         }
 
+        [Fact]
+        public void LabelsShowNameTeamAndEmojisAndSendingAnEmojiLocksItsButton()
+        {
+            Battle("event", "ItemPropertiesChanged", "{\"m_itemId\":6,\"m_itemType\":0,\"m_newValues\":{\"m_strings\":{\"name\":\"Bob\"}}}",
+                "event", "Sv2Cl_ShowEmoji", "{\"m_itemId\":6,\"m_emoji\":\"smile\"}", "frames", "2",
+                "call", "EmojiDlg.OnPressOpenDlg", "call", "EmojiItemView[m_dialogView].OnClick", "call", "EmojiDlg.OnPressOpenDlg");
+            UI.ObjectLable bob = System.Array.Find(Object.FindObjectsOfType<UI.ObjectLable>(), l => l.Anchore == Object.FindObjectOfType<ForeignPlayer>().transform);
+            Assert.Equal("Bob", bob.m_name.text);
+            Assert.True(bob.IsEnemy);
+            Assert.True(bob.m_emojiCloud.gameObject.activeSelf);
+            Assert.Equal(Factory.Instance.m_emojis[0].m_sprite, bob.m_emojiView.sprite);
+            KeyValuePair<byte, Dictionary<byte, object>> sent = PhotonServer.Requests.FindLast(x => x.Key == (byte)EType.Cl2Sv_SendEmojiMessage);
+            Assert.Equal("smile", ((Cl2Sv_SendEmojiMessage.Request)OperationData.From(typeof(Cl2Sv_SendEmojiMessage.Request), sent.Value)).m_emoji);
+            UI.EmojiDlg emojis = Object.FindObjectOfType<UI.EmojiDlg>();
+            Assert.False(emojis.m_dialogView.gameObject.activeSelf);
+
+            HostTests.Continue("frames", "210", "call", "EmojiDlg.OnPressOpenDlg");
+            Assert.True(emojis.m_dialogView.gameObject.activeSelf);
+        }
+
         static List<string> Elements(UI.MiniMap.RadarView radar)
         {
             List<string> names = new List<string>();

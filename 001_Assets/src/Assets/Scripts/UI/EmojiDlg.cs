@@ -48,12 +48,12 @@ namespace UI
 
         void Start()
         {
-            m_dialogView.gameObject.SetActive(false);
             var emodjis = m_dialogView.GetComponentsInChildren<EmojiItemView>();
             foreach (var emodji in emodjis)
             {
                 emodji.Owner = this;
             }
+            m_dialogView.gameObject.SetActive(false);
             m_btnImage.color = m_closeBtnColor;
         }
     }

@@ -117,6 +117,7 @@ namespace Core {
             if (LevelObjects.Factory.Instance != null) {
                 LevelObjects.Player player = Instantiate(LevelObjects.Factory.Instance.m_playerPref, pos, Quaternion.identity);
                 player.Init((MMO.Client.Unity.Items.MyItem)item);
+                CreateLable(player);
                 if (Rules != null)
                     Rules.OnCreatePlayer(player);
             }
@@ -146,7 +147,11 @@ namespace Core {
             if (item.Type != EItemType.Avatar)
                 return;
             if (LevelObjects.Factory.Instance != null)
-                Instantiate(LevelObjects.Factory.Instance.m_foreignPlayerPref, item.Position, Quaternion.identity).Init(item);
+            {
+                LevelObjects.ForeignPlayer robot = Instantiate(LevelObjects.Factory.Instance.m_foreignPlayerPref, item.Position, Quaternion.identity);
+                robot.Init(item);
+                CreateLable(robot);
+            }
             OnPlayerConnected(item);
         }
 
@@ -191,6 +196,27 @@ namespace Core {
             Transform effect = Instantiate(prefab, vPos, qRol);
             Destroy(effect.gameObject, fNotUseTime);
             return effect.gameObject.AddComponent<ObjectInPool>();
+        }
+
+        // The label over a robot: its name, HP and team colour, and the emojis its player sends
+        private void CreateLable(MMO.Client.Unity.Items.ItemView robot) {
+            if (Rules == null || LevelObjects.Factory.Instance.m_lablePref == null)
+                return;
+            UI.ObjectLable lable = Instantiate(LevelObjects.Factory.Instance.m_lablePref, Rules.m_lablesRoot, false);
+            lable.Anchore = robot.transform;
+            if (robot is LevelObjects.Player)
+                lable.LocalPlayer = true;
+            Item item = robot.Item;
+            Action update = () => {
+                lable.m_name.text = LocalizeString(item.Name);
+                lable.IsEnemy = NetGame != null && NetGame.Avatar != null && item.Team != NetGame.Avatar.Team;
+                if (item.Property["hp"] is int && item.Property["hp.max"] is int)
+                    lable.SetHpProgress((int)item.Property["hp"] / (float)(int)item.Property["hp.max"]);
+            };
+            update();
+            item.SetProperty += changed => update();
+            item.PropertyChanged += (changed, name, value) => update();
+            item.EmojiShown += lable.OnShowEmoji;
         }
 
         private void OnPlayerConnected(Item item) {

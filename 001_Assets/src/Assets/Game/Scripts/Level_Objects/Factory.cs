@@ -18,6 +18,7 @@ namespace LevelObjects
         public Player m_playerPref;
         public ForeignPlayer m_foreignPlayerPref;
         public Weapon m_weaponPref;
+        public UI.ObjectLable m_lablePref;
         public WeaponController[] m_weapons;
         public HatView[] m_hats;
         public Emoji[] m_emojis;

@@ -27,6 +27,7 @@ namespace MMO.Client.Unity
         public event Action                         Jumped;
         public event Action                         LookedToPoint;
         public event Action                         Teleported;
+        public event Action<string>                 EmojiShown;
 
         public Item(int id, EItemType type, NetGame game)
         {
@@ -129,6 +130,12 @@ namespace MMO.Client.Unity
             Rotation = rotation;
             if (Teleported != null)
                 Teleported();
+        }
+
+        public void ShowEmoji(string emoji)
+        {
+            if (EmojiShown != null)
+                EmojiShown(emoji);
         }
 
         public void Destroy()

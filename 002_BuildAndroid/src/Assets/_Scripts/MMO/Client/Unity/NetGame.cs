@@ -191,6 +191,8 @@ namespace MMO.Client.Unity
                     return new MMO.Common.NetData.EventHandler<ItemWeaponChangeState>(data => WithItem((byte)EItemType.Avatar, data.m_itemId, item => item.ChangeWeaponState(data)));
                 case EDataType.Sv2Cl_DamageInfo:
                     return new MMO.Common.NetData.EventHandler<Sv2Cl_DamageInfo>(data => { Item caster; TryGetItem(EItemType.Avatar, data.casterItemId, out caster); m_listener.OnPlayerDamageInfo(caster, data); });
+                case EDataType.Sv2Cl_ShowEmoji:
+                    return new MMO.Common.NetData.EventHandler<Sv2Cl_ShowEmoji>(data => WithItem((byte)EItemType.Avatar, data.m_itemId, item => item.ShowEmoji(data.m_emoji)));
                 case EDataType.GameEnd:
                     return new MMO.Common.NetData.EventHandler<GameEnd>(OnEvent_GameEnd);
                 case EDataType.SceneObjectEvent:
