@@ -96,15 +96,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RadarShowsNearRobotsAlliesAndEnemiesApartAndDropsThoseThatLeave()
+        public void RadarShowsNearRobotsApartDropsThoseThatLeaveAndTheSafeZone()
         {
             Battle("event", "ItemSubscribed", "{\"m_itemId\":7,\"m_itemType\":0,\"m_positionX\":30,\"m_replication\":{}}",
                 "event", "ItemProperties", "{\"m_itemId\":7,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"team\":1}}}", "frames", "20");
             UI.MiniMap.RadarView radar = Object.FindObjectOfType<UI.MiniMap.RadarView>();
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)", "m_enamyPref(Clone)" }, Elements(radar));
 
-            HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":500}", "frames", "20");
+            HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":500}",
+                "event", "SceneObjectReplication", "{\"m_id\":4,\"m_properties\":{\"m_floats\":{\"targetRadius\":50,\"radius\":80}}}", "frames", "20");
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
+            UI.Radar zone = Object.FindObjectOfType<UI.Radar>();
+            Assert.Equal(124f, zone.m_safeZone.sizeDelta.x, 3);
+            Assert.Equal(198.4f, zone.m_deathZone.sizeDelta.x, 3);
         }
 
         [Fact]
