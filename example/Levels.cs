@@ -415,7 +415,7 @@ namespace Example
                 return Newtonsoft.Json.JsonConvert.DeserializeObject(text, type);
             if (type.IsEnum)
                 return Enum.Parse(type, text);
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Vector4))
+            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Vector4) || type == typeof(Color))
             {
                 string[] v = text.Split(',');
                 float[] f = new float[4];
@@ -425,6 +425,8 @@ namespace Example
                     return new Vector2(f[0], f[1]);
                 if (type == typeof(Vector4))
                     return new Vector4(f[0], f[1], f[2], f[3]);
+                if (type == typeof(Color))
+                    return new Color(f[0], f[1], f[2], f[3]);
                 return new Vector3(f[0], f[1], f[2]);
             }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);

@@ -102,10 +102,14 @@ namespace Game.Tests
                 "event", "ItemProperties", "{\"m_itemId\":7,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"team\":1}}}", "frames", "20");
             UI.MiniMap.RadarView radar = Object.FindObjectOfType<UI.MiniMap.RadarView>();
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)", "m_enamyPref(Clone)" }, Elements(radar));
+            UI.MiniMap.View map = Object.FindObjectOfType<UI.MiniMap.View>();
+            Assert.Equal(new[] { "m_arPrefabs[2](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
 
             HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":500}",
                 "event", "SceneObjectReplication", "{\"m_id\":4,\"m_properties\":{\"m_floats\":{\"targetRadius\":50,\"radius\":80}}}", "frames", "20");
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
+            HostTests.Continue("event", "ItemUnsubscribed", "{\"m_itemId\":7,\"m_itemType\":0}", "frames", "2");
+            Assert.Equal(new[] { "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
             UI.Radar zone = Object.FindObjectOfType<UI.Radar>();
             Assert.Equal(124f, zone.m_safeZone.sizeDelta.x, 3);
             Assert.Equal(198.4f, zone.m_deathZone.sizeDelta.x, 3);
@@ -129,6 +133,17 @@ namespace Game.Tests
 
             HostTests.Continue("frames", "210", "call", "EmojiDlg.OnPressOpenDlg");
             Assert.True(emojis.m_dialogView.gameObject.activeSelf);
+        }
+
+        static List<string> Tiles(UI.MiniMap.View map)
+        {
+            List<string> names = new List<string>();
+            for (int i = 0; i < map.m_layers[0].childCount; i++)
+                if (map.m_layers[0].GetChild(i).gameObject.activeSelf)
+                    names.Add(map.m_layers[0].GetChild(i).name);
+            names.Sort();
+            names.Reverse();
+            return names;
         }
 
         static List<string> Elements(UI.MiniMap.RadarView radar)
