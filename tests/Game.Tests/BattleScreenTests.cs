@@ -52,9 +52,11 @@ namespace Game.Tests
             string output = Battle("event", "Sv2Cl_DamageInfo", "{\"casterItemId\":5,\"damage\":40,\"rewardXp\":1,\"rewardGold\":3}",
                 "event", "SceneObjectEvent", "{\"m_id\":0,\"m_params\":{\"m_strings\":{\"killer\":\"Bob\",\"target\":\"Sample\"},\"m_ints\":{\"weapon\":1}}}",
                 "event", "ItemPropertiesChanged", "{\"m_itemId\":5,\"m_itemType\":0,\"m_newValues\":{\"m_ints\":{\"kills\":2},\"m_strings\":{\"name\":\"Ann\"}}}",
-                "frames", "2", "print", "BattleUi", "print", "KillList");
+                "event", "ItemChangeState", "{\"m_itemId\":5,\"m_itemType\":0,\"m_iNewState\":1}",
+                "frames", "2", "print", "BattleUi", "print", "KillList", "print", "RespTimeDlg");
 
             Assert.Contains("m_damage: 40", output);
+            Assert.Contains("m_text: 5", output);
             Assert.Contains("m_effect: +1 xp, +3 gold", output);
             Assert.Contains("m_caster: Bob", output);
             Assert.Contains("m_target: Sample", output);

@@ -46,6 +46,8 @@ namespace UI.Battle
         public HitText m_hitPrefab;
         public TeamListDlg m_teamListDlg;
         public XpInfoView m_xpInfoView;
+        public RespTimeDlg m_respTimeDlg;
+        public int m_iRespTime;
         private float m_oldPlayerHp = 1.0f;
         private float m_fStartBattleTime;
         private int m_iAccumPing;
@@ -210,6 +212,8 @@ namespace UI.Battle
 
         private void OnLocalPlayerDeath()
         {
+            m_respTimeDlg.gameObject.SetActive(true);
+            m_respTimeDlg.ShowTimer(m_iRespTime);
         }
         void OnDestroy()
         {
