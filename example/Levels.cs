@@ -64,6 +64,7 @@ namespace Example
         // Loads the Start level, as the game starts
         public static void Open()
         {
+            s_table = null;
             Application.LevelLoaded = Build;
             Application.LoadLevel("Start");
             EngineLoop.LoadPendingLevel();
@@ -83,7 +84,10 @@ namespace Example
             List<GameObject> roots = new List<GameObject>();
             foreach (KeyValuePair<string, Spec> root in row.Roots)
             {
-                GameObject go = new GameObject(root.Key);
+                int slash = root.Key.IndexOf('/');
+                GameObject go = new GameObject(root.Key.Substring(slash + 1));
+                if (slash > 0)
+                    go.transform.SetParent(roots.Find(r => r.name == root.Key.Substring(0, slash)).transform, false);
                 go.SetActive(false);
                 foreach (Type type in root.Value.Types)
                     scene.Add(go.AddComponent(type));

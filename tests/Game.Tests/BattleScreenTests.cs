@@ -28,6 +28,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DominationPointsShowTheirCaptureAndOwnerAndAnArrowOffScreen()
+        {
+            Battle("Rules=Domination", "event", "SceneObjectReplication", "{\"m_id\":5,\"m_properties\":{\"m_floats\":{\"captureProgress\":0.5},\"m_ints\":{\"captureTeam\":2}}}", "frames", "2");
+            UI.Battle.DominationPointView view = System.Array.Find(Object.FindObjectsOfType<UI.Battle.DominationPointView>(), v => !v.UiMode);
+
+            Assert.Equal(0.5f, view.m_progress.fillAmount);
+            Assert.Equal(view.m_enamyColor, view.m_progress.color);
+            Assert.True(view.m_arrow.gameObject.activeSelf);
+
+            HostTests.Continue("event", "SceneObjectReplication", "{\"m_id\":5,\"m_properties\":{\"m_ints\":{\"teamId\":1}}}", "frames", "1");
+            Assert.Equal(1f, view.m_progress.fillAmount);
+        }
+
+        [Fact]
+        public void DestroyBaseShowsOurBaseAndTheEnemysHitPoints()
+        {
+            Battle("Rules=DestroyBase", "event", "SceneObjectReplication", "{\"m_id\":6,\"m_properties\":{\"m_ints\":{\"hp\":50,\"hpMax\":100}}}",
+                "event", "SceneObjectReplication", "{\"m_id\":7,\"m_properties\":{\"m_ints\":{\"hp\":20,\"hpMax\":100}}}", "frames", "2");
+            Rules.DestroyBase rules = (Rules.DestroyBase)Core.Game.Instance.Rules;
+
+            Assert.Equal(0.5f, rules.m_blueFlagHpView.fillAmount);
+            Assert.Equal(0.2f, rules.m_redFlagHpView.fillAmount);
+        }
+
+        [Fact]
         public void HudButtonsReloadToggleViewSetTheStickAndDriveTheWeapons()
         {
             string output = Battle("print", "LocalPlayerWeaponSlot[Slot0]", "call", "BattleUi.OnPressReload", "call", "BattleUi.OnChangeViewBtn",
@@ -105,20 +130,20 @@ namespace Game.Tests
             UI.MiniMap.RadarView radar = Object.FindObjectOfType<UI.MiniMap.RadarView>();
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)", "m_enamyPref(Clone)" }, Elements(radar));
             UI.MiniMap.View map = Object.FindObjectOfType<UI.MiniMap.View>();
-            Assert.Equal(new[] { "m_arPrefabs[2](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
+            Assert.Equal(new[] { "m_arPrefabs[3](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
 
             HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":500}",
                 "event", "SceneObjectReplication", "{\"m_id\":4,\"m_properties\":{\"m_floats\":{\"targetRadius\":50,\"radius\":80}}}", "frames", "20");
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
             HostTests.Continue("event", "ItemUnsubscribed", "{\"m_itemId\":7,\"m_itemType\":0}", "frames", "2");
-            Assert.Equal(new[] { "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
+            Assert.Equal(new[] { "m_arPrefabs[3](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
             UI.Radar zone = Object.FindObjectOfType<UI.Radar>();
             Assert.Equal(124f, zone.m_safeZone.sizeDelta.x, 3);
             Assert.Equal(198.4f, zone.m_deathZone.sizeDelta.x, 3);
         }
 
         [Fact]
-        public void LabelsShowNameTeamAndEmojisAndSendingAnEmojiLocksItsButton()
+        public void LabelsShowNameTeamAndEmojisRecolourOnOurTeamChangeAndSendingAnEmojiLocksItsButton()
         {
             Battle("event", "ItemPropertiesChanged", "{\"m_itemId\":6,\"m_itemType\":0,\"m_newValues\":{\"m_strings\":{\"name\":\"Bob\"}}}",
                 "event", "Sv2Cl_ShowEmoji", "{\"m_itemId\":6,\"m_emoji\":\"smile\"}", "frames", "2",
@@ -133,8 +158,10 @@ namespace Game.Tests
             UI.EmojiDlg emojis = Object.FindObjectOfType<UI.EmojiDlg>();
             Assert.False(emojis.m_dialogView.gameObject.activeSelf);
 
-            HostTests.Continue("frames", "210", "call", "EmojiDlg.OnPressOpenDlg");
+            HostTests.Continue("frames", "210", "call", "EmojiDlg.OnPressOpenDlg",
+                "event", "ItemPropertiesChanged", "{\"m_itemId\":5,\"m_itemType\":0,\"m_newValues\":{\"m_ints\":{\"team\":2}}}", "frames", "1");
             Assert.True(emojis.m_dialogView.gameObject.activeSelf);
+            Assert.False(bob.IsEnemy);
         }
 
         static List<string> Tiles(UI.MiniMap.View map)

@@ -24,13 +24,17 @@ namespace Game.Tests
 
         internal static string BattleOutput(params string[] steps)
         {
-            List<string> args = new List<string> { "answer", "Login", c_login, "answer", "Cl2Rc_GetGameServersList", "{\"m_servers\":{}}", "answer", "GameRequest", "{}",
+            int options = System.Array.FindIndex(steps, s => !s.Contains("=") || s.StartsWith("{"));
+            if (options < 0)
+                options = steps.Length;
+            List<string> args = new List<string>(steps).GetRange(0, options);
+            args.AddRange(new[] { "answer", "Login", c_login, "answer", "Cl2Rc_GetGameServersList", "{\"m_servers\":{}}", "answer", "GameRequest", "{}",
                 "answer", "EnterToWorld", c_equip, "wait", "MechAngar", "call", "Application.LoadLevel", "Lobby", "wait", "Lobby", "frames", "2",
                 "event", "Rc2Cl_JoinGame", "{\"m_host\":\"localhost:5056\",\"m_levelName\":\"Map\"}", "wait", "Map", "frames", "2",
                 "event", "ItemProperties", "{\"m_itemId\":5,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"move_speed\":10,\"team\":1},\"m_strings\":{\"name\":\"Sample\"}}}",
                 "event", "ItemSubscribed", "{\"m_itemId\":6,\"m_itemType\":0,\"m_positionZ\":20,\"m_replication\":{}}",
-                "event", "ItemProperties", "{\"m_itemId\":6,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"move_speed\":10,\"team\":2}}}", "frames", "1" };
-            args.AddRange(steps);
+                "event", "ItemProperties", "{\"m_itemId\":6,\"m_itemType\":0,\"m_properties\":{\"m_ints\":{\"move_speed\":10,\"team\":2}}}", "frames", "1" });
+            args.AddRange(new List<string>(steps).GetRange(options, steps.Length - options));
             return HostTests.Run(0, args.ToArray());
         }
 

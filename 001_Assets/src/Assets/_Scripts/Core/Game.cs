@@ -120,6 +120,15 @@ namespace Core {
                 CreateLable(player);
                 if (Rules != null)
                     Rules.OnCreatePlayer(player);
+                Action onTeam = () => {
+                    if (Rules != null)
+                        Rules.OnCangePlayerTeam(player, item.Team);
+                };
+                item.SetProperty += changed => onTeam();
+                item.PropertyChanged += (changed, name, value) => {
+                    if (name == MMO.Common.World.Rules.Base.Property_ItemTeam)
+                        onTeam();
+                };
             }
             OnPlayerConnected(item);
             List<Action<Item>> waiting = new List<Action<Item>>(m_waitPlayerConnected);
@@ -217,6 +226,7 @@ namespace Core {
             item.SetProperty += changed => update();
             item.PropertyChanged += (changed, name, value) => update();
             item.EmojiShown += lable.OnShowEmoji;
+            Rules.onChangeLocalPlayerTeam += update;
         }
 
         private void OnPlayerConnected(Item item) {
