@@ -164,6 +164,27 @@ namespace Game.Tests
             Assert.False(bob.IsEnemy);
         }
 
+        [Fact]
+        public void GuidedMissilesLockOnTheEnemyInFrontOnItsLabelAndLoseItDead()
+        {
+            Battle("event", "ItemChangeWeaponInSlot", "{\"m_itemId\":5,\"m_slot\":1,\"m_value\":{\"m_weaponId\":4,\"m_params\":{\"m_armoredBullets\":2}}}",
+                "frames", "1", "call", "LocalPlayerWeaponSlot[Slot1].OnActivate", "frames", "20");
+            ForeignPlayer enemy = Object.FindObjectOfType<ForeignPlayer>();
+            Core.Weapon.TargeringModule missile = Core.Game.Instance.Rules.LocalPlayer.ActiveWeapon.TargeringModule;
+
+            Assert.True(enemy.Lable.m_targetMask.gameObject.activeSelf);
+            Assert.InRange(enemy.Lable.m_targetLock.transform.localScale.x, 1.1f, 1.9f);
+            Assert.Null(missile.GetTarget());
+
+            HostTests.Continue("frames", "60");
+            Assert.Equal(1f, enemy.Lable.m_targetLock.transform.localScale.x);
+            Assert.Equal(enemy, missile.GetTarget());
+
+            HostTests.Continue("event", "ItemChangeState", "{\"m_itemId\":6,\"m_itemType\":0,\"m_iNewState\":1}", "frames", "10");
+            Assert.False(enemy.Lable.m_targetMask.gameObject.activeSelf);
+            Assert.Null(missile.GetTarget());
+        }
+
         static List<string> Tiles(UI.MiniMap.View map)
         {
             List<string> names = new List<string>();

@@ -215,6 +215,8 @@ namespace Core {
             lable.Anchore = robot.transform;
             if (robot is LevelObjects.Player)
                 lable.LocalPlayer = true;
+            else
+                ((LevelObjects.ForeignPlayer)robot).Lable = lable;
             Item item = robot.Item;
             Action update = () => {
                 lable.m_name.text = LocalizeString(item.Name);

@@ -12,6 +12,9 @@ namespace LevelObjects
 
         private ForeignMovement m_movement;
 
+        // its label over it, which shows our missile's lock-on
+        public UI.ObjectLable Lable { get; set; }
+
         public void Init(Item item)
         {
             AttachItem(item);
