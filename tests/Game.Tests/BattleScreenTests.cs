@@ -64,7 +64,9 @@ namespace Game.Tests
             Assert.Equal((byte)EWeaponState.Reload, (byte)PhotonServer.Requests.FindAll(x => x.Key == (byte)EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => ((Cl2Sv_ChangeWeaponState.Request)OperationData.From(typeof(Cl2Sv_ChangeWeaponState.Request), r.Value)).m_state)[0]);
             Assert.True(player.FPSCamMode);
             Assert.Equal(1f, Utils.Joystick.Joystick.GetValue("sprint").x);
-            Assert.True(Object.FindObjectOfType<UI.Battle.BattleUi>().m_map.gameObject.activeSelf);
+            UI.Battle.BattleUi ui = Object.FindObjectOfType<UI.Battle.BattleUi>();
+            Assert.True(ui.m_map.gameObject.activeSelf);
+            Assert.Equal(0f, ui.m_sniperReticle.GetComponent<UI.SniperAutoAttackIndicator>().m_progress.fillAmount);
             Assert.Equal(1, PlayerPrefs.GetInt(Core.GameSettings.PlayerPrefs_AutoAttack, 0));
             Assert.Equal(2, player.ActiveWeapon.Id);
             KeyValuePair<byte, Dictionary<byte, object>> drop = PhotonServer.Requests.FindLast(x => x.Key == (byte)EType.Cl2Sv_DropWeapon);
