@@ -301,6 +301,12 @@ namespace UnityEngine
             }
         }
 
+        // As Unity's: spaces become '+'
+        public static string EscapeURL(string s)
+        {
+            return System.Net.WebUtility.UrlEncode(s);
+        }
+
         public bool isDone { get { return true; } }
         public string error { get; private set; }
         public string text { get; private set; }

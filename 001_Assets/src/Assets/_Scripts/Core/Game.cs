@@ -45,6 +45,8 @@ namespace Core {
         public Action OnLocalPlayerDeath;
         public Action<string, string, int> GameRules_OnKill;
         public Action<string, object> onGameRulesPropertyChanged;
+        // the controls scheme the player picked (ControlSelector), for the panels of each scheme
+        public Action<int> OnChangeControlsMode;
 
         // Starts the battle client on the settings' game server (the local server in a local game)
         public void Init(GameSettings settings) {
@@ -61,12 +63,17 @@ namespace Core {
 
         // The level a player's xp has reached (the levelup table's last level at or under it), as shown
         public static string Xp2LevelName(int xp) {
+            return Xp2LevelId(xp).ToString();
+        }
+
+        // The levelup table's key of that level
+        public static int Xp2LevelId(int xp) {
             long level = 1;
             foreach (KeyValuePair<long, StaticData.levelup> pair in StaticDb.Instance.levelup) {
                 if (pair.Value.xp.Value <= xp && pair.Key > level)
                     level = pair.Key;
             }
-            return level.ToString();
+            return (int)level;
         }
 
         // The review mode, as RcClient decides it
