@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components (an Animator keeps the state it last played; Gizmos draw nothing). Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components (an Animator keeps the state it last played; Gizmos draw nothing; a PlayableDirector keeps whether it plays). Not Unity's code; written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -382,5 +382,25 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    // A timeline's player: it only keeps whether it plays
+    public class PlayableDirector : Behaviour
+    {
+        // Host API (not Unity's): whether it was last played or stopped
+        public bool playing { get; private set; }
+
+        public void Play()
+        {
+            playing = true;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
     }
 }

@@ -23,6 +23,8 @@ namespace StaticData
     public class vehicle
     {
         public Variant<int> id;
+        public Variant<string> name;
+        public Variant<int> grade;
         public Variant<int> parts_to_craft;
     }
 
@@ -30,6 +32,8 @@ namespace StaticData
     public class custom_item
     {
         public Variant<int> id;
+        public Variant<string> name;
+        public Variant<int> grade;
         public Variant<int> parts_to_craft;
     }
 
@@ -37,7 +41,19 @@ namespace StaticData
     public class box
     {
         public Variant<int> id;
+        public Variant<string> name;
         public Variant<int> open_time;
+        public Variant<int> open_cost;
+        public Variant<int> gold_min;
+        public Variant<int> gold_max;
+        public Variant<int> weapons_min;
+        public Variant<int> weapons_max;
+        public Variant<int> vehicles_common;
+        public Variant<int> vehicles_rare;
+        public Variant<int> vehicles_legendary;
+        public Variant<int> custom_items_common;
+        public Variant<int> custom_items_rare;
+        public Variant<int> custom_items_legendary;
     }
 
     [System.Serializable]
@@ -51,6 +67,7 @@ namespace StaticData
     public class weapon
     {
         public Variant<int> id;
+        public Variant<string> name;
         public Variant<int> bullet_id;
         public Variant<int> bullets_count;
         public Variant<int> bullets_per_attack;

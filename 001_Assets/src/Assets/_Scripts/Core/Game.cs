@@ -76,6 +76,26 @@ namespace Core {
             return (int)level;
         }
 
+        // A time left, in seconds, as the timers show it: "H:MM:SS", or "M:SS" under an hour
+        public static string Time2Str(int iTime) {
+            int iHour = iTime / 3600;
+            int iMin = iTime % 3600 / 60;
+            int iSec = iTime % 60;
+            return (iHour > 0 ? iHour + ":" + iMin.ToString("00") : iMin.ToString()) + ":" + iSec.ToString("00");
+        }
+
+        // The same in its two largest units, as the boxes show it: "2h 05m", "5m 09s" or "9s"
+        public static string Time2StrShort(int iTime) {
+            int iHour = iTime / 3600;
+            int iMin = iTime % 3600 / 60;
+            int iSec = iTime % 60;
+            if (iHour > 0)
+                return iHour + "h " + iMin.ToString("00") + "m";
+            if (iMin > 0)
+                return iMin + "m " + iSec.ToString("00") + "s";
+            return iSec + "s";
+        }
+
         // The review mode, as RcClient decides it
         public bool IsAppleReviw() {
             return RemoteSettings.GetBool("AppleReviewMode_v" + Application.version, false);

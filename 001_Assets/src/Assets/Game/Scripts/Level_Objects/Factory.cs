@@ -4,8 +4,8 @@ using Core.Weapon;
 
 namespace LevelObjects
 {
-    // The level's prefabs and art: the robots, a dropped weapon, the weapons and hats by their
-    // static-data ids, and the emojis by name
+    // The level's prefabs and art: the robots, a dropped weapon, the weapons, hats, vehicles' icons and
+    // boxes by their static-data ids, the item grades, and the emojis by name
     public class Factory : MonoBehaviour
     {
         [System.Serializable]
@@ -15,6 +15,22 @@ namespace LevelObjects
             public Sprite m_sprite;
         }
 
+        // an item grade's name and colour (MMO.DbProxy.StaticData.EItemGrade)
+        [System.Serializable]
+        public struct Grade
+        {
+            public string m_name;
+            public Color m_color;
+        }
+
+        // a box, closed and open
+        [System.Serializable]
+        public struct Box
+        {
+            public Sprite sprite;
+            public Sprite openSprite;
+        }
+
         public Player m_playerPref;
         public ForeignPlayer m_foreignPlayerPref;
         public Weapon m_weaponPref;
@@ -22,6 +38,9 @@ namespace LevelObjects
         public WeaponController[] m_weapons;
         public HatView[] m_hats;
         public Emoji[] m_emojis;
+        public Grade[] m_grades;
+        public Box[] m_boxes;
+        public Sprite[] m_vehicleSprites;
 
         public static Factory Instance { get; private set; }
 
@@ -33,6 +52,11 @@ namespace LevelObjects
                     return emoji;
             }
             return null;
+        }
+
+        public Sprite GetVehicleSprite(int id)
+        {
+            return id >= 0 && id < m_vehicleSprites.Length ? m_vehicleSprites[id] : null;
         }
 
         private void Awake()

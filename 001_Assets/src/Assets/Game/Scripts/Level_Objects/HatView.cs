@@ -7,5 +7,6 @@ namespace LevelObjects.Game
     {
         public bool m_isHat;
         public bool m_isMask;
+        public Sprite m_icon;
     }
 }

@@ -63,6 +63,7 @@ namespace UI.Boxes.OpenBoxDlg
 
                 m_oldProgress.fillAmount = 0;
                 m_progress.fillAmount = 0;
+                m_progressCount.text = "0" + "/" + (vehicleRec.parts_to_craft.Value).ToString();
                 StartCoroutine(AnimateProgress(0, (float)(count) / (float)vehicleRec.parts_to_craft.Value, count, 0, vehicleRec.parts_to_craft.Value));
             }
         }
