@@ -365,9 +365,32 @@ namespace UnityEngine
 
         public AnimatorCullingMode cullingMode { get; set; }
 
+        // Host API (not Unity's): the parameters set, and the triggers set and not reset
+        public readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        public readonly HashSet<string> triggers = new HashSet<string>();
+
         public void Play(string stateName)
         {
             currentState = stateName;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            integers[name] = value;
+        }
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            triggers.Remove(name);
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight)
+        {
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Object (null-on-destroy, Destroy, Instantiate, Find), assets, ScriptableObject and attributes. Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Object (null-on-destroy, Destroy, Instantiate, Find), assets, Resources, ScriptableObject and attributes. Not Unity's code; written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -327,6 +327,14 @@ namespace UnityEngine
 
     public class Texture : Object
     {
+    }
+
+    // No assets are loaded from disk: there is nothing to unload
+    public static class Resources
+    {
+        public static void UnloadUnusedAssets()
+        {
+        }
     }
 
     public class Sprite : Object

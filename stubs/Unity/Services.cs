@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug, PlayerPrefs, RemoteSettings, Application, settings holders, Input, WWW, Analytics and placeholder namespaces. Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Debug, PlayerPrefs, RemoteSettings, Application, settings holders, Input, WWW, Analytics, Social (no platform: never signed in) and placeholder namespaces. Not Unity's code; written from the game's calls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -344,6 +344,15 @@ namespace UnityEngine.Analytics
         // Host API (not Unity's): every event sent, in order; cleared by EngineLoop.Reset.
         public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
+        // Host API (not Unity's): the user the events are sent for
+        public static string UserId { get; private set; }
+
+        public static AnalyticsResult SetUserId(string userId)
+        {
+            UserId = userId;
+            return AnalyticsResult.Ok;
+        }
+
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             Dictionary<string, object> copy = eventData != null ? new Dictionary<string, object>(eventData) : new Dictionary<string, object>();
@@ -373,5 +382,49 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+        string id { get; }
+        bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
+    }
+
+    public interface ISocialPlatform
+    {
+        ILocalUser localUser { get; }
+    }
+}
+
+namespace UnityEngine
+{
+    // The social platform the game signs in with: none but the one a plugin activates; with none, the
+    // local user is never signed in
+    public static class Social
+    {
+        private sealed class NoUser : SocialPlatforms.ILocalUser, SocialPlatforms.ISocialPlatform
+        {
+            public string id { get { return ""; } }
+            public bool authenticated { get { return false; } }
+            public SocialPlatforms.ILocalUser localUser { get { return this; } }
+
+            public void Authenticate(Action<bool> callback)
+            {
+                callback(false);
+            }
+        }
+
+        private static readonly SocialPlatforms.ISocialPlatform s_none = new NoUser();
+
+        public static SocialPlatforms.ISocialPlatform Active { get; set; }
+
+        public static SocialPlatforms.ILocalUser localUser
+        {
+            get { return (Active ?? s_none).localUser; }
+        }
     }
 }

@@ -199,7 +199,7 @@ namespace UI
 		{
 			if(Reseption.RcClient.Instance.Rc.Group != null)
 			{
-				foreach(Group.MemberInfo info in Reseption.RcClient.Instance.Rc.Group.Members)
+				foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in Reseption.RcClient.Instance.Rc.Group.Members)
 				{
 					if(info == null)
 						continue;
@@ -354,7 +354,7 @@ namespace UI
 					return;
 				int iCount = 0;
 				bool bNotReady = false;
-				foreach(Group.MemberInfo info in members)
+				foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in members)
 				{
 					if(info == null)
 						continue;
@@ -473,7 +473,7 @@ namespace UI
 
 		void Update()
 		{
-            if (Reseption.RcClient.Instance.Rc.ConnectState == ERcConnectState.DISCONNECTED)
+            if (Reseption.RcClient.Instance.Rc.ConnectState == ERcConnectState.DISCONNECT)
             {
                 Application.LoadLevel("Start");
             }
@@ -493,7 +493,7 @@ namespace UI
 					{
 						int iCount = 0;
 						bool bNotReady = true;
-						foreach(Group.MemberInfo info in members)
+						foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in members)
 						{
 							if(info == null)
 								continue;
@@ -517,7 +517,7 @@ namespace UI
 				}
 				else
 				{
-					foreach(Group.MemberInfo info in members)
+					foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in members)
 					{
 						if(info == null)
 							continue;

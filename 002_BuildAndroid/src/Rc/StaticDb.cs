@@ -35,6 +35,21 @@ public class StaticDb
     public Dictionary<long, custom_item>    custom_item = new Dictionary<long, custom_item>();
     public Dictionary<long, box>            box = new Dictionary<long, box>();
     public Dictionary<long, levelup>        levelup = new Dictionary<long, levelup>();
+    public Dictionary<long, bundles>        bundles = new Dictionary<long, bundles>();
+
+    // A record of a vehicle's stats, to fill
+    public static vehicle InstantiateVehicleRecord
+    {
+        get
+        {
+            vehicle record = new vehicle();
+            record.hardness = new Sql2Cs.Variant<int>(0);
+            record.damage = new Sql2Cs.Variant<int>(0);
+            record.speed = new Sql2Cs.Variant<int>(0);
+            record.attackspeed = new Sql2Cs.Variant<int>(0);
+            return record;
+        }
+    }
 
     public StaticDb()
     {

@@ -26,6 +26,13 @@ namespace StaticData
         public Variant<string> name;
         public Variant<int> grade;
         public Variant<int> parts_to_craft;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
+        public Variant<int> hardness;
+        public Variant<int> damage;
+        public Variant<int> speed;
+        public Variant<int> attackspeed;
+        public Variant<float> gold_mult;
     }
 
     [System.Serializable]
@@ -35,6 +42,9 @@ namespace StaticData
         public Variant<string> name;
         public Variant<int> grade;
         public Variant<int> parts_to_craft;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
+        public Variant<int> type;
     }
 
     [System.Serializable]
@@ -68,6 +78,10 @@ namespace StaticData
     {
         public Variant<int> id;
         public Variant<string> name;
+        public Variant<string> description;
+        public Variant<int> level;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
         public Variant<int> bullet_id;
         public Variant<int> bullets_count;
         public Variant<int> bullets_per_attack;
@@ -85,7 +99,12 @@ namespace StaticData
     public class bullet
     {
         public Variant<int> id;
+        public Variant<int> interactor_id;
+        public Variant<int> interactor2_id;
+        public Variant<float> interactor2_time;
         public Variant<int> power;
+        public Variant<int> power2;
+        public Variant<float> explosion_radius;
         public Variant<float> life_time;
         public Variant<float> speed;
     }
@@ -94,6 +113,27 @@ namespace StaticData
     public class interactor
     {
         public Variant<int> id;
+        public Variant<int> is_damage;
+    }
+
+    // A special offer sold through the app store: money and items
+    [System.Serializable]
+    public class bundles
+    {
+        public Variant<int> id;
+        public Variant<string> name;
+        public Variant<string> store_id;
+        public Variant<int> hard_money;
+        public Variant<int> soft_money;
+        public Variant<int> customitem_id1;
+        public Variant<int> customitem_id2;
+        public Variant<int> customitem_id3;
+        public Variant<int> weapon_id1;
+        public Variant<int> weapon_id2;
+        public Variant<int> weapon_id3;
+        public Variant<int> vehicle_id1;
+        public Variant<int> vehicle_id2;
+        public Variant<int> vehicle_id3;
     }
 }
 

@@ -66,7 +66,7 @@ public class BundleDlg : MonoBehaviour
             m_end = endtime;
             {
                 TimeSpan t = m_end.Subtract(System.DateTime.Now);
-                timer.text = t.Hours.ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
+                timer.text = ((int)t.TotalHours).ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
             }
             bundledlg_item newitem;
             if (m_bundleData.hard_money.Value > 0)
@@ -197,7 +197,7 @@ public class BundleDlg : MonoBehaviour
     void SecUpdate()
     {
         TimeSpan t = m_end.Subtract(System.DateTime.Now);
-        timer.text = t.Hours.ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
+        timer.text = ((int)t.TotalHours).ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
     }
 
     public void OnBuy_Click()

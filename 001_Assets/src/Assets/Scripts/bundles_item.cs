@@ -37,14 +37,14 @@ public class bundle_item : MonoBehaviour
         image.sprite = LevelObjects.Factory.Instance.GetBundleSprite(id);
         name.text = StaticDb.Instance.bundles[id].name.Value;
         TimeSpan t = m_endtime.Subtract(System.DateTime.Now);
-        timer.text = t.Hours.ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
+        timer.text = ((int)t.TotalHours).ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
         gameObject.SetActive(true);
         InvokeRepeating("SecUpdate", 0.1f, 1f);
     }
     void SecUpdate()
     {
         TimeSpan t = m_endtime.Subtract(System.DateTime.Now);
-        timer.text = t.Hours.ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
+        timer.text = ((int)t.TotalHours).ToString("D2") + "h " + t.Minutes.ToString("D2") + "m " + t.Seconds.ToString("D2") + "s";
     }
 
     public void OnClick()

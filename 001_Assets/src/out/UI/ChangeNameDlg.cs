@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Reseption;
 using MMO.Client.Unity.Operations;
-using MMO.Common.Operations;
 using MMO.Client.Unity;
 using MMO.Common;
 
@@ -36,14 +35,21 @@ namespace UI
             }
             else
             {
+                bool bLength = m_input.text == string.Empty || m_input.text.Length > 12;
                 m_errorInvalidName.gameObject.SetActive(false);
-                m_errorInvalidSym.gameObject.SetActive(true);
+                m_errorInvalidSym.gameObject.SetActive(!bLength);
+                m_errorMinSym.gameObject.SetActive(bLength);
             }
         }
 
         void OnTryChangeNameResult(IOperationHandler handler, EOpRet opRet)
         {
             OnEnable();
+            if (opRet != EOpRet.Success)
+            {
+                m_errorInvalidName.gameObject.SetActive(true);
+                return;
+            }
             var h = handler as Cl2Rc_TryChangeName.Handler;
             switch (h.Response.m_iErrorCode)
             {
@@ -116,6 +122,7 @@ namespace UI
             m_noPriceText.gameObject.SetActive(true);
             m_errorInvalidName.gameObject.SetActive(false);
             m_errorInvalidSym.gameObject.SetActive(false);
+            m_errorMinSym.gameObject.SetActive(false);
             m_input.gameObject.SetActive(true);
             m_buttonOk.gameObject.SetActive(true);
             m_buttonCancel.gameObject.SetActive(true);

@@ -78,7 +78,7 @@ namespace UI
 			Transform parent = m_pivots[iId - 1];
 			m_view = Factory.Instance.InstanceTankView(m_vehicleId, parent);
 			m_view.transform.localScale = Vector3.one;
-			m_view.EnableParticles(value: false);
+			m_view.EnableParticles(bEnable: false);
 			yield return new WaitForSeconds(1f);
 			m_playBtn.gameObject.SetActive(value: true);
 		}
@@ -101,6 +101,15 @@ namespace UI
 
 		public void OpBuyVehicleResult(IOperationHandler handler, EOpRet retCode)
 		{
+			MMO.Client.Unity.Operations.TryBuyVehicle.Handler buyHandler = handler as MMO.Client.Unity.Operations.TryBuyVehicle.Handler;
+			if (retCode != EOpRet.Success || buyHandler == null || !buyHandler.Response.m_bSuccess)
+			{
+				StopAllCoroutines();
+				OnEnable();
+				return;
+			}
+			m_vehicleId = buyHandler.Response.m_iVehicleId;
+			m_state = EState.MIXED_SUCCESS;
 		}
 
 		private void OnEnable()

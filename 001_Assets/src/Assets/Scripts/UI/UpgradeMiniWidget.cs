@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using StaticData.Upgrades;
 using Reseption;
 using MMO.Common;
-using MMO.Common.Operations;
 using Core;
 using MMO.Client.Unity.Operations;
 using StaticData;

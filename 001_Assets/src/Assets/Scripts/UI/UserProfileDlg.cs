@@ -2,7 +2,6 @@ using Core;
 using MMO.Client.Unity;
 using MMO.Client.Unity.Operations;
 using MMO.Common;
-using MMO.Common.Operations;
 using Reseption;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,7 +8,7 @@ namespace UI
     public class VehicleList : MonoBehaviour
     {
         public RectTransform m_content;
-        public VehicleListElement m_elementPrefab;
+        public Garage.VehileListItem m_elementPrefab;
         public SelectCharacterScreen m_root;
         public Button m_startBtn;
         public Button m_buyBtn;
@@ -37,8 +37,8 @@ namespace UI
 
         public Transform m_messagesView;    
 
-        private VehicleListElement m_currentSelected;
-        private List<VehicleListElement> m_arList = new List<VehicleListElement>();
+        private Garage.VehileListItem m_currentSelected;
+        private List<Garage.VehileListItem> m_arList = new List<Garage.VehileListItem>();
         private AudioSource m_audio;
     }
 }

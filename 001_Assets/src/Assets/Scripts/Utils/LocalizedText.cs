@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 public enum ELanguage
 {
@@ -15,6 +16,14 @@ public static class LocalizedText
     private static Dictionary<string, string[]> s_texts;
 
     public static ELanguage Language { get; private set; }
+
+    // The texts from now on are in that language, kept for the next runs
+    public static void SelectLanguage(ELanguage language)
+    {
+        Language = language;
+        PlayerPrefs.SetInt("language", (int)language);
+        PlayerPrefs.Save();
+    }
 
     public static string GetText(string key)
     {

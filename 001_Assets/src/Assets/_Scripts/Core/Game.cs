@@ -45,6 +45,9 @@ namespace Core {
         public Action OnLocalPlayerDeath;
         public Action<string, string, int> GameRules_OnKill;
         public Action<string, object> onGameRulesPropertyChanged;
+        // the gold the player has with the gift chest's gold (RewardDlg opens it)
+        public int Gift { get; set; }
+
         // the controls scheme the player picked (ControlSelector), for the panels of each scheme
         public Action<int> OnChangeControlsMode;
 

@@ -9,7 +9,6 @@ using MMO.Client.Unity;
 using MMO.Client.Unity.Operations;
 using MMO.Client.Unity.Reseption;
 using MMO.Common;
-using Components.Stores;
 using LevelObjects;
 
 namespace UI

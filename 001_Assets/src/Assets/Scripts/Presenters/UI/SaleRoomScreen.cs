@@ -1,6 +1,5 @@
 using Core;
 using MMO.Client.Unity.Reseption;
-using MMO.Client.Unity.Utils;
 using MMO.Common;
 using MMO.Common.Operations;
 using UnityEngine;
@@ -14,13 +13,13 @@ namespace UI
         public Transform m_tankPivot;
         public Text m_price;
         LevelObjects.TankView m_view;
-        SalesInfo m_saleInfo;
+        MMO.Client.Unity.Reseption.SalesInfo m_saleInfo;
 
         public Transform m_buyMoneyDlgPref;
 
         public void OnPressExit()
         {
-            Application.LoadLevel("SelectCharacter");
+            Application.LoadLevel("MechAngar");
         }
 
         public void OnPressBuy()
@@ -40,7 +39,7 @@ namespace UI
                     
                 }
 
-                Application.LoadLevel("SelectCharacter");
+                Application.LoadLevel("MechAngar");
             });
         }
 

@@ -1,17 +1,13 @@
-using Analytics;
 using Core;
 using LevelObjects;
 using MMO.Client.Unity.Operations;
 using MMO.Client.Unity.Reseption;
-using MMO.Client.Unity.UIFrame;
 using MMO.Common;
 using MMO.Common.NetData;
 using Reseption;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UI.HUD;
-using UI.MainMenu;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using MMO.Client.Unity.Operations;
 using StaticData.Upgrades;
 using MMO.Common;
 using Reseption;
-using MMO.Common.Operations;
 
 namespace UI.WeaponsUpgrades
 {

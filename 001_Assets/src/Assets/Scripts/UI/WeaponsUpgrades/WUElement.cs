@@ -170,11 +170,11 @@ namespace UI.WeaponsUpgrades
             float fValue = WeaponUpgradesInfo.GetCurrValue(m_weaponItem, m_type);
             switch (m_type)
             {
-                case EWeaponUpgradeType.ReboundTime:
+                case EWeaponUpgradeType.RELOAD:
                     m_value.text = fValue.ToString() + "s";
                     break;
 
-                case EWeaponUpgradeType.FireRate:
+                case EWeaponUpgradeType.FIRE_RATE:
                     m_value.text = ((int)(60.0f / fValue)).ToString();
                     break;
 
@@ -189,11 +189,11 @@ namespace UI.WeaponsUpgrades
                 float newValue = WeaponUpgradesInfo.GetAdditionValuePerLevel(m_weaponItem, m_type);
                 switch (m_type)
                 {
-                    case EWeaponUpgradeType.ReboundTime:
+                    case EWeaponUpgradeType.RELOAD:
                         m_value.text += "<color=#00ff00> +" + newValue.ToString() + "s</color>";
                         break;
 
-                    case EWeaponUpgradeType.FireRate:
+                    case EWeaponUpgradeType.FIRE_RATE:
                         m_value.text += "<color=#00ff00> +" + ((int)(60.0f / (fValue - newValue) - 60.0f / fValue)).ToString() + "</color>";
                         break;
 

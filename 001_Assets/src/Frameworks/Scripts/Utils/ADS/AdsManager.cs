@@ -30,6 +30,26 @@ namespace Utils
             m_networks.Sort((a, b) => b.GetPriority().CompareTo(a.GetPriority()));
         }
 
+        // how many times an ad was asked for and none was ready
+        public int NoAdsCount { get; private set; }
+
+        public bool IsReady()
+        {
+            foreach (IAdNetwork network in m_networks)
+            {
+                if (network.IsEnable() && network.IsReady(EPlaceType.VIDEO_ADS))
+                    return true;
+            }
+            NoAdsCount++;
+            return false;
+        }
+
+        // The ad the garage shows as the game starts
+        public bool ShowInStart()
+        {
+            return Show();
+        }
+
         public bool Show()
         {
             foreach (IAdNetwork network in m_networks)

@@ -54,5 +54,58 @@ namespace Utils.Analytics
                 { "accumPing", accumPing },
             });
         }
+    
+
+        public void Init(string userId)
+        {
+            UnityEngine.Analytics.Analytics.SetUserId(userId);
+        }
+
+        public void OnShowOurBanner()
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("ShowOurBanner", new Dictionary<string, object>());
+        }
+
+        public void OnBuyWeapon(string name, string userLevel)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("BuyWeapon", new Dictionary<string, object>
+            {
+                { "name", name },
+                { "user_level", userLevel },
+            });
+        }
+
+        public void OnBuyHat(string name, int price, bool hardPrice, bool vip)
+        {
+            OnBuyCustomItem("BuyHat", name, price, hardPrice, vip);
+        }
+
+        public void OnBuyParachute(string name, int price, bool hardPrice, bool vip)
+        {
+            OnBuyCustomItem("BuyParachute", name, price, hardPrice, vip);
+        }
+
+        public void OnStartUpgrade(string kind, string name, int level, string upgrade, int price)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent("StartUpgrade", new Dictionary<string, object>
+            {
+                { "kind", kind },
+                { "item", name },
+                { "level", level },
+                { "upgrade", upgrade },
+                { "price", price },
+            });
+        }
+
+        private void OnBuyCustomItem(string eventName, string name, int price, bool hardPrice, bool vip)
+        {
+            UnityEngine.Analytics.Analytics.CustomEvent(eventName, new Dictionary<string, object>
+            {
+                { "name", name },
+                { "price", price },
+                { "hard", hardPrice },
+                { "vip", vip },
+            });
+        }
     }
 }

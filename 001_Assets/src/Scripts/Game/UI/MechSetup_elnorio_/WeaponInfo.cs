@@ -1,8 +1,5 @@
-using Core.Gun;
 using Core.Weapon;
 using MMO.Client.Unity.Operations;
-using MMO.Common.Operations;
-using Reseption.Events;
 using StaticData.Upgrades;
 using UnityEngine;
 using UnityEngine.UI;
@@ -50,12 +47,12 @@ namespace UI.MechSetup
                 }
             }
             
-            if (itemWeapon != null && dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.Mine)
+            if (itemWeapon != null && dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.GRENADE)
             {
                 m_name.text = dbRecord.name.Value + " ("+itemWeapon.count.Value+")";
             }
             
-            if (dbRecord.weapon_type_id.Value != (int)StaticData.EWeaponType.Trail)
+            if (dbRecord.weapon_type_id.Value != (int)MMO.DbProxy.StaticData.EWeaponType.SANIPACK)
             {
                 StaticData.bullet bulletRecord = StaticDb.Instance.bullet[dbRecord.bullet_id.Value];
 
@@ -109,14 +106,14 @@ namespace UI.MechSetup
                             m_buyBtn.gameObject.SetActive(false);
                             m_upgradeBtn.gameObject.SetActive(true);
 
-                            if (dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.Drone ||
-                                dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.Trail ||
-                                dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.Mine)
+                            if (dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.ITEM ||
+                                dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.ARMOR_BODY ||
+                                dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.GRENADE)
                             {
                                 m_upgradeBtn.gameObject.SetActive(false);
                             }
                             
-                            if (dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.Mine)
+                            if (dbRecord.weapon_slot_type_id.Value == (int)MMO.DbProxy.StaticData.EWeaponSlotType.GRENADE)
                             {
                                 m_buyBtn.gameObject.SetActive(true);
                             }

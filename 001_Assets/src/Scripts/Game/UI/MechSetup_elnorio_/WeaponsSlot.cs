@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace UI.MechSetup
 {
-    public class WeaponSlot : MonoBehaviour
+    public class WeaponsSlot : MonoBehaviour
     {
         public int WeaponDbId { get; private set; }
         
@@ -85,7 +85,7 @@ namespace UI.MechSetup
                     {
                         Core.Weapon.WeaponView inst = Instantiate(LevelObjects.Factory.Instance.m_weapons[WeaponDbId].m_viewPref);
                         if (visualToActiveWeapon && 
-                            (m_weaponSlotType == EWeaponSlotType.Laser || m_weaponSlotType == EWeaponSlotType.None || m_weaponSlotType == EWeaponSlotType.Cannon))
+                            (m_weaponSlotType == EWeaponSlotType.PISTOL || m_weaponSlotType == EWeaponSlotType.MELEE || m_weaponSlotType == EWeaponSlotType.AUTO1))
                         {
                             inst.transform.SetParent(m_owner.Mech.m_activeWeapon.transform, false);
                             m_owner.Mech.m_animator.SetInteger("WeaponType_int", LevelObjects.Factory.Instance.m_weapons[WeaponDbId].AnimationItemId);

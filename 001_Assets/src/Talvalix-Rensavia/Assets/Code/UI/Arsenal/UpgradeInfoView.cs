@@ -86,7 +86,7 @@ namespace UI.Arsenal
                 return;
             }
 
-            m_startPrice.text = UpgradesInfo.CalcStartPrice(Math.Abs(m_iCurrLevel) + 1, m_root.SelectedVehicle).ToString();
+            m_startPrice.text = UpgradesInfo.CalcStartPrice(Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0), m_root.SelectedVehicle).ToString();
             m_endPrice.text = UpgradesInfo.CalcEndPrice(Math.Abs(m_iCurrLevel), m_root.SelectedVehicle).ToString();
 
             m_time.gameObject.SetActive(false);
@@ -128,23 +128,23 @@ namespace UI.Arsenal
             {
                     case EUpgradeType.Tower:
                        
-                        UpgradesInfo.ApplyUpgradeTower(record, Math.Abs(m_iCurrLevel) + 1);
+                        UpgradesInfo.ApplyUpgradeTower(record, Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0));
                         break;
                     case EUpgradeType.Cannon:
                         
-                        UpgradesInfo.ApplyUpgradeGun(record, Math.Abs(m_iCurrLevel) + 1);
+                        UpgradesInfo.ApplyUpgradeGun(record, Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0));
                         break;
                     case EUpgradeType.Armor:
                         
-                        UpgradesInfo.ApplyUpgradeArmor(record, Math.Abs(m_iCurrLevel) + 1);
+                        UpgradesInfo.ApplyUpgradeArmor(record, Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0));
                         break;
                     case EUpgradeType.Track:
                         
-                        UpgradesInfo.ApplyUpgradeTrack(record, Math.Abs(m_iCurrLevel) + 1);
+                        UpgradesInfo.ApplyUpgradeTrack(record, Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0));
                         break;
                     case EUpgradeType.Engine:
 
-                        UpgradesInfo.ApplyUpgradeEngine(record, Math.Abs(m_iCurrLevel) + 1);
+                        UpgradesInfo.ApplyUpgradeEngine(record, Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0));
                         break;
             }
 
@@ -152,7 +152,7 @@ namespace UI.Arsenal
         }
         public void PressStartUpgrade()
         {
-            int iPrice = UpgradesInfo.CalcStartPrice(Math.Abs(m_iCurrLevel) + 1, m_root.SelectedVehicle);
+            int iPrice = UpgradesInfo.CalcStartPrice(Math.Abs(m_iCurrLevel) + 1 + (m_iCurrLevel < 0 ? -1 : 0), m_root.SelectedVehicle);
             if ( iPrice > Reseption.RcClient.Instance.Rc.Golds)
             {
                 Transform newDlg = Instantiate<Transform>(m_buyMoneyDlgPref);

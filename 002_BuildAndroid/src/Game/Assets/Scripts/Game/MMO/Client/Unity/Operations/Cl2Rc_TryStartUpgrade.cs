@@ -71,23 +71,23 @@ namespace MMO.Client.Unity.Operations
 
               switch ( au.UpgradeType )
               {
-              case EUpgradeType.eARMOR: 
+              case EUpgradeType.Armor: 
                 item.upgrade_armor.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.eCANNON: 
+              case EUpgradeType.Cannon: 
                 item.upgrade_gun.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.eENGINE: 
+              case EUpgradeType.Engine: 
                 item.upgrade_engine.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.eTOWER: 
+              case EUpgradeType.Tower: 
                 item.upgrade_tower.Value = -Response.m_upgradeLevel;
                 break;
 
-              case EUpgradeType.eTRACK: 
+              case EUpgradeType.Track: 
                 item.upgrade_track.Value = -Response.m_upgradeLevel;
                 break;
               }
