@@ -193,6 +193,10 @@ namespace Example
                 object value = f.GetValue(target);
                 if (spec.Value != null || spec.Null || type.IsValueType)
                 {
+                    // elements the table set (as JSON) get their objects as the scene holds them
+                    if (spec.Value != null && value is IList && type.IsArray && IsSerializable(type.GetElementType()))
+                        foreach (object item in (IList)value)
+                            Fill(row, item, owner, scope);
                 }
                 else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
                 {
