@@ -18,6 +18,8 @@ namespace Core {
         private static Game s_instance;
 
         private List<Action<Item>> m_waitPlayerConnected = new List<Action<Item>>();
+        // the level the battle was started from: the battle client runs once the battle level replaces it
+        private string m_startLevel;
 
         public static Game Instance {
             get {
@@ -56,6 +58,7 @@ namespace Core {
             EndGame();
             m_waitPlayerConnected.Clear();
             NetGame = new NetGame(this, this, settings);
+            m_startLevel = Application.loadedLevelName;
             NetGame.Connect();
         }
 
@@ -120,7 +123,7 @@ namespace Core {
         }
 
         void Update() {
-            if (NetGame != null)
+            if (NetGame != null && Application.loadedLevelName != m_startLevel)
                 NetGame.Update();
         }
 
