@@ -40,15 +40,19 @@ namespace UI.MechSetup
 
             int index = m_items.FindIndex(it => it.WeaponDbId == slot.WeaponDbId);
             if (index >= 0)
-                OnClickVehicleList(index);
+                Select(index);
         }
 
         public void OnClickVehicleList(int index)
         {
-            WeaponsListItem item = m_items[index];
-            m_selectedId = item.WeaponDbId;
-            m_info.UpdateData(m_selectedId, item.m_icon, this);
+            Select(index);
             m_slot.SetWeapon(m_selectedId, Reseption.RcClient.Instance.Rc.IsHaveWeapon(m_selectedId), true);
+        }
+
+        private void Select(int index)
+        {
+            m_selectedId = m_items[index].WeaponDbId;
+            m_info.UpdateData(m_selectedId, m_items[index].m_icon, this);
         }
 
         // Equips the weapon selected (once bought)
