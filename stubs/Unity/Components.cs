@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components (an Animator keeps the state it last played; Gizmos draw nothing). Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Component, Transform, RectTransform, Behaviour, MonoBehaviour and a few engine components (an Animator keeps the state it last played; Gizmos draw nothing; a PlayableDirector keeps whether it plays). Not Unity's code; written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -365,9 +365,32 @@ namespace UnityEngine
 
         public AnimatorCullingMode cullingMode { get; set; }
 
+        // Host API (not Unity's): the parameters set, and the triggers set and not reset
+        public readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        public readonly HashSet<string> triggers = new HashSet<string>();
+
         public void Play(string stateName)
         {
             currentState = stateName;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            integers[name] = value;
+        }
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            triggers.Remove(name);
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight)
+        {
         }
     }
 
@@ -382,5 +405,25 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    // A timeline's player: it only keeps whether it plays
+    public class PlayableDirector : Behaviour
+    {
+        // Host API (not Unity's): whether it was last played or stopped
+        public bool playing { get; private set; }
+
+        public void Play()
+        {
+            playing = true;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
     }
 }

@@ -23,21 +23,47 @@ namespace StaticData
     public class vehicle
     {
         public Variant<int> id;
+        public Variant<string> name;
+        public Variant<int> grade;
         public Variant<int> parts_to_craft;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
+        public Variant<int> hardness;
+        public Variant<int> damage;
+        public Variant<int> speed;
+        public Variant<int> attackspeed;
+        public Variant<float> gold_mult;
     }
 
     [System.Serializable]
     public class custom_item
     {
         public Variant<int> id;
+        public Variant<string> name;
+        public Variant<int> grade;
         public Variant<int> parts_to_craft;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
+        public Variant<int> type;
     }
 
     [System.Serializable]
     public class box
     {
         public Variant<int> id;
+        public Variant<string> name;
         public Variant<int> open_time;
+        public Variant<int> open_cost;
+        public Variant<int> gold_min;
+        public Variant<int> gold_max;
+        public Variant<int> weapons_min;
+        public Variant<int> weapons_max;
+        public Variant<int> vehicles_common;
+        public Variant<int> vehicles_rare;
+        public Variant<int> vehicles_legendary;
+        public Variant<int> custom_items_common;
+        public Variant<int> custom_items_rare;
+        public Variant<int> custom_items_legendary;
     }
 
     [System.Serializable]
@@ -51,6 +77,11 @@ namespace StaticData
     public class weapon
     {
         public Variant<int> id;
+        public Variant<string> name;
+        public Variant<string> description;
+        public Variant<int> level;
+        public Variant<int> is_hard_price;
+        public Variant<int> price;
         public Variant<int> bullet_id;
         public Variant<int> bullets_count;
         public Variant<int> bullets_per_attack;
@@ -68,7 +99,12 @@ namespace StaticData
     public class bullet
     {
         public Variant<int> id;
+        public Variant<int> interactor_id;
+        public Variant<int> interactor2_id;
+        public Variant<float> interactor2_time;
         public Variant<int> power;
+        public Variant<int> power2;
+        public Variant<float> explosion_radius;
         public Variant<float> life_time;
         public Variant<float> speed;
     }
@@ -77,6 +113,27 @@ namespace StaticData
     public class interactor
     {
         public Variant<int> id;
+        public Variant<int> is_damage;
+    }
+
+    // A special offer sold through the app store: money and items
+    [System.Serializable]
+    public class bundles
+    {
+        public Variant<int> id;
+        public Variant<string> name;
+        public Variant<string> store_id;
+        public Variant<int> hard_money;
+        public Variant<int> soft_money;
+        public Variant<int> customitem_id1;
+        public Variant<int> customitem_id2;
+        public Variant<int> customitem_id3;
+        public Variant<int> weapon_id1;
+        public Variant<int> weapon_id2;
+        public Variant<int> weapon_id3;
+        public Variant<int> vehicle_id1;
+        public Variant<int> vehicle_id2;
+        public Variant<int> vehicle_id3;
     }
 }
 

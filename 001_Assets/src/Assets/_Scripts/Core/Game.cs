@@ -18,6 +18,8 @@ namespace Core {
         private static Game s_instance;
 
         private List<Action<Item>> m_waitPlayerConnected = new List<Action<Item>>();
+        // the level the battle was started from: the battle client runs once the battle level replaces it
+        private string m_startLevel;
 
         public static Game Instance {
             get {
@@ -45,12 +47,18 @@ namespace Core {
         public Action OnLocalPlayerDeath;
         public Action<string, string, int> GameRules_OnKill;
         public Action<string, object> onGameRulesPropertyChanged;
+        // the gold the player has with the gift chest's gold (RewardDlg opens it)
+        public int Gift { get; set; }
+
+        // the controls scheme the player picked (ControlSelector), for the panels of each scheme
+        public Action<int> OnChangeControlsMode;
 
         // Starts the battle client on the settings' game server (the local server in a local game)
         public void Init(GameSettings settings) {
             EndGame();
             m_waitPlayerConnected.Clear();
             NetGame = new NetGame(this, this, settings);
+            m_startLevel = Application.loadedLevelName;
             NetGame.Connect();
         }
 
@@ -61,12 +69,37 @@ namespace Core {
 
         // The level a player's xp has reached (the levelup table's last level at or under it), as shown
         public static string Xp2LevelName(int xp) {
+            return Xp2LevelId(xp).ToString();
+        }
+
+        // The levelup table's key of that level
+        public static int Xp2LevelId(int xp) {
             long level = 1;
             foreach (KeyValuePair<long, StaticData.levelup> pair in StaticDb.Instance.levelup) {
                 if (pair.Value.xp.Value <= xp && pair.Key > level)
                     level = pair.Key;
             }
-            return level.ToString();
+            return (int)level;
+        }
+
+        // A time left, in seconds, as the timers show it: "H:MM:SS", or "M:SS" under an hour
+        public static string Time2Str(int iTime) {
+            int iHour = iTime / 3600;
+            int iMin = iTime % 3600 / 60;
+            int iSec = iTime % 60;
+            return (iHour > 0 ? iHour + ":" + iMin.ToString("00") : iMin.ToString()) + ":" + iSec.ToString("00");
+        }
+
+        // The same in its two largest units, as the boxes show it: "2h 05m", "5m 09s" or "9s"
+        public static string Time2StrShort(int iTime) {
+            int iHour = iTime / 3600;
+            int iMin = iTime % 3600 / 60;
+            int iSec = iTime % 60;
+            if (iHour > 0)
+                return iHour + "h " + iMin.ToString("00") + "m";
+            if (iMin > 0)
+                return iMin + "m " + iSec.ToString("00") + "s";
+            return iSec + "s";
         }
 
         // The review mode, as RcClient decides it
@@ -90,7 +123,7 @@ namespace Core {
         }
 
         void Update() {
-            if (NetGame != null)
+            if (NetGame != null && Application.loadedLevelName != m_startLevel)
                 NetGame.Update();
         }
 
