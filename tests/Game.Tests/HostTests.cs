@@ -13,7 +13,7 @@ namespace Game.Tests
     // The example program as the README runs it: the level table and the command line's steps
     public class HostTests
     {
-        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":7,\"m_strUserName\":\"Ann\",\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1}},\"m_friends\":{},\"m_friendsStates\":{}}";
+        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_sales\":{},\"m_iAccontId\":7,\"m_strUserName\":\"Ann\",\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1}},\"m_friends\":{},\"m_friendsStates\":{}}";
 
         internal static string Run(int expected, params string[] args)
         {

@@ -13,7 +13,7 @@ namespace Game.Tests
     {
         const string c_equip = "{\"m_itemId\":5,\"m_equip\":{\"0\":{\"m_weaponId\":1,\"m_params\":{\"m_armoredBullets\":2,\"m_storageBullets\":6}},"
             + "\"1\":{\"m_weaponId\":2,\"m_params\":{\"m_armoredBullets\":1,\"m_storageBullets\":3}},\"3\":{\"m_weaponId\":3,\"m_params\":{\"m_armoredBullets\":1}}}}";
-        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":1001,\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1},"
+        const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_sales\":{},\"m_iAccontId\":1001,\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1},"
             + "\"2\":{\"m_vehicleId\":-1,\"m_weaponId\":3,\"m_customItemId\":-1,\"m_count\":2}},\"m_friends\":{},\"m_friendsStates\":{}}";
 
         static Player Battle(params string[] steps)

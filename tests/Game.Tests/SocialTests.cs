@@ -65,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void ChatBanShowsItsEndTimeAndSendsNothing()
         {
-            string login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iChatBannedMinutesTime\":30,\"m_vehicles\":{},\"m_friends\":{},\"m_friendsStates\":{}}";
+            string login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_sales\":{},\"m_iChatBannedMinutesTime\":30,\"m_vehicles\":{},\"m_friends\":{},\"m_friendsStates\":{}}";
             string output = HostTests.Run(0, "answer", "Login", login, "wait", "MechAngar", "type", "ChatView.m_input", "hello", "call", "ChatView.OnSubmitMessage", "frames", "2", "print", "ChatView");
 
             string until = output.Substring(output.IndexOf("banned from the chat until ") + 27).Split('\n')[0].Trim();
@@ -161,7 +161,7 @@ namespace Game.Tests
         [Fact]
         public void MyClanShowsMembersKicksAndLeaves()
         {
-            string login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_iAccontId\":1001,\"m_clanId\":3,\"m_vehicles\":{},\"m_friends\":{},\"m_friendsStates\":{}}";
+            string login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_sales\":{},\"m_iAccontId\":1001,\"m_clanId\":3,\"m_vehicles\":{},\"m_friends\":{},\"m_friendsStates\":{}}";
             string output = HostTests.Run(0, "answer", "Login", login, "answer", "Cl2Rc_GetClanInfo", c_clan, "answer", "Cl2Rc_KickFromClan", "{}",
                 "answer", "Cl2Rc_GetTopClans", "{\"m_clans\":[{\"m_name\":\"Bears\",\"m_members\":9,\"m_score\":30}]}",
                 "wait", "MechAngar", "frames", "1", "print", "TopClansView", "call", "ClanDlg.OnPressMyClan", "frames", "2", "print", "MyClanInfo",

@@ -35,10 +35,8 @@ namespace UI
             }
             else
             {
-                bool bLength = m_input.text == string.Empty || m_input.text.Length > 12;
                 m_errorInvalidName.gameObject.SetActive(false);
-                m_errorInvalidSym.gameObject.SetActive(!bLength);
-                m_errorMinSym.gameObject.SetActive(bLength);
+                m_errorInvalidSym.gameObject.SetActive(true);
             }
         }
 
@@ -122,7 +120,6 @@ namespace UI
             m_noPriceText.gameObject.SetActive(true);
             m_errorInvalidName.gameObject.SetActive(false);
             m_errorInvalidSym.gameObject.SetActive(false);
-            m_errorMinSym.gameObject.SetActive(false);
             m_input.gameObject.SetActive(true);
             m_buttonOk.gameObject.SetActive(true);
             m_buttonCancel.gameObject.SetActive(true);
