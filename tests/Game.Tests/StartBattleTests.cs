@@ -33,12 +33,13 @@ namespace Game.Tests
         {
             HostTests.Run(0, "AppleReviewMode_v1.0=true", "--frames", "100", "wait", "MechAngar", "call", "SelectCharacterScreen.OnPressStartBtn", "wait", "Map", "frames", "3",
                 "call", "Joystick.SetValue", "move", "0,1,0,0", "frames", "30", "call", "Joystick.SetValue", "move", "0,0,0,0",
-                "call", "LevelObjects.Weapon.OnTriggerEnter", "@Player", "frames", "1", "call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2",
-                "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5");
+                "call", "LevelObjects.Weapon.OnTriggerEnter", "@Player", "frames", "1");
             Player player = Object.FindObjectOfType<Player>();
+            int bonus = Assert.Single(player.ActivePickUpBonuses).Record.id.Value;
+            HostTests.Continue("call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2", "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5");
 
             Assert.InRange(player.transform.position.z, 31f, 40f);
-            Assert.Equal(2, new List<Core.Weapon.WeaponController>(player.WeaponControllers).Count);
+            Assert.Contains(bonus, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
             Assert.True(player.ActiveWeapon.IsInFire);
         }
     }
