@@ -1,5 +1,5 @@
 // Stand-in for the video ad service the game shows its ads with (an ad network SDK that can't be had
-// here): it has no ad ready unless the host's own call gives it one, and showing an ad only counts it.
+// here): it has no ad ready unless a test's own call gives it one, and showing an ad only counts it.
 // Not the service's code; written from the game's calls.
 namespace Utils.ADS
 {

@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames), the sign-in service the account sync uses:
 // activated, it is Unity's social platform; its player is not signed in, and signing in fails, unless the
-// host's own call has signed one in (PlayGamesPlatform.SignedInId). Not Google's code; written from the
+// test's own call has signed one in (PlayGamesPlatform.SignedInId). Not Google's code; written from the
 // game's calls.
 using System;
 using UnityEngine.SocialPlatforms;

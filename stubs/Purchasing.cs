@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), the app stores' billing service: it knows the products
 // the game configures, each with a price, and answers every purchase unpaid (the purchase fails) unless the
-// host's own call has the store pay (Store.Pay): then it hands the purchase over with an order id and a
+// test's own call has the store pay (Store.Pay): then it hands the purchase over with an order id and a
 // receipt. Not Unity's code; written from the game's store wrapper (Utils.IAP).
 using System.Collections.Generic;
 
