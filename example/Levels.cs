@@ -4,7 +4,9 @@
 //   - a field of a component type points at the component of that type on the same object, else on one
 //     of the level's root objects (a dialog's reference to its screen); else it gets a new child object
 //     carrying that component, built in turn;
-//   - a GameObject or Transform field gets a new child object, with the components the table names;
+//   - a GameObject or Transform field gets a new child object, with the components the table names
+//     (and the objects the table puts under it, "Owner.field/Object"), or the level's root object the
+//     table names ("@Object");
 //   - an array or list of objects gets the number of elements the table gives, else a few;
 //   - a Sprite, Texture, Material, AudioClip or other asset gets a blank placeholder;
 //   - a prefab field is built under an inactive holder, out of the scene, so that instantiating it
@@ -41,12 +43,17 @@ namespace Example
             public Type Owner;
             public string OwnerName;
             public FieldInfo Field;
+            // "@Root": the field holds that root object of the level (or its component of the field's type)
+            public string Ref;
+            // "Owner.field/Child": an object under the field's new object
+            public string Child;
         }
 
         private sealed class Row
         {
             public readonly List<KeyValuePair<string, Spec>> Roots = new List<KeyValuePair<string, Spec>>();
             public readonly List<Spec> Fields = new List<Spec>();
+            public readonly List<Spec> Children = new List<Spec>();
 
             public Spec Field(Type owner, GameObject go, FieldInfo field)
             {
@@ -58,6 +65,8 @@ namespace Example
         private static readonly Spec s_none = new Spec();
         private static Dictionary<string, Row> s_table;
         private static GameObject s_prefabs;
+        // the root objects of the level being built
+        private static List<GameObject> s_roots = new List<GameObject>();
         // the types of the objects being built, that a prefab can't hold again
         private static readonly List<Type> s_building = new List<Type>();
 
@@ -93,6 +102,7 @@ namespace Example
                     scene.Add(go.AddComponent(type));
                 roots.Add(go);
             }
+            s_roots = roots;
             foreach (GameObject go in roots)
             {
                 Fill(row, go, go, scene);
@@ -140,13 +150,20 @@ namespace Example
                         row.Roots.Add(new KeyValuePair<string, Spec>(key, spec));
                         continue;
                     }
+                    int slash = key.IndexOf('/');
+                    if (slash > 0 && key.LastIndexOf('.', slash) > 0)
+                    {
+                        dot = key.LastIndexOf('.', slash);
+                        spec.Child = key.Substring(slash + 1);
+                        key = key.Substring(0, slash);
+                    }
                     string owner = key.Substring(0, dot);
                     spec.Owner = FindType(TypeName(owner));
                     spec.OwnerName = Selector(owner);
                     spec.Field = FindField(spec.Owner, key.Substring(dot + 1));
                     if (spec.Field == null)
                         throw new ArgumentException("Levels.txt: no field " + key);
-                    row.Fields.Add(spec);
+                    (spec.Child != null ? row.Children : row.Fields).Add(spec);
                 }
             }
             return s_table;
@@ -161,6 +178,8 @@ namespace Example
                 spec.Prefab = true;
             else if (word == "null")
                 spec.Null = true;
+            else if (word.StartsWith("@"))
+                spec.Ref = word.Substring(1);
             else if (int.TryParse(word, out count))
                 spec.Count = count;
             else if (word.StartsWith("$"))
@@ -212,7 +231,7 @@ namespace Example
                     IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
                     for (int i = 0; i < count; i++)
                     {
-                        object item = Make(row, element, f.Name + "[" + i + "]", spec, owner, scope, false);
+                        object item = Make(row, element, f.Name + "[" + i + "]", spec, owner, scope, false, null);
                         if (type.IsArray)
                             list[i] = item;
                         else
@@ -222,7 +241,8 @@ namespace Example
                 }
                 else if (value == null)
                 {
-                    f.SetValue(target, type == typeof(string) ? "" : Make(row, type, f.Name, spec, owner, scope, true));
+                    List<Spec> children = row.Children.FindAll(c => c.Field == f && c.Owner.IsInstanceOfType(target) && (c.OwnerName == null || c.OwnerName == owner.name));
+                    f.SetValue(target, type == typeof(string) ? "" : Make(row, type, f.Name, spec, owner, scope, true, children));
                 }
                 else if (IsSerializable(type))
                 {
@@ -232,8 +252,17 @@ namespace Example
         }
 
         // The value of a field or an element: a level's component, a new child object, a placeholder asset or a [Serializable] class
-        private static object Make(Row row, Type type, string name, Spec spec, GameObject owner, List<Component> scope, bool shared)
+        private static object Make(Row row, Type type, string name, Spec spec, GameObject owner, List<Component> scope, bool shared, List<Spec> children)
         {
+            if (spec.Ref != null)
+            {
+                GameObject root = s_roots.Find(r => r.name == spec.Ref);
+                if (root == null)
+                    throw new ArgumentException("Levels.txt: no root object " + spec.Ref);
+                if (type == typeof(GameObject))
+                    return root;
+                return typeof(Transform).IsAssignableFrom(type) ? root.transform : Array.Find(root.GetComponents<Component>(), type.IsInstanceOfType);
+            }
             if (IsSerializable(type))
             {
                 if (s_building.Contains(type))
@@ -285,6 +314,25 @@ namespace Example
             foreach (Component c in added)
                 Fill(row, c, go, own);
             s_building.RemoveRange(s_building.Count - types.Count, types.Count);
+            // the objects the table puts under it, whose components find the ones above them
+            if (children != null && children.Count > 0)
+            {
+                List<Component> inner = new List<Component>(added);
+                inner.AddRange(own);
+                foreach (Spec child in children)
+                {
+                    GameObject cgo = new GameObject(child.Child);
+                    cgo.transform.SetParent(go.transform, false);
+                    cgo.SetActive(!child.Inactive);
+                    List<Component> parts = new List<Component>();
+                    foreach (Type t in child.Types)
+                        parts.Add(cgo.AddComponent(t));
+                    Fill(row, cgo, cgo, inner);
+                    Fill(row, cgo.transform, cgo, inner);
+                    foreach (Component c in parts)
+                        Fill(row, c, cgo, inner);
+                }
+            }
             if (type == typeof(GameObject))
                 return go;
             return typeof(Transform).IsAssignableFrom(type) ? go.transform : added.Find(type.IsInstanceOfType);

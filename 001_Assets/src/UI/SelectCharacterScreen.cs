@@ -127,6 +127,7 @@ namespace UI
 			m_garagePage.gameObject.SetActive(false);
             m_garage.gameObject.SetActive(false);
 			m_weaponsPage.gameObject.SetActive(false);
+			m_arsenal.gameObject.SetActive(false);
 			m_eState = EGarageScreenState.eMAIN;
 
             ChangePreviewTank(LocalStorage.Instance.m_selectedMech);
@@ -147,10 +148,13 @@ namespace UI
             m_eState = EGarageScreenState.eGARAGE;
         }
 
+        // Customise: the garage on its hats page
         public void OnOpenCastomize()
 		{
 			m_mainPage.gameObject.SetActive(false);
-			m_garagePage.gameObject.SetActive(false);
+			m_garagePage.gameObject.SetActive(true);
+			m_garage.gameObject.SetActive(true);
+			m_garage.OpenPage(UI.Garage.GarageView.EPage.HATS);
 
 			m_eState = EGarageScreenState.eCASTOMIZE;
 		}

@@ -32,13 +32,22 @@ public class Cl2Rc_TryBuyCustomItem : MMO.Common.Operations.Cl2Rc_TryBuyCustomIt
 				m_rc.Golds = Response.m_golds;
 				m_rc.Money = Response.m_money;
 
-				// a bought item is whole: as many parts as it takes to craft it
-				SItemInfo info = new SItemInfo();
-				info.m_vehicleId = -1;
-				info.m_weaponId = -1;
-				info.m_customItemId = Response.m_customItemId;
-				info.m_count = StaticDb.Instance.custom_item[Response.m_customItemId].parts_to_craft.Value;
-				m_rc.Items.Add(info.ToDbItem(Response.m_itemId));
+				// a bought item is whole: as many parts as it takes to craft it (the parts had are that item)
+				int parts = StaticDb.Instance.custom_item[Response.m_customItemId].parts_to_craft.Value;
+				StaticData.item had = m_rc.FindItem(Response.m_itemId);
+				if ( had != null )
+				{
+					had.count.Value = System.Math.Max(had.count.Value, parts);
+				}
+				else
+				{
+					SItemInfo info = new SItemInfo();
+					info.m_vehicleId = -1;
+					info.m_weaponId = -1;
+					info.m_customItemId = Response.m_customItemId;
+					info.m_count = parts;
+					m_rc.Items.Add(info.ToDbItem(Response.m_itemId));
+				}
 			}
 			return EOpRet.Success;
 		}

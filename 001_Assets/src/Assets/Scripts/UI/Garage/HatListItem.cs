@@ -40,14 +40,15 @@ namespace UI.Garage
       {
         if (!obj.custom_item_id.IsNull && obj.custom_item_id.Value == this.m_customItemDbId)
         {
+          // the parts crafted so far (all of them once it is open)
+          int parts = System.Math.Min(obj.count.Value, Record.parts_to_craft.Value);
+          this.m_progressCount.text = parts.ToString() + "/" + Record.parts_to_craft.Value.ToString();
+          this.m_progress.fillAmount = (float) parts / (float) Record.parts_to_craft.Value;
           if (obj.count.Value >= Record.parts_to_craft.Value)
           {
             this.m_stateOpen.gameObject.SetActive(true);
             this.m_statePazzle.gameObject.SetActive(false);
-            break;
           }
-          this.m_progressCount.text = obj.count.Value.ToString() + "/" + Record.parts_to_craft.Value.ToString();
-          this.m_progress.fillAmount = (float) obj.count.Value / (float) Record.parts_to_craft.Value;
           break;
         }
       }

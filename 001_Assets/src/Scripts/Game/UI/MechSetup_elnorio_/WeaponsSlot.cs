@@ -29,7 +29,8 @@ namespace UI.MechSetup
             }
             else
             {
-                SetWeapon(item.weapon_id.Value);
+                // the weapon equipped already: shown, not sent again
+                SetWeapon(item.weapon_id.Value, false);
             }
         }
 
@@ -83,9 +84,15 @@ namespace UI.MechSetup
                 {
                     if (wsl.m_type == m_weaponSlotType && wsl.m_visual == true)
                     {
+                        bool toActive = visualToActiveWeapon &&
+                            (m_weaponSlotType == EWeaponSlotType.PISTOL || m_weaponSlotType == EWeaponSlotType.MELEE || m_weaponSlotType == EWeaponSlotType.AUTO1);
+                        // the weapon the robot showed there before (the preview's own) makes way
+                        RemoveViews(wsl.transform);
+                        if (toActive)
+                            RemoveViews(m_owner.Mech.m_activeWeapon.transform);
+
                         Core.Weapon.WeaponView inst = Instantiate(LevelObjects.Factory.Instance.m_weapons[WeaponDbId].m_viewPref);
-                        if (visualToActiveWeapon && 
-                            (m_weaponSlotType == EWeaponSlotType.PISTOL || m_weaponSlotType == EWeaponSlotType.MELEE || m_weaponSlotType == EWeaponSlotType.AUTO1))
+                        if (toActive)
                         {
                             inst.transform.SetParent(m_owner.Mech.m_activeWeapon.transform, false);
                             m_owner.Mech.m_animator.SetInteger("WeaponType_int", LevelObjects.Factory.Instance.m_weapons[WeaponDbId].AnimationItemId);
@@ -116,6 +123,15 @@ namespace UI.MechSetup
             }
         }
         
+        private static void RemoveViews(Transform place)
+        {
+            foreach (Core.Weapon.WeaponView view in place.GetComponentsInChildren<Core.Weapon.WeaponView>())
+            {
+                view.transform.SetParent(null, false);
+                Destroy(view.gameObject);
+            }
+        }
+
         private bool IsValid(int id)
         {
             if (id < 0)
