@@ -262,7 +262,7 @@ namespace Example
                 if (found != null)
                     return found;
             }
-            if (s_building.Exists(type.IsAssignableFrom))
+            if (spec.Types.Count == 0 && s_building.Exists(type.IsAssignableFrom))
                 return null;
             List<Type> types = new List<Type>(spec.Types);
             if (type == typeof(RectTransform) || (!typeof(Transform).IsAssignableFrom(type) && type != typeof(GameObject) && !types.Exists(type.IsAssignableFrom)))

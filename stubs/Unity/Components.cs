@@ -327,9 +327,12 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
 
-        // There is no sound output.
+        public bool isPlaying { get; private set; }
+
+        // There is no sound output: a played sound keeps playing.
         public void Play()
         {
+            isPlaying = true;
         }
     }
 

@@ -25,6 +25,8 @@ namespace UI
         public void OnPressOk()
         {
             MMO.Client.Unity.Operations.Cl2Rc_ServerQuestionResult.SendRequest(Reseption.RcClient.Instance.Rc, m_guid, true, null);
+            if (Reseption.RcClient.Instance.Rc.Tasks != null)
+                Reseption.RcClient.Instance.Rc.Tasks.RemoveAll(t => t.m_guid == m_guid);
             if (Reseption.RcClient.Instance.Rc.Tasks != null && Reseption.RcClient.Instance.Rc.Tasks.Count > 0)
             {
                 var data = Reseption.RcClient.Instance.Rc.Tasks[0];
@@ -40,6 +42,8 @@ namespace UI
         public void OnPressCancel()
         {
             MMO.Client.Unity.Operations.Cl2Rc_ServerQuestionResult.SendRequest(Reseption.RcClient.Instance.Rc, m_guid, false, null);
+            if (Reseption.RcClient.Instance.Rc.Tasks != null)
+                Reseption.RcClient.Instance.Rc.Tasks.RemoveAll(t => t.m_guid == m_guid);
             if (Reseption.RcClient.Instance.Rc.Tasks != null && Reseption.RcClient.Instance.Rc.Tasks.Count > 0)
             {
                 var data = Reseption.RcClient.Instance.Rc.Tasks[0];
