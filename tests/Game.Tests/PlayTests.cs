@@ -80,7 +80,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ForeignRobotFollowsTheServerAndSnapsToAStalePosition()
+        public void RobotsFollowTheServerSnapToAStalePositionAndTeleport()
         {
             Battle("event", "ItemMoved", "{\"m_itemId\":6,\"m_itemType\":0,\"m_position\":{\"x\":2,\"y\":0,\"z\":20},\"m_requestVel\":127}", "frames", "10");
             ForeignPlayer robot = Object.FindObjectOfType<ForeignPlayer>();
@@ -88,6 +88,11 @@ namespace Game.Tests
 
             HostTests.Continue("frames", "60");
             Assert.Equal(new Vector3(2, 0, 20), robot.transform.position);
+
+            HostTests.Continue("event", "ItemTeleport", "{\"m_itemId\":6,\"m_itemType\":0,\"m_fTargetZ\":-20}",
+                "event", "ItemTeleport", "{\"m_itemId\":5,\"m_itemType\":0,\"m_fTargetX\":8}", "frames", "10");
+            Assert.Equal(new Vector3(0, 0, -20), robot.transform.position);
+            Assert.Equal(new Vector3(8, 0, 0), Object.FindObjectOfType<Player>().transform.position);
         }
 
         [Fact]

@@ -28,6 +28,10 @@ namespace LevelObjects
             item.Jumped += m_movement.OnItemJump;
             item.LookedToPoint += OnItemLookedToPoint;
             item.OnDestroy += OnItemDestroy;
+            item.Teleported += () => {
+                transform.position = item.Position;
+                m_movement.SetServerMoveTarget(item.Position, 0f);
+            };
         }
 
         private void Update()

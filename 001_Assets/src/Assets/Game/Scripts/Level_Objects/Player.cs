@@ -60,6 +60,7 @@ namespace LevelObjects
 
             UpdateWeapons();
             item.onChangeWeapon += UpdateWeapons;
+            item.Teleported += () => transform.position = item.Position;
         }
 
         public void OnEnterToPickUpArea(Weapon weapon)
