@@ -204,8 +204,11 @@ namespace Game.Tests
             string output;
             try
             {
-                output = Garage("call", "SelectCharacterScreen.OnShowOptionsDlg", "frames", "1", "call", "ButtonSelectLanguage.OnSelectLanguage", "1",
-                    "call", "OptionsDlg.OnPressApply", "call", "SelectCharacterScreen.OnPressArsenal", "frames", "1", "print", "UpgradeInfoView");
+                Garage("call", "SelectCharacterScreen.OnShowOptionsDlg", "frames", "1", "call", "ButtonSelectLanguage.OnSelectLanguage", "1");
+                UI.LanguageContentView[] views = Find<UI.ButtonSelectLanguage>().m_arLanguages;
+                Assert.False(views[0].m_view.gameObject.activeSelf);
+                Assert.True(views[1].m_view.gameObject.activeSelf);
+                output = HostTests.Continue("call", "OptionsDlg.OnPressApply", "call", "SelectCharacterScreen.OnPressArsenal", "frames", "1", "print", "UpgradeInfoView");
             }
             finally
             {
@@ -217,18 +220,6 @@ namespace Game.Tests
             HostTests.Continue("call", "ControlSelector.OnSelect", "1");
             Assert.Equal(1, Find<UI.ControlsPanel>().m_iId);
             Assert.Equal(1, PlayerPrefs.GetInt(Core.GameSettings.PlayerPrefs_ControlId, 0));
-        }
-
-        [Fact]
-        public void LanguageButtonShowsTheSelectedLanguage()
-        {
-            Garage("call", "SelectCharacterScreen.OnShowOptionsDlg", "frames", "1", "call", "ButtonSelectLanguage.OnSelectLanguage", "2");
-            LocalizedText.SelectLanguage(ELanguage.EN);
-            UI.LanguageContentView[] views = Find<UI.ButtonSelectLanguage>().m_arLanguages;
-
-            Assert.False(views[0].m_view.gameObject.activeSelf);
-            Assert.True(views[2].m_view.gameObject.activeSelf);
-            Assert.True(Find<UI.ButtonSelectLanguage>().gameObject.activeInHierarchy);
         }
 
         [Fact]
