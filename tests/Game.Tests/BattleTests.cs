@@ -25,21 +25,14 @@ namespace Game.Tests
             return HostTests.Run(0, args.ToArray());
         }
 
-        static T Sent<T>(EType op) where T : OperationData
-        {
-            KeyValuePair<byte, Dictionary<byte, object>> request = PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
-        }
-
         [Fact]
         public void QuickBattleJoinsTheGameServerAndSpawnsTheAvatar()
         {
             QuickBattle();
 
-            Assert.Equal(9999, Sent<Cl2Rc_UpdateGameServersInfo.Request>(EType.Cl2Rc_UpdateGameServersInfo).m_serversInfo["eu"]);
+            Assert.Equal(9999, HostTests.Sent<Cl2Rc_UpdateGameServersInfo.Request>(EType.Cl2Rc_UpdateGameServersInfo).m_serversInfo["eu"]);
             Assert.Contains("localhost:5056 MMO", PhotonServer.Connects);
-            Assert.Equal(1001, Sent<MMO.Common.Operations.EnterToWorld.Request>(EType.EnterToWorld).m_iAccountId);
+            Assert.Equal(1001, HostTests.Sent<MMO.Common.Operations.EnterToWorld.Request>(EType.EnterToWorld).m_iAccountId);
             Assert.Equal("Map", Application.loadedLevelName);
             Item connected = null;
             Core.Game.Instance.WaitPlayerConnected(item => connected = item);
@@ -80,9 +73,9 @@ namespace Game.Tests
             }
 
             Assert.True(output.IndexOf("m_gameName: Near") < output.IndexOf("m_gameName: Far"));
-            Assert.Equal("pw1", Sent<Cl2Rc_JoinToCustomGame.Request>(EType.Cl2Rc_JoinToCustomGame).m_password);
+            Assert.Equal("pw1", HostTests.Sent<Cl2Rc_JoinToCustomGame.Request>(EType.Cl2Rc_JoinToCustomGame).m_password);
             Assert.False(Object.FindObjectOfType<UI.CustomGameDlg>().m_gameListLocker.gameObject.activeSelf);
-            Cl2Rc_CreateCustomGame.Request create = Sent<Cl2Rc_CreateCustomGame.Request>(EType.Cl2Rc_CreateCustomGame);
+            Cl2Rc_CreateCustomGame.Request create = HostTests.Sent<Cl2Rc_CreateCustomGame.Request>(EType.Cl2Rc_CreateCustomGame);
             Assert.Equal(8, create.m_maxPlayers);
             Assert.Equal("eu", create.m_region);
             Assert.Equal("Map", create.m_map);

@@ -44,18 +44,6 @@ namespace Game.Tests
             return HostTests.Run(0, args.ToArray());
         }
 
-        static T Sent<T>(EType op) where T : OperationData
-        {
-            KeyValuePair<byte, Dictionary<byte, object>> request = ExitGames.Client.Photon.PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
-        }
-
-        static int Count(EType op)
-        {
-            return ExitGames.Client.Photon.PhotonServer.Requests.FindAll(r => r.Key == (byte)op).Count;
-        }
-
         static bool Shows(Component c)
         {
             return c.gameObject.activeInHierarchy;
@@ -134,7 +122,7 @@ namespace Game.Tests
                 "answer", "TryBuyVehicle", "{\"m_bSuccess\":false}", "call", "GarageView.OnPressBuyVehicle", "frames", "1",
                 "answer", "TryBuyVehicle", "!2", "call", "GarageView.OnPressBuyVehicle", "frames", "1");
             Assert.StartsWith("m_vehicles[1]", Hub.CurrVehicleView.name);
-            Assert.Equal(1, Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle).m_iVehicleId);
+            Assert.Equal(1, HostTests.Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle).m_iVehicleId);
             Assert.Equal(9000, Rc.Instance.Golds);
             Assert.Equal(4, Rc.Instance.Items.Count);
             Assert.Equal(0, LocalStorage.Instance.m_selectedMech);
@@ -150,7 +138,7 @@ namespace Game.Tests
             output = HostTests.Continue("call", "GarageView.OnPressOpenHats", "frames", "1", "print", "GarageView",
                 "call", "HatListItem[PirateHat].OnPress", "frames", "1", "answer", "Cl2Rc_TryBuyCustomItem", "!1", "call", "GarageView.OnPressBuyVehicle", "frames", "1");
             Assert.Contains("  m_progressCount: 0/1" + Environment.NewLine + "  m_progressCount: 2/5" + Environment.NewLine + "  m_progressCount: 0/5", output);
-            Assert.Equal(2, Sent<Cl2Rc_TryBuyCustomItem.Request>(EType.Cl2Rc_TryBuyCustomItem).m_customItemId);
+            Assert.Equal(2, HostTests.Sent<Cl2Rc_TryBuyCustomItem.Request>(EType.Cl2Rc_TryBuyCustomItem).m_customItemId);
             Assert.NotNull(Hub.CurrVehicleView.GetComponentInChildren<LevelObjects.Game.HatView>());
             Assert.Equal(-1, LocalStorage.Instance.m_hatId);
             Assert.Equal(400, Rc.Instance.Money);
@@ -173,19 +161,19 @@ namespace Game.Tests
             string output = Garage("frames", "2", "call", "SelectCharacterScreen.OnPressOpenBuyWeapons", "call", "WeaponsSlot[m_slots[0]].OnPressChange",
                 "call", "SelectSlotWeapon.OnClickVehicleList", "1", "frames", "1", "print", "WeaponInfo");
             Assert.Contains("  m_name: Cannon" + Environment.NewLine + "  m_infoText: Heavy shells\nUpgrades: +2" + Environment.NewLine + "  m_value: 72", output);
-            Assert.Equal(4, Sent<Cl2Rc_TryChangeEquipSlot.Request>(EType.Cl2Rc_TryChangeEquipSlot).m_itemInstanceId);
+            Assert.Equal(4, HostTests.Sent<Cl2Rc_TryChangeEquipSlot.Request>(EType.Cl2Rc_TryChangeEquipSlot).m_itemInstanceId);
 
             // the machine gun, not had: its own stats; its purchase refused changes nothing, then bought it is equipped
             output = HostTests.Continue("call", "SelectSlotWeapon.OnClickVehicleList", "0", "frames", "1", "print", "WeaponInfo",
                 "answer", "Cl2Rc_TryBuyWeapon", "!1", "call", "WeaponInfo.OnPressTryBuy", "frames", "1");
             Assert.Contains("  m_name: Machine gun" + Environment.NewLine + "  m_infoText: Fires fast" + Environment.NewLine + "  m_value: 10", output);
-            Assert.Equal(0, Sent<Cl2Rc_TryBuyWeapon.Request>(EType.Cl2Rc_TryBuyWeapon).m_weaponId);
+            Assert.Equal(0, HostTests.Sent<Cl2Rc_TryBuyWeapon.Request>(EType.Cl2Rc_TryBuyWeapon).m_weaponId);
             Assert.False(Rc.Instance.IsHaveWeapon(0));
 
             HostTests.Continue("answer", "Cl2Rc_TryBuyWeapon", "{\"m_success\":true,\"m_golds\":9000,\"m_money\":400,\"m_itemId\":11,\"m_weaponId\":0,\"m_count\":1}",
                 "answer", "Cl2Rc_TryChangeEquipSlot", "{\"m_equip\":{\"0\":11}}", "call", "WeaponInfo.OnPressTryBuy", "frames", "2");
             Assert.True(Rc.Instance.IsHaveWeapon(0));
-            Assert.Equal(11, Sent<Cl2Rc_TryChangeEquipSlot.Request>(EType.Cl2Rc_TryChangeEquipSlot).m_itemInstanceId);
+            Assert.Equal(11, HostTests.Sent<Cl2Rc_TryChangeEquipSlot.Request>(EType.Cl2Rc_TryChangeEquipSlot).m_itemInstanceId);
             Assert.Equal(11, Rc.Instance.TryGetEquipSlotValue(MMO.DbProxy.StaticData.EWeaponSlotType.AUTO1));
             UI.MechSetup.WeaponsSlot slot = Example.Levels.Active("WeaponsSlot[m_slots[0]]") as UI.MechSetup.WeaponsSlot;
             Assert.Equal(0, slot.WeaponDbId);

@@ -4,6 +4,7 @@ using System.IO;
 using Example;
 using ExitGames.Client.Photon;
 using MMO.Client.Unity.Reseption;
+using MMO.Common.Operations;
 using Reseption;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,27 @@ namespace Game.Tests
         internal static string Continue(params string[] steps)
         {
             return Capture(delegate { Program.Run(new List<string>(steps)); });
+        }
+
+        // A run in the garage over the stand-in server's sample account
+        internal static string Garage(params string[] steps)
+        {
+            List<string> args = new List<string> { "--server", "wait", "MechAngar" };
+            args.AddRange(steps);
+            return Run(0, args.ToArray());
+        }
+
+        // The last request of that operation the client sent
+        internal static T Sent<T>(EType op) where T : OperationData
+        {
+            KeyValuePair<byte, Dictionary<byte, object>> request = PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
+            Assert.NotNull(request.Value);
+            return (T)OperationData.From(typeof(T), request.Value);
+        }
+
+        internal static int Count(EType op)
+        {
+            return PhotonServer.Requests.FindAll(r => r.Key == (byte)op).Count;
         }
 
         static string Capture(Action run)

@@ -19,25 +19,6 @@ namespace Game.Tests
             return HostTests.Run(0, args.ToArray());
         }
 
-        static string Garage(params string[] steps)
-        {
-            List<string> args = new List<string> { "--server", "wait", "MechAngar" };
-            args.AddRange(steps);
-            return HostTests.Run(0, args.ToArray());
-        }
-
-        static T Sent<T>(EType op) where T : OperationData
-        {
-            KeyValuePair<byte, Dictionary<byte, object>> request = ExitGames.Client.Photon.PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
-        }
-
-        static int Count(EType op)
-        {
-            return ExitGames.Client.Photon.PhotonServer.Requests.FindAll(r => r.Key == (byte)op).Count;
-        }
-
         static T Find<T>() where T : Object
         {
             return Object.FindObjectOfType<T>();
@@ -87,14 +68,14 @@ namespace Game.Tests
         [Fact]
         public void BoxForMoneyIsBoughtOnlyWithEnoughMoney()
         {
-            Garage("call", "SelectCharacterScreen.OnPressShowBuyGoldsDlg", "frames", "1", "call", "BuyCoinsDlg.OnPressOpenBoxPage",
+            HostTests.Garage("call", "SelectCharacterScreen.OnPressShowBuyGoldsDlg", "frames", "1", "call", "BuyCoinsDlg.OnPressOpenBoxPage",
                 "call", "BuyCoinsDlg.OnPressBuyBox", "5", "frames", "1", "call", "BoxInfoDlg.OnPressCustomAction");
             UI.BuyCoinsDlg shop = Find<UI.BuyCoinsDlg>();
-            Assert.Equal(0, Count(EType.Cl2Rc_TryReleaseBox));
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_TryReleaseBox));
             Assert.True(shop.m_buyMoneyDlg.gameObject.activeSelf);
 
             HostTests.Continue("call", "BuyCoinsDlg.OnPressBuyBox", "4", "frames", "1", "call", "BoxInfoDlg[m_boxInfoDlg[0]].OnPressCustomAction");
-            Cl2Rc_TryReleaseBox.Request sent = Sent<Cl2Rc_TryReleaseBox.Request>(EType.Cl2Rc_TryReleaseBox);
+            Cl2Rc_TryReleaseBox.Request sent = HostTests.Sent<Cl2Rc_TryReleaseBox.Request>(EType.Cl2Rc_TryReleaseBox);
             Assert.Equal(-1, sent.m_boxSlotIndex);
             Assert.Equal(4, sent.m_buyBoxId);
             Assert.False(shop.gameObject.activeSelf);
@@ -112,20 +93,20 @@ namespace Game.Tests
             Assert.Contains("  m_time: 23:59:58", output);
             Assert.Contains("[Store] bundle_starter not paid", output);
             Assert.Contains("[Store] starter_pack not paid", output);
-            Assert.Equal(0, Count(EType.Cl2Rc_TryBuyBundle) + Count(EType.Cl2Sv_BuyGolds));
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_TryBuyBundle) + HostTests.Count(EType.Cl2Sv_BuyGolds));
         }
 
         [Fact]
         public void SaleRoomSellsTheSaleVehicleWithItsToken()
         {
-            Garage("event", "Rc2Cl_StartSale", "{\"m_saleToken\":\"s1\",\"m_vehicleId\":2}", "frames", "1",
+            HostTests.Garage("event", "Rc2Cl_StartSale", "{\"m_saleToken\":\"s1\",\"m_vehicleId\":2}", "frames", "1",
                 "call", "Application.LoadLevel", "SaleRoom", "wait", "SaleRoom", "frames", "1", "call", "SaleRoomScreen.OnPressBuy");
             Assert.Equal("300", Find<UI.SaleRoomScreen>().m_price.text);
-            Assert.Equal(0, Count(EType.TryBuyVehicle));
+            Assert.Equal(0, HostTests.Count(EType.TryBuyVehicle));
 
             Rc.Instance.Money = 500;
             HostTests.Continue("answer", "TryBuyVehicle", "{\"m_bSuccess\":true,\"m_iVehicleId\":2}", "call", "SaleRoomScreen.OnPressBuy", "wait", "MechAngar");
-            TryBuyVehicle.Request sent = Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle);
+            TryBuyVehicle.Request sent = HostTests.Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle);
             Assert.Equal(2, sent.m_iVehicleId);
             Assert.Equal("s1", sent.m_strSaleToken);
         }
@@ -133,14 +114,14 @@ namespace Game.Tests
         [Fact]
         public void RandomVehicleShowsTheBoughtOneAndARefusalStartsOver()
         {
-            Garage("answer", "TryBuyVehicle", "!3", "call", "BuyVehicleDlg.OnStartBuy", "frames", "200", "call", "BuyVehicleDlg.OnSelect", "2", "frames", "100");
+            HostTests.Garage("answer", "TryBuyVehicle", "!3", "call", "BuyVehicleDlg.OnStartBuy", "frames", "200", "call", "BuyVehicleDlg.OnSelect", "2", "frames", "100");
             UI.BuyVehicleDlg dlg = Find<UI.BuyVehicleDlg>();
             Assert.Equal(0, dlg.m_pivots[1].childCount);
             Assert.True(dlg.m_buyBtn.gameObject.activeSelf);
 
             HostTests.Continue("answer", "TryBuyVehicle", "{\"m_bSuccess\":true,\"m_iVehicleId\":2}", "call", "BuyVehicleDlg.OnStartBuy", "frames", "200",
                 "call", "BuyVehicleDlg.OnSelect", "2", "frames", "100");
-            Assert.Equal(-1, Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle).m_iVehicleId);
+            Assert.Equal(-1, HostTests.Sent<TryBuyVehicle.Request>(EType.TryBuyVehicle).m_iVehicleId);
             Assert.Equal(1, dlg.m_pivots[1].childCount);
             Assert.True(dlg.m_playBtn.gameObject.activeSelf);
         }
@@ -152,7 +133,7 @@ namespace Game.Tests
                 "call", "SelectCharacterScreen.OnOpenChangeNameDlg", "type", "ChangeNameDlg.m_input", "Bob", "call", "ChangeNameDlg.OnPressOk", "frames", "2", "print", "UserProfileDlg");
 
             Assert.Contains("  m_vipTime: 24:59:59", output);
-            Assert.Equal("Bob", Sent<Cl2Rc_TryChangeName.Request>(EType.Cl2Rc_TryChangeName).m_name);
+            Assert.Equal("Bob", HostTests.Sent<Cl2Rc_TryChangeName.Request>(EType.Cl2Rc_TryChangeName).m_name);
             Assert.Contains("  m_playerName: Bob", output);
             Assert.False(Find<UI.SelectCharacterScreen>().m_changeNameDlg.gameObject.activeSelf);
         }
@@ -160,12 +141,12 @@ namespace Game.Tests
         [Fact]
         public void RenameRefusesBadNamesAndShowsTheServersRefusal()
         {
-            Garage("call", "SelectCharacterScreen.OnOpenChangeNameDlg", "type", "ChangeNameDlg.m_input", "", "call", "ChangeNameDlg.OnPressOk");
+            HostTests.Garage("call", "SelectCharacterScreen.OnOpenChangeNameDlg", "type", "ChangeNameDlg.m_input", "", "call", "ChangeNameDlg.OnPressOk");
             UI.ChangeNameDlg dlg = Find<UI.ChangeNameDlg>();
             Assert.True(dlg.m_errorInvalidSym.gameObject.activeSelf);
             HostTests.Continue("type", "ChangeNameDlg.m_input", "ThirteenChars", "call", "ChangeNameDlg.OnPressOk");
             Assert.True(dlg.m_errorInvalidSym.gameObject.activeSelf);
-            Assert.Equal(0, Count(EType.Cl2Rc_TryChangeName));
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_TryChangeName));
 
             HostTests.Continue("answer", "Cl2Rc_TryChangeName", "{\"m_iErrorCode\":2}", "type", "ChangeNameDlg.m_input", "Buddy", "call", "ChangeNameDlg.OnPressOk", "frames", "2");
             Assert.True(dlg.m_errorInvalidName.gameObject.activeSelf);
@@ -179,8 +160,8 @@ namespace Game.Tests
         [Fact]
         public void AccountSyncSendsNothingUntilAPlayerIsSignedIn()
         {
-            Garage("call", "UserProfileDlg.OnPressSynchGooglePlay", "frames", "1");
-            Assert.Equal(0, Count(EType.Cl2Rc_TrySaveLoadAcc));
+            HostTests.Garage("call", "UserProfileDlg.OnPressSynchGooglePlay", "frames", "1");
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_TrySaveLoadAcc));
 
             GooglePlayGames.PlayGamesPlatform.SignedInId = "g42";
             try
@@ -192,7 +173,7 @@ namespace Game.Tests
             {
                 GooglePlayGames.PlayGamesPlatform.SignedInId = null;
             }
-            Assert.Equal("g42", Sent<Cl2Rc_TrySaveLoadAcc.Request>(EType.Cl2Rc_TrySaveLoadAcc).m_account);
+            Assert.Equal("g42", HostTests.Sent<Cl2Rc_TrySaveLoadAcc.Request>(EType.Cl2Rc_TrySaveLoadAcc).m_account);
             UI.UserProfileDlg profile = Find<UI.UserProfileDlg>();
             Assert.True(profile.m_selectAccountDlg.gameObject.activeSelf);
             Assert.Equal("Old account", profile.m_accountsList.GetComponentInChildren<UnityEngine.UI.Text>().text);
@@ -204,7 +185,7 @@ namespace Game.Tests
             string output;
             try
             {
-                Garage("call", "SelectCharacterScreen.OnShowOptionsDlg", "frames", "1", "call", "ButtonSelectLanguage.OnSelectLanguage", "1");
+                HostTests.Garage("call", "SelectCharacterScreen.OnShowOptionsDlg", "frames", "1", "call", "ButtonSelectLanguage.OnSelectLanguage", "1");
                 UI.LanguageContentView[] views = Find<UI.ButtonSelectLanguage>().m_arLanguages;
                 Assert.False(views[0].m_view.gameObject.activeSelf);
                 Assert.True(views[1].m_view.gameObject.activeSelf);
@@ -225,14 +206,14 @@ namespace Game.Tests
         [Fact]
         public void ServerQuestionsAreEachAnsweredOnce()
         {
-            string output = Garage("event", "Rc2Cl_QuestionTask", "{\"m_text\":\"Join the event?\",\"m_guid\":\"q1\"}", "frames", "1",
+            string output = HostTests.Garage("event", "Rc2Cl_QuestionTask", "{\"m_text\":\"Join the event?\",\"m_guid\":\"q1\"}", "frames", "1",
                 "event", "Rc2Cl_QuestionTask", "{\"m_text\":\"Join a clan?\",\"m_guid\":\"q2\"}", "frames", "1", "print", "ServerQuestionMessage",
                 "call", "ServerQuestionMessage.OnPressOk", "call", "ServerQuestionMessage.OnPressCancel", "frames", "1");
 
             Assert.Contains("  m_message: Join a clan?", output);
             Assert.Contains("Sent Cl2Rc_ServerQuestionResult {\"m_guid\":\"q2\",\"m_result\":true}", output);
             Assert.Contains("Sent Cl2Rc_ServerQuestionResult {\"m_guid\":\"q1\",\"m_result\":false}", output);
-            Assert.Equal(2, Count(EType.Cl2Rc_ServerQuestionResult));
+            Assert.Equal(2, HostTests.Count(EType.Cl2Rc_ServerQuestionResult));
             Assert.False(Find<UI.SelectCharacterScreen>().m_serverQuestionDlg.gameObject.activeSelf);
         }
 
@@ -251,7 +232,7 @@ namespace Game.Tests
         [Fact]
         public void VipBadgeShowsOnlyForVips()
         {
-            Garage("frames", "1");
+            HostTests.Garage("frames", "1");
             Assert.False(Find<UI.ShowIfVip>().m_object.gameObject.activeSelf);
 
             Rc.Instance.VipEndSecondsTime = 60;

@@ -12,38 +12,19 @@ namespace Game.Tests
     {
         const string c_clan = "{\"m_name\":\"Wolves\",\"m_leaderId\":1001,\"m_score\":40,\"m_members\":[{\"m_id\":1001,\"m_name\":\"Sample\"},{\"m_id\":8,\"m_name\":\"Bob\"}]}";
 
-        static string Garage(params string[] steps)
-        {
-            List<string> args = new List<string> { "--server", "wait", "MechAngar" };
-            args.AddRange(steps);
-            return HostTests.Run(0, args.ToArray());
-        }
-
-        static T Sent<T>(EType op) where T : OperationData
-        {
-            KeyValuePair<byte, Dictionary<byte, object>> request = ExitGames.Client.Photon.PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
-        }
-
-        static int Count(EType op)
-        {
-            return ExitGames.Client.Photon.PhotonServer.Requests.FindAll(r => r.Key == (byte)op).Count;
-        }
-
         [Fact]
         public void ChatShowsTheOpenChannelAndSendsTypedMessages()
         {
-            string output = Garage("event", "Rc2Cl_ChatMessage", "{\"m_channelId\":1,\"m_name\":\"Bob\",\"m_message\":\"hi all\",\"m_messageId\":5}",
+            string output = HostTests.Garage("event", "Rc2Cl_ChatMessage", "{\"m_channelId\":1,\"m_name\":\"Bob\",\"m_message\":\"hi all\",\"m_messageId\":5}",
                 "event", "Rc2Cl_ChatMessage", "{\"m_channelId\":2,\"m_name\":\"Eve\",\"m_message\":\"elsewhere\"}", "frames", "3", "print", "ChatView",
                 "type", "ChatView.m_input", "", "call", "ChatView.OnSubmitMessage",
                 "type", "ChatView.m_input", "hello", "call", "ChatView.OnSubmitMessage");
 
-            Assert.Equal(1, Sent<Cl2Rc_ChatState.Request>(EType.Cl2Rc_ChatState).m_iChatChannelId);
+            Assert.Equal(1, HostTests.Sent<Cl2Rc_ChatState.Request>(EType.Cl2Rc_ChatState).m_iChatChannelId);
             Assert.Contains("  m_message: hi all", output);
             Assert.DoesNotContain("elsewhere", output);
-            Assert.Equal(1, Count(EType.Cl2Rc_ChatMessage));
-            Cl2Rc_ChatMessage.Request sent = Sent<Cl2Rc_ChatMessage.Request>(EType.Cl2Rc_ChatMessage);
+            Assert.Equal(1, HostTests.Count(EType.Cl2Rc_ChatMessage));
+            Cl2Rc_ChatMessage.Request sent = HostTests.Sent<Cl2Rc_ChatMessage.Request>(EType.Cl2Rc_ChatMessage);
             Assert.Equal("hello", sent.m_message);
             Assert.Equal(1, sent.m_iChannelId);
         }
@@ -51,7 +32,7 @@ namespace Game.Tests
         [Fact]
         public void PersonalMessageStaysUnreadUntilItsChannelOpens()
         {
-            Garage("event", "Rc2Cl_ChatMessage", "{\"m_messageType\":1,\"m_channelId\":1002,\"m_name\":\"Buddy\",\"m_message\":\"psst\",\"m_messagerAccId\":1002}",
+            HostTests.Garage("event", "Rc2Cl_ChatMessage", "{\"m_messageType\":1,\"m_channelId\":1002,\"m_name\":\"Buddy\",\"m_message\":\"psst\",\"m_messagerAccId\":1002}",
                 "call", "SocialDlg.OnPressOpenFriends", "frames", "3");
             Assert.Contains(1002, Rc.Instance.NotReadedMessages);
             Assert.True(Object.FindObjectOfType<UI.Social.Friends.FriendListItem>().m_noReadedMsg.gameObject.activeSelf);
@@ -70,46 +51,46 @@ namespace Game.Tests
 
             string until = output.Substring(output.IndexOf("banned from the chat until ") + 27).Split('\n')[0].Trim();
             Assert.InRange(System.DateTime.Parse(until), System.DateTime.Now.AddMinutes(29), System.DateTime.Now.AddMinutes(31));
-            Assert.Equal(0, Count(EType.Cl2Rc_ChatMessage));
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_ChatMessage));
             Assert.Equal("NO.SUCH.KEY", LocalizedText.GetText("NO.SUCH.KEY"));
         }
 
         [Fact]
         public void NameMenuInvitesThatAccount()
         {
-            Garage("call", "ChatView.OnPressName", "1005", "Eve", "call", "ChatView.OnPressInviteToFriend",
+            HostTests.Garage("call", "ChatView.OnPressName", "1005", "Eve", "call", "ChatView.OnPressInviteToFriend",
                 "call", "ChatView.OnPressName", "1006", "Fay", "call", "ChatView.OnPressInviteToGroup",
                 "call", "ChatView.OnPressName", "1007", "Gus", "call", "ChatView.OnPressInviteToClan");
 
-            Assert.Equal(1005, Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
-            Assert.Equal(1006, Sent<Cl2Rc_TryAddToGroup.Request>(EType.Cl2Rc_TryAddToGroup).m_id);
-            Assert.Equal(1007, Sent<Cl2Rc_InviteToClan.Request>(EType.Cl2Rc_InviteToClan).m_playerId);
+            Assert.Equal(1005, HostTests.Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
+            Assert.Equal(1006, HostTests.Sent<Cl2Rc_TryAddToGroup.Request>(EType.Cl2Rc_TryAddToGroup).m_id);
+            Assert.Equal(1007, HostTests.Sent<Cl2Rc_InviteToClan.Request>(EType.Cl2Rc_InviteToClan).m_playerId);
         }
 
         [Fact]
         public void FindFriendByNameAndAddIt()
         {
-            string output = Garage("call", "SocialDlg.OnPressOpenFindFriendDlg", "type", "FindFriendDlg.m_inputName", "Bo", "call", "FindFriendDlg.OnPressFind", "print", "FindFriendDlg",
+            string output = HostTests.Garage("call", "SocialDlg.OnPressOpenFindFriendDlg", "type", "FindFriendDlg.m_inputName", "Bo", "call", "FindFriendDlg.OnPressFind", "print", "FindFriendDlg",
                 "answer", "Cl2Rc_FindFriend", "{\"m_arNames\":{\"1003\":\"Bobby\"}}", "type", "FindFriendDlg.m_inputName", "Bob", "call", "FindFriendDlg.OnPressFind",
                 "frames", "1", "print", "FindFriendDlg", "call", "FindFriendDlg.OnPressAdd", "@FindFriendItem");
 
             Assert.Contains("m_msg: At least 3 letters!", output);
-            Assert.Equal(1, Count(EType.Cl2Rc_FindFriend));
+            Assert.Equal(1, HostTests.Count(EType.Cl2Rc_FindFriend));
             Assert.Contains("  m_name: Bobby", output);
-            Assert.Equal(1003, Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
+            Assert.Equal(1003, HostTests.Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
         }
 
         [Fact]
         public void FriendListSortsOnlineFirstAndRemovesAFriend()
         {
-            string output = Garage("call", "SocialDlg.OnPressOpenFriends", "frames", "2",
+            string output = HostTests.Garage("call", "SocialDlg.OnPressOpenFriends", "frames", "2",
                 "event", "Rc2Cl_ChangeFriendState", "{\"m_friendId\":1003,\"m_online\":false,\"m_friend\":true,\"m_name\":\"Bobby\"}", "frames", "1",
                 "event", "Rc2Cl_ChangeFriendState", "{\"m_friendId\":1002,\"m_online\":false,\"m_friend\":true,\"m_name\":\"Buddy\"}",
                 "event", "Rc2Cl_ChangeFriendState", "{\"m_friendId\":1003,\"m_online\":true,\"m_friend\":true,\"m_name\":\"Bobby\"}", "frames", "1", "print", "FriendList",
                 "answer", "Cl2Rc_DeleteFriend", "{\"m_success\":true,\"m_friendId\":1002}", "call", "FriendListItem[Buddy].OnPress", "call", "FriendList.OnPressRemoveFriend", "frames", "2");
 
             Assert.Contains("FriendList:\n  m_name: Bobby\n  m_name: Buddy".Replace("\n", System.Environment.NewLine), output);
-            Assert.Equal(1002, Sent<Cl2Rc_DeleteFriend.Request>(EType.Cl2Rc_DeleteFriend).m_friendId);
+            Assert.Equal(1002, HostTests.Sent<Cl2Rc_DeleteFriend.Request>(EType.Cl2Rc_DeleteFriend).m_friendId);
             Assert.Equal("Bobby", Assert.Single(Rc.Instance.Friends).name);
             Assert.Single(Object.FindObjectsOfType<UI.Social.Friends.FriendListItem>());
         }
@@ -117,7 +98,7 @@ namespace Game.Tests
         [Fact]
         public void FriendAndGroupRequestsAnsweredOk()
         {
-            string output = Garage("event", "Rc2Cl_AddFriendRequest", "{\"m_senderAccId\":1004,\"m_senderName\":\"Dee\"}",
+            string output = HostTests.Garage("event", "Rc2Cl_AddFriendRequest", "{\"m_senderAccId\":1004,\"m_senderName\":\"Dee\"}",
                 "event", "Rc2Cl_GroupRequest", "{\"m_accId\":1005,\"m_name\":\"Eve\"}", "frames", "70",
                 "print", "FriendRequestMessageBox", "print", "GroupRequestMessageBox",
                 "call", "FriendRequestMessageBox.OnPressOk", "call", "GroupRequestMessageBox.OnPressOk", "frames", "1", "print", "FriendRequestMessageBox");
@@ -125,19 +106,19 @@ namespace Game.Tests
             Assert.Contains("m_frienName: Dee", output);
             Assert.Contains("m_frienName: Eve", output);
             Assert.EndsWith("FriendRequestMessageBox:", output.Substring(0, output.IndexOf("Level: MechAngar")).TrimEnd());
-            Assert.Equal(1004, Sent<Cl2Rc_AddFriendSuccess.Request>(EType.Cl2Rc_AddFriendSuccess).m_id);
-            Assert.Equal(1005, Sent<Cl2Rc_AddToGroupSuccess.Request>(EType.Cl2Rc_AddToGroupSuccess).m_id);
+            Assert.Equal(1004, HostTests.Sent<Cl2Rc_AddFriendSuccess.Request>(EType.Cl2Rc_AddFriendSuccess).m_id);
+            Assert.Equal(1005, HostTests.Sent<Cl2Rc_AddToGroupSuccess.Request>(EType.Cl2Rc_AddToGroupSuccess).m_id);
         }
 
         [Fact]
         public void GroupDialogShowsMembersClosesWithTheGroupAndLeaves()
         {
-            string output = Garage("event", "Rc2Cl_ChangeGroupState", "{\"m_accId\":1002,\"m_state\":0,\"m_name\":\"Buddy\"}",
+            string output = HostTests.Garage("event", "Rc2Cl_ChangeGroupState", "{\"m_accId\":1002,\"m_state\":0,\"m_name\":\"Buddy\"}",
                 "event", "Rc2Cl_ChangeGroupState", "{\"m_accId\":1001,\"m_state\":4,\"m_name\":\"Sample\"}", "frames", "70", "print", "GroupDlg",
                 "call", "GroupDlg.OnPressExitGroup", "event", "Rc2Cl_ChangeGroupState", "{\"m_accId\":1002,\"m_state\":1}", "frames", "2", "print", "GroupDlg");
 
             Assert.Contains("GroupDlg:\n  m_name: Buddy\n  m_name: Sample\n".Replace("\n", System.Environment.NewLine), output);
-            Assert.Equal((byte)EGroupAction.EG_LEAVE, Sent<Cl2Rc_GroupAction.Request>(EType.Cl2Rc_GroupAction).m_action);
+            Assert.Equal((byte)EGroupAction.EG_LEAVE, HostTests.Sent<Cl2Rc_GroupAction.Request>(EType.Cl2Rc_GroupAction).m_action);
             Assert.Contains("GroupDlg:" + System.Environment.NewLine + "Level", output);
         }
 
@@ -148,13 +129,13 @@ namespace Game.Tests
                 "A clan with that NAME already exists!", "A clan with that SHORT NAME already exists!", "You Not VIP!" };
             for (int code = 1; code < messages.Length; code++)
             {
-                string output = Garage("call", "ClanDlg.OnPressCreateClan", "frames", "1", "type", "CreateClanDlg.m_clanName", "Wolves", "type", "CreateClanDlg.m_clanShortName", "WLF",
+                string output = HostTests.Garage("call", "ClanDlg.OnPressCreateClan", "frames", "1", "type", "CreateClanDlg.m_clanName", "Wolves", "type", "CreateClanDlg.m_clanShortName", "WLF",
                     "answer", "Cl2Rc_TryCreateClan", "{\"m_retCode\":" + code + "}", "call", "CreateClanDlg.OnPressCreateClan", "frames", "1", "print", "CreateClanDlg");
                 Assert.Contains("m_err: " + messages[code], output);
             }
-            Assert.Equal("WLF", Sent<Cl2Rc_TryCreateClan.Request>(EType.Cl2Rc_TryCreateClan).m_shortName);
+            Assert.Equal("WLF", HostTests.Sent<Cl2Rc_TryCreateClan.Request>(EType.Cl2Rc_TryCreateClan).m_shortName);
 
-            Garage("call", "ClanDlg.OnPressCreateClan", "frames", "1", "answer", "Cl2Rc_TryCreateClan", "{\"m_retCode\":0,\"m_clanId\":5}", "call", "CreateClanDlg.OnPressCreateClan", "frames", "1");
+            HostTests.Garage("call", "ClanDlg.OnPressCreateClan", "frames", "1", "answer", "Cl2Rc_TryCreateClan", "{\"m_retCode\":0,\"m_clanId\":5}", "call", "CreateClanDlg.OnPressCreateClan", "frames", "1");
             Assert.Null(Object.FindObjectOfType<UI.Clan.CreateClanDlg>());
         }
 
@@ -171,18 +152,18 @@ namespace Game.Tests
             Assert.Contains("Leader: Sample", output);
             Assert.Contains("  m_name: Bob", output);
             Assert.Equal("Wolves", Rc.Instance.ClanInfo.m_name);
-            Assert.Equal(3, Count(EType.Cl2Rc_GetClanInfo));
-            Assert.Equal(2, Count(EType.Cl2Rc_KickFromClan));
-            Assert.Equal(1001, Sent<Cl2Rc_KickFromClan.Request>(EType.Cl2Rc_KickFromClan).m_playerId);
+            Assert.Equal(3, HostTests.Count(EType.Cl2Rc_GetClanInfo));
+            Assert.Equal(2, HostTests.Count(EType.Cl2Rc_KickFromClan));
+            Assert.Equal(1001, HostTests.Sent<Cl2Rc_KickFromClan.Request>(EType.Cl2Rc_KickFromClan).m_playerId);
             Assert.Null(Object.FindObjectOfType<UI.Clan.ClanDlg>());
         }
 
         [Fact]
         public void UserInfoAddsThatUserAsFriend()
         {
-            Garage("call", "UserInfoDlg.set_Id", "1009", "call", "UserInfoDlg.OnPressAddToFriend");
+            HostTests.Garage("call", "UserInfoDlg.set_Id", "1009", "call", "UserInfoDlg.OnPressAddToFriend");
 
-            Assert.Equal(1009, Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
+            Assert.Equal(1009, HostTests.Sent<Cl2Rc_TryAddFriend.Request>(EType.Cl2Rc_TryAddFriend).m_id);
         }
 
         [Fact]

@@ -26,13 +26,6 @@ namespace Game.Tests
             return "{\"m_boxId1\":" + box1 + ",\"m_boxId2\":" + box2 + ",\"m_boxId3\":-1,\"m_boxId4\":-1,\"m_openingIndex\":" + opening + ",\"m_timeToEndOpening\":" + timeToEnd + "}";
         }
 
-        static T Sent<T>(EType op) where T : OperationData
-        {
-            KeyValuePair<byte, Dictionary<byte, object>> request = PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
-        }
-
         [Fact]
         public void ArsenalPreviewsABranchStartsItsUpgradeAndFinishesItForMoney()
         {
@@ -42,12 +35,12 @@ namespace Game.Tests
 
             Assert.Contains("m_rpDamageValue: 44" + System.Environment.NewLine + "  m_rpDamageValueAdd: +4", output);
             Assert.Contains("m_startPrice: 500", output);
-            Assert.Equal(1, Sent<Cl2Rc_TryStartUpgrade.Request>(EType.Cl2Rc_TryStartUpgrade).m_upgrateType);
+            Assert.Equal(1, HostTests.Sent<Cl2Rc_TryStartUpgrade.Request>(EType.Cl2Rc_TryStartUpgrade).m_upgrateType);
             Assert.Contains("m_time: 10:00", output);
 
             output = HostTests.Continue("call", "UpgradeInfoView.PressEndUpgrade", "frames", "30", "print", "UpgradeInfoView");
 
-            Cl2Rc_TryEndUpgrade.Request end = Sent<Cl2Rc_TryEndUpgrade.Request>(EType.Cl2Rc_TryEndUpgrade);
+            Cl2Rc_TryEndUpgrade.Request end = HostTests.Sent<Cl2Rc_TryEndUpgrade.Request>(EType.Cl2Rc_TryEndUpgrade);
             Assert.True(end.m_useMoney);
             Assert.Equal(1, end.m_itemId);
             Assert.Null(Rc.Instance.ActiveUpgrade);
@@ -73,7 +66,7 @@ namespace Game.Tests
 
             HostTests.Continue("frames", "150");
 
-            Assert.False(Sent<Cl2Rc_TryEndUpgrade.Request>(EType.Cl2Rc_TryEndUpgrade).m_useMoney);
+            Assert.False(HostTests.Sent<Cl2Rc_TryEndUpgrade.Request>(EType.Cl2Rc_TryEndUpgrade).m_useMoney);
             Assert.Equal(1, Rc.Instance.FindItem(1).upgrade_tower.Value);
             Assert.Equal("1000", view.m_startPrice.text);
         }
@@ -120,7 +113,7 @@ namespace Game.Tests
 
             output = HostTests.Continue("call", "BoxSlotReadyState.OnPressOpenBox", "frames", "2", "print", "Dialog",
                 "call", "Dialog.OnPressNextItem", "frames", "1", "print", "Dialog", "call", "Dialog.OnPressNextItem", "frames", "1", "print", "Dialog");
-            Assert.Equal(1, Sent<Cl2Rc_TryReleaseBox.Request>(EType.Cl2Rc_TryReleaseBox).m_boxSlotIndex);
+            Assert.Equal(1, HostTests.Sent<Cl2Rc_TryReleaseBox.Request>(EType.Cl2Rc_TryReleaseBox).m_boxSlotIndex);
             Assert.Contains("m_count: +80", output);
             Assert.Contains("m_name: Crown" + System.Environment.NewLine + "  m_grade: Rare" + System.Environment.NewLine + "  m_partCount: 3", output);
             Assert.Contains("m_name: Mines" + System.Environment.NewLine + "  m_count: 1", output);
@@ -129,12 +122,12 @@ namespace Game.Tests
 
             output = HostTests.Continue("call", "BoxSlotFilledState.OpenInfoDlg", "frames", "1", "print", "BoxInfoDlg", "call", "BoxInfoDlg.OpenChest", "frames", "2");
             Assert.Contains("m_gold: 50-100" + System.Environment.NewLine + "  m_skin: x2" + System.Environment.NewLine + "  m_hat: x1" + System.Environment.NewLine + "  m_consumable: 1-2", output);
-            Assert.Equal(0, Sent<Cl2Rc_TryStartOpenBox.Request>(EType.Cl2Rc_TryStartOpenBox).m_boxSlotIndex);
+            Assert.Equal(0, HostTests.Sent<Cl2Rc_TryStartOpenBox.Request>(EType.Cl2Rc_TryStartOpenBox).m_boxSlotIndex);
             Assert.Equal("2s", panel.m_slot1.m_stateOpening.m_time.text);
             Assert.Equal("10", panel.m_slot1.m_stateOpening.m_price.text);
 
             HostTests.Continue("frames", "150");
-            Assert.False(Sent<Cl2Rc_TryEndOpenBox.Request>(EType.Cl2Rc_TryEndOpenBox).m_useMoney);
+            Assert.False(HostTests.Sent<Cl2Rc_TryEndOpenBox.Request>(EType.Cl2Rc_TryEndOpenBox).m_useMoney);
             Assert.True(panel.m_slot1.m_stateReady.gameObject.activeSelf);
         }
 
@@ -153,7 +146,7 @@ namespace Game.Tests
             Assert.Equal("40", info.m_openByMoney.text);
 
             HostTests.Continue("call", "BoxInfoDlg.OpenChestByMoney", "frames", "2");
-            Cl2Rc_TryEndOpenBox.Request end = Sent<Cl2Rc_TryEndOpenBox.Request>(EType.Cl2Rc_TryEndOpenBox);
+            Cl2Rc_TryEndOpenBox.Request end = HostTests.Sent<Cl2Rc_TryEndOpenBox.Request>(EType.Cl2Rc_TryEndOpenBox);
             Assert.Equal(1, end.m_boxSlotIndex);
             Assert.True(end.m_useMoney);
             Assert.Equal(0, Rc.Instance.Money);
@@ -177,7 +170,7 @@ namespace Game.Tests
             Assert.Contains("m_rewardMoney: 2" + System.Environment.NewLine + "  m_rewardSilver: 30" + System.Environment.NewLine + "  m_rewardXp: 15", output);
 
             HostTests.Continue("call", "RewardEndGameDlg.OnPressGetReward", "frames", "1");
-            Assert.Equal("t1", Sent<Cl2Rc_GetReward.Request>(EType.Cl2Rc_GetReward).m_token);
+            Assert.Equal("t1", HostTests.Sent<Cl2Rc_GetReward.Request>(EType.Cl2Rc_GetReward).m_token);
             Assert.Equal(530, Rc.Instance.Golds);
             Assert.Equal(1, Rc.Instance.BoxSlots.GetBoxBySlot(0));
             Assert.False(Object.FindObjectOfType<UI.RewardEndGameDlg>().m_view.gameObject.activeSelf);
