@@ -35,11 +35,8 @@ namespace Utils
 
         public bool IsReady()
         {
-            foreach (IAdNetwork network in m_networks)
-            {
-                if (network.IsEnable() && network.IsReady(EPlaceType.VIDEO_ADS))
-                    return true;
-            }
+            if (ReadyNetwork() != null)
+                return true;
             NoAdsCount++;
             return false;
         }
@@ -52,12 +49,19 @@ namespace Utils
 
         public bool Show()
         {
+            IAdNetwork network = ReadyNetwork();
+            return network != null && network.Show(EPlaceType.VIDEO_ADS);
+        }
+
+        // the first ad network, by priority, with a video ready
+        private IAdNetwork ReadyNetwork()
+        {
             foreach (IAdNetwork network in m_networks)
             {
                 if (network.IsEnable() && network.IsReady(EPlaceType.VIDEO_ADS))
-                    return network.Show(EPlaceType.VIDEO_ADS);
+                    return network;
             }
-            return false;
+            return null;
         }
     }
 }
