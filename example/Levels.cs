@@ -6,7 +6,7 @@
 //     carrying that component, built in turn;
 //   - a GameObject or Transform field gets a new child object, with the components the table names
 //     (and the objects the table puts under it, "Owner.field/Object"), or the level's root object the
-//     table names ("@Object");
+//     table names ("@Object"), or the object at that path under the component's object ("@a/b");
 //   - an array or list of objects gets the number of elements the table gives, else a few;
 //   - a Sprite, Texture, Material, AudioClip or other asset gets a blank placeholder;
 //   - a prefab field is built under an inactive holder, out of the scene, so that instantiating it
@@ -43,7 +43,8 @@ namespace Example
             public Type Owner;
             public string OwnerName;
             public FieldInfo Field;
-            // "@Root": the field holds that root object of the level (or its component of the field's type)
+            // "@Root": the field holds that root object of the level (or its component of the field's type),
+            // or the object at that path under the component's object
             public string Ref;
             // "Owner.field/Child": an object under the field's new object
             public string Child;
@@ -256,9 +257,9 @@ namespace Example
         {
             if (spec.Ref != null)
             {
-                GameObject root = s_roots.Find(r => r.name == spec.Ref);
+                GameObject root = Under(owner.transform, spec.Ref) ?? s_roots.Find(r => r.name == spec.Ref);
                 if (root == null)
-                    throw new ArgumentException("Levels.txt: no root object " + spec.Ref);
+                    throw new ArgumentException("Levels.txt: no object " + spec.Ref);
                 if (type == typeof(GameObject))
                     return root;
                 return typeof(Transform).IsAssignableFrom(type) ? root.transform : Array.Find(root.GetComponents<Component>(), type.IsInstanceOfType);
@@ -336,6 +337,22 @@ namespace Example
             if (type == typeof(GameObject))
                 return go;
             return typeof(Transform).IsAssignableFrom(type) ? go.transform : added.Find(type.IsInstanceOfType);
+        }
+
+        // The object at a path of names under that object, if there is one
+        private static GameObject Under(Transform t, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform found = null;
+                for (int i = 0; t != null && i < t.childCount; i++)
+                {
+                    if (t.GetChild(i).name == name)
+                        found = t.GetChild(i);
+                }
+                t = found;
+            }
+            return t == null ? null : t.gameObject;
         }
 
         private static bool IsSerializable(Type type)

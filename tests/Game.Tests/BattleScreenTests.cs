@@ -25,6 +25,9 @@ namespace Game.Tests
             Assert.Contains("m_roundTime: 1:35", output);
             Assert.Contains("m_myScore: 3", output);
             Assert.Contains("m_enamyScore: 5", output);
+
+            // the last ten seconds
+            Assert.Contains("m_roundTime: 8", HostTests.Continue("event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":0,\"m_params\":{\"m_ints\":{\"timer\":8}}}", "frames", "1", "print", "BattleUi"));
         }
 
         [Fact]
@@ -80,15 +83,19 @@ namespace Game.Tests
                 "event", "SceneObjectEvent", "{\"m_id\":0,\"m_params\":{\"m_strings\":{\"killer\":\"Bob\",\"target\":\"Sample\"},\"m_ints\":{\"weapon\":1}}}",
                 "event", "ItemPropertiesChanged", "{\"m_itemId\":5,\"m_itemType\":0,\"m_newValues\":{\"m_ints\":{\"kills\":2},\"m_strings\":{\"name\":\"Ann\"}}}",
                 "event", "ItemChangeState", "{\"m_itemId\":5,\"m_itemType\":0,\"m_iNewState\":1}",
-                "frames", "2", "print", "BattleUi", "print", "KillList", "print", "RespTimeDlg");
+                "frames", "2", "print", "BattleUi", "print", "KillList", "print", "RespTimeDlg", "call", "BattleUi.OnShowCommandsInfoDlg", "frames", "1", "print", "TeamListDlg");
 
             Assert.Contains("m_damage: 40", output);
             Assert.Contains("m_text: 5", output);
-            Assert.Contains("m_effect: +1 xp, +3 gold", output);
+            Assert.Contains("m_text: +1 xp, +3 gold", output);
             Assert.Contains("m_caster: Bob", output);
             Assert.Contains("m_target: Sample", output);
             Assert.Contains("m_name: Ann", output);
             Assert.Contains("m_kills: 2", output);
+            // a row a robot
+            Assert.Equal(2, Object.FindObjectOfType<UI.TeamListDlg>().GetComponentsInChildren<UI.InGameTeamListElement>().Length);
+            // the xp popup fades away
+            Assert.DoesNotContain("+1 xp", HostTests.Continue("frames", "160", "print", "XpInfoView"));
         }
 
         [Fact]
@@ -97,10 +104,12 @@ namespace Game.Tests
             Utils.ADS.VideoAdNetwork.Ready = 1;
             Utils.ADS.VideoAdNetwork.Shown = 0;
             string output = Battle("event", "GameEnd", "{\"m_winnerTeamId\":1,\"m_results\":[{\"m_accountId\":5,\"m_kills\":4,\"m_golds\":30}]}",
-                "frames", "2", "print", "GameFinalDlg", "call", "GameFinalDlg.OnExit", "wait", "MechAngar");
-
+                "frames", "2", "print", "GameFinalDlg");
             Assert.Contains("m_name: Sample", output);
             Assert.Contains("m_golds: 30", output);
+            Assert.Single(Object.FindObjectOfType<UI.Battle.GameFinalDlg>().GetComponentsInChildren<UI.Battle.TeamListElement>());
+
+            HostTests.Continue("call", "GameFinalDlg.OnExit", "wait", "MechAngar");
             Assert.True(Object.FindObjectOfType<UI.Battle.GameFinalDlg>() == null);
             Assert.Equal(1, Utils.ADS.VideoAdNetwork.Shown);
             Assert.Null(Core.Game.Instance.NetGame);
@@ -147,10 +156,12 @@ namespace Game.Tests
         [Fact]
         public void LabelsShowNameTeamAndEmojisRecolourOnOurTeamChangeAndSendingAnEmojiLocksItsButton()
         {
-            Battle("event", "ItemPropertiesChanged", "{\"m_itemId\":6,\"m_itemType\":0,\"m_newValues\":{\"m_strings\":{\"name\":\"Bob\"}}}",
-                "event", "Sv2Cl_ShowEmoji", "{\"m_itemId\":6,\"m_emoji\":\"smile\"}", "frames", "2",
-                "call", "EmojiDlg.OnPressOpenDlg", "call", "EmojiItemView[m_dialogView].OnClick", "call", "EmojiDlg.OnPressOpenDlg");
+            Battle("event", "ItemPropertiesChanged", "{\"m_itemId\":6,\"m_itemType\":0,\"m_newValues\":{\"m_strings\":{\"name\":\"Bob\"}}}", "frames", "1");
             UI.ObjectLable bob = System.Array.Find(Object.FindObjectsOfType<UI.ObjectLable>(), l => l.Anchore == Object.FindObjectOfType<ForeignPlayer>().transform);
+            Assert.False(bob.m_emojiCloud.gameObject.activeSelf);
+
+            HostTests.Continue("event", "Sv2Cl_ShowEmoji", "{\"m_itemId\":6,\"m_emoji\":\"smile\"}", "frames", "2",
+                "call", "EmojiDlg.OnPressOpenDlg", "call", "EmojiItemView[m_dialogView].OnClick", "call", "EmojiDlg.OnPressOpenDlg");
             Assert.Equal("Bob", bob.m_name.text);
             Assert.True(bob.IsEnemy);
             Assert.True(bob.m_emojiCloud.gameObject.activeSelf);

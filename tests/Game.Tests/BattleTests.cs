@@ -18,7 +18,7 @@ namespace Game.Tests
         static string QuickBattle(params string[] steps)
         {
             List<string> args = new List<string> { "--server", "answer", "Cl2Rc_GetGameServersList", c_servers, "answer", "Cl2Rc_UpdateGameServersInfo", "{}",
-                "answer", "GameRequest", "{}", "answer", "EnterToWorld", "{\"m_itemId\":5,\"m_fPositionX\":3}",
+                "answer", "GameRequest", "{}", "answer", "EnterToWorld", "{\"m_itemId\":5,\"m_fPositionX\":3,\"m_equip\":{\"0\":{\"m_weaponId\":1,\"m_params\":{\"m_armoredBullets\":2}}}}",
                 "wait", "MechAngar", "call", "Application.LoadLevel", "Lobby", "wait", "Lobby", "frames", "2",
                 "event", "Rc2Cl_JoinGame", "{\"m_host\":\"localhost:5056\",\"m_levelName\":\"Map\"}", "wait", "Map", "frames", "2" };
             args.AddRange(steps);
@@ -28,7 +28,7 @@ namespace Game.Tests
         [Fact]
         public void QuickBattleJoinsTheGameServerAndSpawnsTheAvatar()
         {
-            QuickBattle();
+            Assert.DoesNotContain("[Exception]", QuickBattle());
 
             Assert.Equal(9999, HostTests.Sent<Cl2Rc_UpdateGameServersInfo.Request>(EType.Cl2Rc_UpdateGameServersInfo).m_serversInfo["eu"]);
             Assert.Contains("localhost:5056 MMO", PhotonServer.Connects);
@@ -145,6 +145,16 @@ namespace Game.Tests
             Assert.Equal(new[] { false }, results);
             Assert.Null(Core.Game.Instance.NetGame);
             Assert.Equal(MMO.Client.Unity.Reseption.ERcConnectState.CONNECT, Reseption.RcClient.Instance.ConnectState);
+        }
+
+        [Fact]
+        public void LostReceptionConnectionEndsTheBattleClientOnceAnotherLevelReplacesTheBattle()
+        {
+            string output = QuickBattle("call", "PhotonServer.DropConnections", "TimeoutDisconnect", "Robots.Reseption", "wait", "MechAngar",
+                "event", "ItemSubscribed", "{\"m_itemId\":6,\"m_itemType\":0,\"m_replication\":{}}", "frames", "1");
+
+            Assert.Null(Core.Game.Instance.NetGame);
+            Assert.DoesNotContain("Avatar 6 added", output);
         }
     }
 }

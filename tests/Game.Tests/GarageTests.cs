@@ -89,6 +89,7 @@ namespace Game.Tests
                 Assert.True(Open(page[1]), page[0]);
                 HostTests.Continue("call", "SelectCharacterScreen.OnPressBack", "frames", "1");
                 Assert.True(Shows(hub.m_mainPage), page[0]);
+                Assert.False(Shows(hub.m_arsenal), page[0]);
             }
 
             // the dialogs stand open in the level: each closes by its own button and the hub's reopens it
@@ -113,6 +114,8 @@ namespace Game.Tests
 
             Assert.Contains("  m_progressCount: 0/1" + Environment.NewLine + "  m_progressCount: 4/10", output);
             Assert.Equal(0.4f, ((UI.Garage.SkinListItem)Example.Levels.Active("SkinListItem[Titan]")).m_progress.fillAmount, 3);
+            // the Scout had shows no parts
+            Assert.False(Shows(((UI.Garage.SkinListItem)Example.Levels.Active("SkinListItem[Scout]")).m_progressCount));
             // the preview: the selected robot with its equipped cannon
             Assert.StartsWith("m_vehicles[0]", Hub.CurrVehicleView.name);
             Assert.Single(PreviewWeapons(MMO.DbProxy.StaticData.EWeaponSlotType.AUTO1));
@@ -178,6 +181,12 @@ namespace Game.Tests
             UI.MechSetup.WeaponsSlot slot = Example.Levels.Active("WeaponsSlot[m_slots[0]]") as UI.MechSetup.WeaponsSlot;
             Assert.Equal(0, slot.WeaponDbId);
             Assert.Equal("Machine gun", slot.m_name.text);
+
+            // the minigun needs level 3: its price doesn't show
+            HostTests.Continue("call", "SelectSlotWeapon.OnClickVehicleList", "2", "frames", "1");
+            UI.MechSetup.WeaponInfo info = Object.FindObjectOfType<UI.MechSetup.WeaponInfo>();
+            Assert.True(Shows(info.m_levelRequared));
+            Assert.False(Shows(info.m_price));
         }
     }
 }

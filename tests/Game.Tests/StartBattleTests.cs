@@ -36,11 +36,12 @@ namespace Game.Tests
                 "call", "LevelObjects.Weapon.OnTriggerEnter", "@Player", "frames", "1");
             Player player = Object.FindObjectOfType<Player>();
             int bonus = Assert.Single(player.ActivePickUpBonuses).Record.id.Value;
-            HostTests.Continue("call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2", "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5");
+            string output = HostTests.Continue("call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2", "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5", "print", "game");
 
             Assert.InRange(player.transform.position.z, 31f, 40f);
             Assert.Contains(bonus, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
             Assert.True(player.ActiveWeapon.IsInFire);
+            Assert.Contains("(active): Idle, firing", output);
         }
     }
 }

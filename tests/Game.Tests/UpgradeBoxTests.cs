@@ -102,7 +102,7 @@ namespace Game.Tests
         public void BoxSlotsShowTheirBoxesAReadyOneItsCardsAndAnOpeningOneReadiesByItsCountdown()
         {
             string output = Garage("answer", "Cl2Rc_GetBoxesState", "{\"m_state\":" + Boxes("1", "1002", -1, 0) + "}",
-                "answer", "Cl2Rc_TryReleaseBox", "{\"m_state\":" + Boxes("1", "-1", -1, 0) + ",\"m_items\":{},\"m_gold\":580,\"m_addGold\":80,\"m_boxId\":2,\"m_addItems\":[{\"m_type\":\"Custom_item\",\"m_id\":1,\"m_addCount\":3},{\"m_type\":\"Weapon\",\"m_id\":3,\"m_addCount\":1}]}",
+                "answer", "Cl2Rc_TryReleaseBox", "{\"m_state\":" + Boxes("1", "-1", -1, 0) + ",\"m_items\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1},\"2\":{\"m_vehicleId\":-1,\"m_weaponId\":-1,\"m_customItemId\":1,\"m_count\":3},\"3\":{\"m_vehicleId\":-1,\"m_weaponId\":3,\"m_customItemId\":-1,\"m_count\":1}},\"m_money\":40,\"m_gold\":580,\"m_addGold\":80,\"m_boxId\":2,\"m_addItems\":[{\"m_type\":\"Custom_item\",\"m_id\":1,\"m_addCount\":3},{\"m_type\":\"Weapon\",\"m_id\":3,\"m_addCount\":1}]}",
                 "answer", "Cl2Rc_TryStartOpenBox", "{\"m_success\":true,\"m_state\":" + Boxes("1", "-1", 0, 3598) + "}",
                 "answer", "Cl2Rc_TryEndOpenBox", "{\"m_money\":40,\"m_state\":" + Boxes("1001", "-1", -1, 0) + "}",
                 "wait", "MechAngar", "frames", "3");
@@ -115,9 +115,11 @@ namespace Game.Tests
                 "call", "Dialog.OnPressNextItem", "frames", "1", "print", "Dialog", "call", "Dialog.OnPressNextItem", "frames", "1", "print", "Dialog");
             Assert.Equal(1, HostTests.Sent<Cl2Rc_TryReleaseBox.Request>(EType.Cl2Rc_TryReleaseBox).m_boxSlotIndex);
             Assert.Contains("m_count: +80", output);
-            Assert.Contains("m_name: Crown" + System.Environment.NewLine + "  m_grade: Rare" + System.Environment.NewLine + "  m_partCount: 3", output);
+            Assert.Contains("m_name: Crown" + System.Environment.NewLine + "  m_grade: Rare" + System.Environment.NewLine + "  m_partCount: 3" + System.Environment.NewLine + "  m_progressCount: 3/5", output);
             Assert.Contains("m_name: Mines" + System.Environment.NewLine + "  m_count: 1", output);
             Assert.Equal(580, Rc.Instance.Golds);
+            Assert.Equal(40, Rc.Instance.Money);
+            Assert.True(Rc.Instance.IsHaveVehicleItem(0));
             Assert.True(panel.m_slot2.m_stateEmpty.gameObject.activeSelf);
 
             output = HostTests.Continue("call", "BoxSlotFilledState.OpenInfoDlg", "frames", "1", "print", "BoxInfoDlg", "call", "BoxInfoDlg.OpenChest", "frames", "2");

@@ -127,6 +127,7 @@ namespace UI
 			m_garagePage.gameObject.SetActive(false);
             m_garage.gameObject.SetActive(false);
 			m_weaponsPage.gameObject.SetActive(false);
+			m_arsenal.gameObject.SetActive(false);
 			m_eState = EGarageScreenState.eMAIN;
 
             ChangePreviewTank(LocalStorage.Instance.m_selectedMech);

@@ -18,8 +18,10 @@ namespace Core {
         private static Game s_instance;
 
         private List<Action<Item>> m_waitPlayerConnected = new List<Action<Item>>();
-        // the level the battle was started from: the battle client runs once the battle level replaces it
+        // the level the battle was started from: the battle client runs once the battle level replaces it,
+        // and ends when another level replaces the battle level
         private string m_startLevel;
+        private string m_battleLevel;
 
         public static Game Instance {
             get {
@@ -59,6 +61,7 @@ namespace Core {
             m_waitPlayerConnected.Clear();
             NetGame = new NetGame(this, this, settings);
             m_startLevel = Application.loadedLevelName;
+            m_battleLevel = null;
             NetGame.Connect();
         }
 
@@ -123,7 +126,13 @@ namespace Core {
         }
 
         void Update() {
-            if (NetGame != null && Application.loadedLevelName != m_startLevel)
+            if (NetGame == null)
+                return;
+            if (m_battleLevel == null && Application.loadedLevelName != m_startLevel)
+                m_battleLevel = Application.loadedLevelName;
+            if (m_battleLevel != null && Application.loadedLevelName != m_battleLevel)
+                EndGame();
+            else if (m_battleLevel != null)
                 NetGame.Update();
         }
 
