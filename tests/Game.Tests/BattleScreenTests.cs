@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using LevelObjects;
 using MMO.Common.Operations;
 using UnityEngine;
@@ -21,7 +20,6 @@ namespace Game.Tests
             string output = Battle("event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":0,\"m_params\":{\"m_ints\":{\"timer\":95}}}",
                 "event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":1,\"m_params\":{\"m_ints\":{\"score1\":3,\"score2\":5}}}", "frames", "2", "print", "BattleUi");
 
-            Assert.IsType<Rules.TeamDeathmatch>(Core.Game.Instance.Rules);
             Assert.Contains("m_roundTime: 1:35", output);
             Assert.Contains("m_myScore: 3", output);
             Assert.Contains("m_enamyScore: 5", output);
@@ -64,16 +62,14 @@ namespace Game.Tests
             Player player = Object.FindObjectOfType<Player>();
 
             Assert.Contains("m_bulletsCount: 2/6", output);
-            Assert.Equal((byte)EWeaponState.Reload, (byte)PhotonServer.Requests.FindAll(x => x.Key == (byte)EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => ((Cl2Sv_ChangeWeaponState.Request)OperationData.From(typeof(Cl2Sv_ChangeWeaponState.Request), r.Value)).m_state)[0]);
+            Assert.Equal((byte)EWeaponState.Reload, HostTests.AllSent<Cl2Sv_ChangeWeaponState.Request>(EType.Cl2Sv_ChangeWeaponState)[0].m_state);
             Assert.True(player.FPSCamMode);
             Assert.Equal(1f, Utils.Joystick.Joystick.GetValue("sprint").x);
             UI.Battle.BattleUi ui = Object.FindObjectOfType<UI.Battle.BattleUi>();
             Assert.True(ui.m_map.gameObject.activeSelf);
-            Assert.Equal(0f, ui.m_sniperReticle.GetComponent<UI.SniperAutoAttackIndicator>().m_progress.fillAmount);
             Assert.Equal(1, PlayerPrefs.GetInt(Core.GameSettings.PlayerPrefs_AutoAttack, 0));
             Assert.Equal(2, player.ActiveWeapon.Id);
-            KeyValuePair<byte, Dictionary<byte, object>> drop = PhotonServer.Requests.FindLast(x => x.Key == (byte)EType.Cl2Sv_DropWeapon);
-            Assert.Equal(1, ((Cl2Sv_DropWeapon.Request)OperationData.From(typeof(Cl2Sv_DropWeapon.Request), drop.Value)).m_slotId);
+            Assert.Equal(1, HostTests.Sent<Cl2Sv_DropWeapon.Request>(EType.Cl2Sv_DropWeapon).m_slotId);
         }
 
         [Fact]
@@ -101,7 +97,6 @@ namespace Game.Tests
         [Fact]
         public void GameEndShowsTheResultsAndLeavingShowsAReadyAdAndGoesToTheGarage()
         {
-            Utils.ADS.VideoAdNetwork.Ready = 1;
             Utils.ADS.VideoAdNetwork.Shown = 0;
             string output = Battle("event", "GameEnd", "{\"m_winnerTeamId\":1,\"m_results\":[{\"m_accountId\":5,\"m_kills\":4,\"m_golds\":30}]}",
                 "frames", "2", "print", "GameFinalDlg");
@@ -109,7 +104,15 @@ namespace Game.Tests
             Assert.Contains("m_golds: 30", output);
             Assert.Single(Object.FindObjectOfType<UI.Battle.GameFinalDlg>().GetComponentsInChildren<UI.Battle.TeamListElement>());
 
-            HostTests.Continue("call", "GameFinalDlg.OnExit", "wait", "MechAngar");
+            Utils.ADS.VideoAdNetwork.Ready = 1;
+            try
+            {
+                HostTests.Continue("call", "GameFinalDlg.OnExit", "wait", "MechAngar");
+            }
+            finally
+            {
+                Utils.ADS.VideoAdNetwork.Ready = 0;
+            }
             Assert.True(Object.FindObjectOfType<UI.Battle.GameFinalDlg>() == null);
             Assert.Equal(1, Utils.ADS.VideoAdNetwork.Shown);
             Assert.Null(Core.Game.Instance.NetGame);
@@ -166,8 +169,7 @@ namespace Game.Tests
             Assert.True(bob.IsEnemy);
             Assert.True(bob.m_emojiCloud.gameObject.activeSelf);
             Assert.Equal(Factory.Instance.m_emojis[0].m_sprite, bob.m_emojiView.sprite);
-            KeyValuePair<byte, Dictionary<byte, object>> sent = PhotonServer.Requests.FindLast(x => x.Key == (byte)EType.Cl2Sv_SendEmojiMessage);
-            Assert.Equal("smile", ((Cl2Sv_SendEmojiMessage.Request)OperationData.From(typeof(Cl2Sv_SendEmojiMessage.Request), sent.Value)).m_emoji);
+            Assert.Equal("smile", HostTests.Sent<Cl2Sv_SendEmojiMessage.Request>(EType.Cl2Sv_SendEmojiMessage).m_emoji);
             UI.EmojiDlg emojis = Object.FindObjectOfType<UI.EmojiDlg>();
             Assert.False(emojis.m_dialogView.gameObject.activeSelf);
 

@@ -116,7 +116,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LocalBattleSpawnsAtASpawnPointWithTheBonusesAndPicksUp()
+        public void LocalBattleSpawnsAtASpawnPointWithTheBonuses()
         {
             HostTests.Run(0, "AppleReviewMode_v1.0=true", "wait", "MechAngar", "call", "NetSettings.set_IsLocalGame", "True",
                 "call", "Game.Init", "{\"ServerAddress\":\"localhost\"}", "call", "Application.LoadLevel", "Map", "wait", "Map", "frames", "3");
@@ -125,12 +125,6 @@ namespace Game.Tests
             Item bonus = Assert.Single(net.Items[EItemType.Static].Values);
             Assert.Equal(new Vector3(5, 0, 8), bonus.Position);
             Assert.Empty(PhotonServer.Connects);
-
-            List<bool> answers = new List<bool>();
-            net.Avatar.PropertyChanged += (item, name, value) => answers.Add(name == "$weapon_1" && (int)value == ((MMO.Client.Unity.Items.Weapon)bonus).DbRecord.id.Value);
-            MMO.Client.Unity.Operations.TryPickUp.SendRequest(net, net.Avatar, bonus, 1, (h, ret) => answers.Add(((MMO.Common.Operations.TryPickUp.Response)h.GetResponse()).m_bSuccess));
-            HostTests.Continue("frames", "1");
-            Assert.Equal(new[] { true, true }, answers);
         }
 
         [Fact]

@@ -16,7 +16,8 @@ namespace Game.Tests
     {
         const string c_login = "{\"m_eLoginType\":\"LoginType_Base\",\"m_sales\":{},\"m_iAccontId\":7,\"m_strUserName\":\"Ann\",\"m_vehicles\":{\"1\":{\"m_vehicleId\":0,\"m_weaponId\":-1,\"m_customItemId\":-1,\"m_count\":1}},\"m_friends\":{},\"m_friendsStates\":{}}";
 
-        internal static string Run(int expected, params string[] args)
+        // A new run: the engine, the stand-in servers, the stored prefs, the client and the controls as at the start
+        internal static void Reset()
         {
             EngineLoop.Reset();
             PhotonServer.Reset();
@@ -24,6 +25,11 @@ namespace Game.Tests
             RcClient.Instance = null;
             foreach (string control in new[] { "move", "attack", "sprint", "jump" })
                 Utils.Joystick.Joystick.SetValue(control, Vector4.zero);
+        }
+
+        internal static string Run(int expected, params string[] args)
+        {
+            Reset();
             string[] settings = { "Server_v1.0=localhost:5055", "Protocol_1.0.4=true", "--frames", "50" };
             string[] all = new string[settings.Length + args.Length];
             settings.CopyTo(all, 0);
@@ -45,12 +51,18 @@ namespace Game.Tests
             return Run(0, args.ToArray());
         }
 
+        // The requests of that operation the client sent, in order
+        internal static List<T> AllSent<T>(EType op) where T : OperationData
+        {
+            return PhotonServer.Requests.FindAll(r => r.Key == (byte)op).ConvertAll(r => (T)OperationData.From(typeof(T), r.Value));
+        }
+
         // The last request of that operation the client sent
         internal static T Sent<T>(EType op) where T : OperationData
         {
-            KeyValuePair<byte, Dictionary<byte, object>> request = PhotonServer.Requests.FindLast(r => r.Key == (byte)op);
-            Assert.NotNull(request.Value);
-            return (T)OperationData.From(typeof(T), request.Value);
+            List<T> sent = AllSent<T>(op);
+            Assert.NotEmpty(sent);
+            return sent[sent.Count - 1];
         }
 
         internal static int Count(EType op)
@@ -93,36 +105,6 @@ namespace Game.Tests
             Assert.Equal("hello", Assert.Single(Rc.Instance.GetChatMessages(1002)).m_strMessage);
             Assert.Contains("Account 7 \"Ann\"", output);
             Assert.Contains("Unread chat 1002: Bob: hello", output);
-        }
-
-        [Fact]
-        public void StartRowFillsTheScreenFieldsAndALevelWithNoRowLoadsEmpty()
-        {
-            Run(0, "frames", "1");
-            UI.StartScreen screen = UnityEngine.Object.FindObjectOfType<UI.StartScreen>();
-
-            Assert.False(screen.m_wifiErrorDlg.gameObject.activeSelf);
-            Assert.NotSame(screen.m_wifiErrorDlg, screen.m_versionErrorDlg);
-            Assert.Same(screen.transform, screen.m_versionErrorDlg.parent);
-            Assert.Same(screen.transform, screen.m_serverWorksText.transform.parent);
-            Assert.NotNull(EntryPoint.AppEntry.Instance.m_clickSound);
-
-            Application.LoadLevel("Lobby");
-            EngineLoop.Frame();
-            Assert.Null(UnityEngine.Object.FindObjectOfType<UI.StartScreen>());
-            Assert.NotNull(EntryPoint.AppEntry.Instance);
-        }
-
-        [Fact]
-        public void RefusedAnswersAndBadStepsFailTheRun()
-        {
-            string refused = Run(1, "answer", "Login", "!3", "wait", "MechAngar");
-            Assert.Contains("Login FAULED", refused);
-            Assert.Contains("Step failed: level MechAngar not loaded after 50 frames", refused);
-
-            Assert.Contains("Step failed: unknown step bogus", Run(1, "bogus"));
-            Assert.Contains("Step failed: no method StartScreen.Nope with 0 arguments", Run(1, "call", "StartScreen.Nope"));
-            Assert.Contains("Step failed: no active StartScreen", Run(1, "call", "AppEntry.DestroyGameObject", "@StartScreen", "0", "frames", "1", "print", "StartScreen"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using LevelObjects;
 using MMO.Common.Operations;
 using UnityEngine;
@@ -38,17 +37,6 @@ namespace Game.Tests
             return HostTests.Run(0, args.ToArray());
         }
 
-        static List<Dictionary<byte, object>> Sent(EType op)
-        {
-            return PhotonServer.Requests.FindAll(r => r.Key == (byte)op).ConvertAll(r => r.Value);
-        }
-
-        static T Last<T>(EType op) where T : OperationData
-        {
-            List<Dictionary<byte, object>> sent = Sent(op);
-            return (T)OperationData.From(typeof(T), sent[sent.Count - 1]);
-        }
-
         [Fact]
         public void RobotAppearsWithItsWeaponsAndTheFirstActive()
         {
@@ -57,7 +45,7 @@ namespace Game.Tests
             Assert.Equal(Vector3.zero, player.transform.position);
             Assert.Equal(new[] { 1, 2, 3 }, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
             Assert.Equal(1, player.ActiveWeapon.Id);
-            Assert.Equal(1, Last<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
+            Assert.Equal(1, HostTests.Sent<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
             Assert.Equal(Core.Game.Instance.NetGame.Avatar, player.Item);
         }
 
@@ -68,10 +56,10 @@ namespace Game.Tests
                 "call", "Joystick.SetValue", "jump", "0,0,0,0");
 
             Assert.InRange(player.transform.position.z, 5f, 7f);
-            Assert.InRange(Sent(EType.Move).Count, 2, 3);
-            Assert.Single(Sent(EType.LookToPoint));
-            Assert.Single(Sent(EType.Cl2Sv_Jump));
-            Assert.Equal(0.6f, Last<Move.Request>(EType.Move).MovePower, 1);
+            Assert.InRange(HostTests.Count(EType.Move), 2, 3);
+            Assert.Equal(1, HostTests.Count(EType.LookToPoint));
+            Assert.Equal(1, HostTests.Count(EType.Cl2Sv_Jump));
+            Assert.Equal(0.6f, HostTests.Sent<Move.Request>(EType.Move).MovePower, 1);
 
             HostTests.Continue("event", "ItemChangeState", "{\"m_itemId\":5,\"m_itemType\":0,\"m_iNewState\":1}", "frames", "2");
             float z = player.transform.position.z;
@@ -101,24 +89,24 @@ namespace Game.Tests
             Player player = Battle("answer", "TryAttack", "{\"m_bSuccess\":true,\"m_bulletsCount\":1,\"m_storateBulletsCount\":6}",
                 "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "30", "call", "Joystick.SetValue", "attack", "0,0,0,0", "frames", "1");
             MMO.Client.Unity.Weapon.BaseWeapon cannon = player.ActiveWeapon.BaseWeapon;
-            Assert.Single(Sent(EType.TryAttack));
+            Assert.Equal(1, HostTests.Count(EType.TryAttack));
             Assert.Equal(1, cannon.CurrBulletsCount);
 
             HostTests.Continue("answer", "TryAttack", "{\"m_bSuccess\":true,\"m_bulletsCount\":0,\"m_storateBulletsCount\":6}",
                 "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "60", "call", "Joystick.SetValue", "attack", "0,0,0,0");
-            Assert.Equal(2, Sent(EType.TryAttack).Count);
+            Assert.Equal(2, HostTests.Count(EType.TryAttack));
             Assert.Equal(EWeaponState.Reload, cannon.State);
             Assert.Equal(new[] { EWeaponState.Fire, EWeaponState.Idle, EWeaponState.Fire, EWeaponState.Reload, EWeaponState.Idle },
-                Sent(EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => (EWeaponState)((Cl2Sv_ChangeWeaponState.Request)OperationData.From(typeof(Cl2Sv_ChangeWeaponState.Request), r)).m_state));
+                HostTests.AllSent<Cl2Sv_ChangeWeaponState.Request>(EType.Cl2Sv_ChangeWeaponState).ConvertAll(r => (EWeaponState)r.m_state));
 
             HostTests.Continue("frames", "160");
             Assert.Equal(EWeaponState.Idle, cannon.State);
             Assert.Equal(6, cannon.CurrBulletsCount);
 
             HostTests.Continue("call", "Player.SetActiveWeapon", "@WeaponController[m_weapons[3]]", "call", "WeaponController[m_weapons[3]].OneShoot", "frames", "1");
-            Assert.Equal(3, Last<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
-            Assert.Equal(3, Last<Cl2Rc_ConsumeWeapon.Request>(EType.Cl2Rc_ConsumeWeapon).m_weaponId);
-            TryAttack.Request mine = Last<TryAttack.Request>(EType.TryAttack);
+            Assert.Equal(3, HostTests.Sent<Cl2Sv_ChangeActiveWeapon.Request>(EType.Cl2Sv_ChangeActiveWeapon).m_weaponId);
+            Assert.Equal(3, HostTests.Sent<Cl2Rc_ConsumeWeapon.Request>(EType.Cl2Rc_ConsumeWeapon).m_weaponId);
+            TryAttack.Request mine = HostTests.Sent<TryAttack.Request>(EType.TryAttack);
             Assert.Equal(Vector3.zero, new Vector3(mine.m_fSpawnPosX, mine.m_fSpawnPosY, mine.m_fSpawnPosZ));
         }
 

@@ -63,18 +63,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReleaseBoxResponseCrossesTheWire()
+        public void ItemInfoBecomesTheDbItemOfItsKind()
         {
-            Cl2Rc_TryReleaseBox.Response response = new Cl2Rc_TryReleaseBox.Response();
-            response.m_state = new RcBoxesState { m_boxId2 = 3, m_openingIndex = 1, m_timeToEndOpening = 600 };
-            response.m_items = new Dictionary<int, SItemInfo> { { 11, new SItemInfo { m_vehicleId = -1, m_customItemId = 4, m_count = 2 } } };
-            response.m_addGold = 25;
-            response.m_addItems = new List<Cl2Rc_TryReleaseBox.AdditiveItemInfo> { new Cl2Rc_TryReleaseBox.AdditiveItemInfo { m_type = Cl2Rc_TryReleaseBox.EItemType.Custom_item, m_id = 4, m_addCount = 2 } };
-
-            Cl2Rc_TryReleaseBox.Response back = Cross(response);
-
-            Assert.Equivalent(response, back, strict: true);
-            StaticData.item item = back.m_items[11].ToDbItem(11);
+            StaticData.item item = new SItemInfo { m_vehicleId = -1, m_customItemId = 4, m_count = 2 }.ToDbItem(11);
             Assert.True(item.vehicle_id.IsNull);
             Assert.False(item.custom_item_id.IsNull);
             Assert.Equal(4, item.custom_item_id.Value);

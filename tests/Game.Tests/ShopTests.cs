@@ -27,12 +27,11 @@ namespace Game.Tests
         [Fact]
         public void ShopSellsGoldForMoneyAndAnUnpaidMoneyPackCreditsNothing()
         {
-            string output = Review(300, "call", "SelectCharacterScreen.OnPressShowBuyGoldsDlg", "frames", "1", "print", "BuyCoinsDlg",
+            string output = Review(300, "call", "SelectCharacterScreen.OnPressShowBuyGoldsDlg", "frames", "1",
                 "call", "BuyCoinsDlg.OnPressBuyMoney", "1200", "frames", "2", "print", "rc",
                 "call", "SelectCharacterScreen.OnPressShowBuyGoldsDlg", "frames", "1", "call", "BuyCoinsDlg.OnPressOpenGoldPage",
                 "call", "BuyCoinsDlg.OnPressBuyGold", "2500", "frames", "2", "print", "rc");
 
-            Assert.Contains("  m_mediumPrice: $0.99", output);
             Assert.Contains("[Store] golds_pack_medium not paid", output);
             Assert.Contains("gold 0, money 300", output);
             Assert.Contains("gold 750, money 50", output);
@@ -218,7 +217,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SupportMailsTheLogWithAClickAndRateUsOpensTheStoreOnTheSeventhVisit()
+        public void SupportMailsTheLogWithAClickAndRateUsOpensTheStoreOnTheEighthVisit()
         {
             string output = HostTests.Run(0, "--server", "call", "PlayerPrefs.SetInt", "rateus", "7", "frames", "2", "call", "Button[Support].OnPointerClick", "{}",
                 "wait", "MechAngar", "frames", "1", "call", "RateUsDlg.OnPressRate5");

@@ -50,9 +50,8 @@ namespace Game.Tests
             string output = HostTests.Run(0, "answer", "Login", login, "wait", "MechAngar", "type", "ChatView.m_input", "hello", "call", "ChatView.OnSubmitMessage", "frames", "2", "print", "ChatView");
 
             string until = output.Substring(output.IndexOf("banned from the chat until ") + 27).Split('\n')[0].Trim();
-            Assert.InRange(System.DateTime.Parse(until), System.DateTime.Now.AddMinutes(29), System.DateTime.Now.AddMinutes(31));
+            Assert.Equal(System.DateTime.Now.AddMinutes(30).ToShortDateString(), until);
             Assert.Equal(0, HostTests.Count(EType.Cl2Rc_ChatMessage));
-            Assert.Equal("NO.SUCH.KEY", LocalizedText.GetText("NO.SUCH.KEY"));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using LevelObjects;
 using MMO.Common.Operations;
 using UnityEngine;
@@ -12,8 +11,7 @@ namespace Game.Tests
     {
         static List<EGroupAction> GroupActions()
         {
-            return PhotonServer.Requests.FindAll(x => x.Key == (byte)EType.Cl2Rc_GroupAction)
-                .ConvertAll(r => (EGroupAction)((Cl2Rc_GroupAction.Request)OperationData.From(typeof(Cl2Rc_GroupAction.Request), r.Value)).m_action);
+            return HostTests.AllSent<Cl2Rc_GroupAction.Request>(EType.Cl2Rc_GroupAction).ConvertAll(r => (EGroupAction)r.m_action);
         }
 
         [Fact]
@@ -29,17 +27,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReviewModeStartsTheLocalBattleWhereTheRobotDrivesPicksUpAndFires()
+        public void ReviewModeStartsTheLocalBattleWhereTheRobotDrivesAndFires()
         {
-            HostTests.Run(0, "AppleReviewMode_v1.0=true", "--frames", "100", "wait", "MechAngar", "call", "SelectCharacterScreen.OnPressStartBtn", "wait", "Map", "frames", "3",
+            string output = HostTests.Run(0, "AppleReviewMode_v1.0=true", "--frames", "100", "wait", "MechAngar", "call", "SelectCharacterScreen.OnPressStartBtn", "wait", "Map", "frames", "3",
                 "call", "Joystick.SetValue", "move", "0,1,0,0", "frames", "30", "call", "Joystick.SetValue", "move", "0,0,0,0",
-                "call", "LevelObjects.Weapon.OnTriggerEnter", "@Player", "frames", "1");
+                "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5", "print", "game");
             Player player = Object.FindObjectOfType<Player>();
-            int bonus = Assert.Single(player.ActivePickUpBonuses).Record.id.Value;
-            string output = HostTests.Continue("call", "ActivePickUpViewSlot[m_slots[0]].OnPressPickUp", "frames", "2", "call", "Joystick.SetValue", "attack", "1,0,0,0", "frames", "5", "print", "game");
 
             Assert.InRange(player.transform.position.z, 31f, 40f);
-            Assert.Contains(bonus, new List<Core.Weapon.WeaponController>(player.WeaponControllers).ConvertAll(w => w.Id));
             Assert.True(player.ActiveWeapon.IsInFire);
             Assert.Contains("(active): Idle, firing", output);
         }

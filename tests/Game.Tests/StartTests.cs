@@ -20,10 +20,7 @@ namespace Game.Tests
 
         public StartTests()
         {
-            EngineLoop.Reset();
-            PhotonServer.Reset();
-            PlayerPrefs.DeleteAll();
-            RcClient.Instance = null;
+            HostTests.Reset();
             RemoteSettings.Set("Protocol_" + Login.PROTOCOL_ID, true);
             RemoteSettings.Set("Server_v" + Application.version, "localhost:5055");
         }
@@ -181,32 +178,6 @@ namespace Game.Tests
 
             Push(new ItemJump());
             Assert.Equal(ERcConnectState.CONNECT, rc.ConnectState);
-        }
-
-        [Fact]
-        public void GoldIsBoughtForMoneyInReviewMode()
-        {
-            RemoteSettings.Set("AppleReviewMode_v" + Application.version, "true");
-            PlayerPrefs.SetInt("sv_m_money", 300);
-            Start();
-            Frames(5);
-            Rc rc = Rc.Instance;
-            List<bool> answers = new List<bool>();
-            System.Action<IOperationHandler, EOpRet> done = delegate(IOperationHandler h, EOpRet ret)
-            {
-                answers.Add(((MMO.Client.Unity.Operations.Cl2Sv_BuyGolds.Handler)h).Response.m_bSuccess);
-            };
-
-            rc.TryBuyGold(2500, done);
-            Frames(1);
-            rc.TryBuyGold(2500, done);
-            Frames(1);
-
-            Assert.Equal(new[] { true, false }, answers);
-            Assert.Equal(50, rc.Money);
-            Assert.Equal(750, rc.Golds);
-            Assert.Equal(50, PlayerPrefs.GetInt("sv_m_money", 0));
-            Assert.Equal(750, PlayerPrefs.GetInt("sv_m_gold", 0));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using MMO.Client.Unity.Reseption;
 using MMO.Common.Operations;
 using UnityEngine;
@@ -62,7 +61,7 @@ namespace Game.Tests
 
             Assert.Equal("500", view.m_startPrice.text);
             Assert.Equal("0:02", view.m_time.text);
-            Assert.Empty(PhotonServer.Requests.FindAll(r => r.Key == (byte)EType.Cl2Rc_TryEndUpgrade));
+            Assert.Equal(0, HostTests.Count(EType.Cl2Rc_TryEndUpgrade));
 
             HostTests.Continue("frames", "150");
 
@@ -91,7 +90,7 @@ namespace Game.Tests
 
             HostTests.Continue("call", "UpgradeMiniWidget.OnPressShowUpgrade", "frames", "300");
 
-            Assert.Single(PhotonServer.Requests.FindAll(r => r.Key == (byte)EType.Cl2Rc_TryEndUpgrade));
+            Assert.Equal(1, HostTests.Count(EType.Cl2Rc_TryEndUpgrade));
             Assert.Equal(1, Rc.Instance.FindItem(2).upgrade_gun.Value);
             Assert.StartsWith("198", range.m_value.text);
             Assert.Equal("600", range.m_startPrice.text);

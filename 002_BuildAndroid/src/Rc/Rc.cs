@@ -385,6 +385,26 @@ namespace MMO.Client.Unity.Reseption
             return null;
         }
 
+        // A vehicle or hat bought: the gold and money left, and its item whole, as many parts as it takes
+        // to craft it (the parts had are that item)
+        public void OnItemBought(int golds, int money, int itemId, int vehicleId, int customItemId, int parts)
+        {
+            Golds = golds;
+            Money = money;
+            item had = FindItem(itemId);
+            if (had != null)
+            {
+                had.count.Value = Math.Max(had.count.Value, parts);
+                return;
+            }
+            SItemInfo info = new SItemInfo();
+            info.m_vehicleId = vehicleId;
+            info.m_weaponId = -1;
+            info.m_customItemId = customItemId;
+            info.m_count = parts;
+            Items.Add(info.ToDbItem(itemId));
+        }
+
         public void                 OnStatusChanged(StatusCode statusCode)
         {
             switch(statusCode)

@@ -1,8 +1,11 @@
 using MMO.Common;
 using MMO.Common.NetData;
 using MMO.Common.Operations;
+using MMO.Common.World;
+using MMO.Common.World.Rules;
 using System;
 using UnityEngine;
+using MMO.Client.Unity.Items;
 using MMO.Client.Unity.Operations;
 using StaticData.Upgrades;
 

@@ -1,4 +1,5 @@
 using MMO.Common.NetData;
+using MMO.Common.World.Rules;
 
 namespace MMO.Client.Unity.Reseption
 {

@@ -1,5 +1,7 @@
 using MMO.Common.NetData;
 using MMO.Common.Operations;
+using MMO.Common.World;
+using MMO.Common.World.Rules;
 
 namespace MMO.Client.Unity.Reseption
 {

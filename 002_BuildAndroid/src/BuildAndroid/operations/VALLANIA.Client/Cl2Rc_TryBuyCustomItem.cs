@@ -28,27 +28,7 @@ public class Cl2Rc_TryBuyCustomItem : MMO.Common.Operations.Cl2Rc_TryBuyCustomIt
 		public override EOpRet OnStart ()
 		{
 			if ( Response.m_success )
-			{
-				m_rc.Golds = Response.m_golds;
-				m_rc.Money = Response.m_money;
-
-				// a bought item is whole: as many parts as it takes to craft it (the parts had are that item)
-				int parts = StaticDb.Instance.custom_item[Response.m_customItemId].parts_to_craft.Value;
-				StaticData.item had = m_rc.FindItem(Response.m_itemId);
-				if ( had != null )
-				{
-					had.count.Value = System.Math.Max(had.count.Value, parts);
-				}
-				else
-				{
-					SItemInfo info = new SItemInfo();
-					info.m_vehicleId = -1;
-					info.m_weaponId = -1;
-					info.m_customItemId = Response.m_customItemId;
-					info.m_count = parts;
-					m_rc.Items.Add(info.ToDbItem(Response.m_itemId));
-				}
-			}
+				m_rc.OnItemBought(Response.m_golds, Response.m_money, Response.m_itemId, -1, Response.m_customItemId, StaticDb.Instance.custom_item[Response.m_customItemId].parts_to_craft.Value);
 			return EOpRet.Success;
 		}
 				

@@ -31,27 +31,7 @@ public class TryBuyVehicle : MMO.Common.Operations.TryBuyVehicle
 		public override EOpRet OnStart ()
 		{
 			if ( Response.m_bSuccess )
-			{
-				m_rc.Golds = Response.m_iGolds;
-				m_rc.Money = Response.m_iMoney;
-
-				// a bought vehicle is whole: as many parts as it takes to craft it (the parts had are that item)
-				int parts = StaticDb.Instance.vehicle[Response.m_iVehicleId].parts_to_craft.Value;
-				StaticData.item had = m_rc.FindItem(Response.m_iItemId);
-				if ( had != null )
-				{
-					had.count.Value = System.Math.Max(had.count.Value, parts);
-				}
-				else
-				{
-					SItemInfo info = new SItemInfo();
-					info.m_vehicleId = Response.m_iVehicleId;
-					info.m_weaponId = -1;
-					info.m_customItemId = -1;
-					info.m_count = parts;
-					m_rc.Items.Add(info.ToDbItem(Response.m_iItemId));
-				}
-			}
+				m_rc.OnItemBought(Response.m_iGolds, Response.m_iMoney, Response.m_iItemId, Response.m_iVehicleId, -1, StaticDb.Instance.vehicle[Response.m_iVehicleId].parts_to_craft.Value);
 			return EOpRet.Success;
 		}
 				

@@ -55,7 +55,7 @@ namespace Utils
                 return;
             m_initStarted = true;
             ConfigurationBuilder builder = ConfigurationBuilder.Instance();
-            foreach (string product in new[] { GOLDS_PACK_SMALL, GOLDS_PACK_MEDIUM, GOLDS_PACK_BIG, GOLDS_PACK_BIG2X, GOLDS_PACK_ULTRA, STARTER_PACK, FREEDOM_PACK })
+            foreach (string product in MoneyPacks())
                 builder.AddProduct(product, ProductType.Consumable);
             foreach (KeyValuePair<long, StaticData.bundles> bundle in StaticDb.Instance.bundles)
                 builder.AddProduct(bundle.Value.store_id.Value, ProductType.Consumable);
@@ -152,22 +152,16 @@ namespace Utils
             return bundle != null && bundle.Response.m_bSuccess;
         }
 
+        // The money packs and the starter packs, in the order of their amounts in MMO.Common.Utils.Shop.Packs
+        private string[] MoneyPacks()
+        {
+            return new[] { GOLDS_PACK_SMALL, GOLDS_PACK_MEDIUM, GOLDS_PACK_BIG, GOLDS_PACK_BIG2X, GOLDS_PACK_ULTRA, STARTER_PACK, FREEDOM_PACK };
+        }
+
         // The money a pack gives, as the servers know the pack (the starter packs by their numbers)
         private int GetCount(string productId)
         {
-            if (productId == GOLDS_PACK_MEDIUM)
-                return 1200;
-            if (productId == GOLDS_PACK_BIG)
-                return 2500;
-            if (productId == GOLDS_PACK_BIG2X)
-                return 6500;
-            if (productId == GOLDS_PACK_ULTRA)
-                return 14000;
-            if (productId == STARTER_PACK)
-                return 777;
-            if (productId == FREEDOM_PACK)
-                return 888;
-            return 500;
+            return MMO.Common.Utils.Shop.Packs[Math.Max(Array.IndexOf(MoneyPacks(), productId), 0)];
         }
 
         private void OnOperationComplete(IOperationHandler handler)

@@ -159,7 +159,7 @@ namespace UI.Social.Chat
 			if (m_activeType == EChatMessageType.CMG_NONE && RcClient.Instance.Rc.ChatBannedMinutesTime > 0)
 			{
 				DateTime dateTime = DateTime.Now.AddMinutes(RcClient.Instance.Rc.ChatBannedMinutesTime);
-				StartCoroutine(OnNewMessage(0, 99, string.Empty, LocalizedText.GetText("SOCIAL.CHAT_BANNED") + dateTime.ToString(), 0, "--:--", 999, isVip: false));
+				StartCoroutine(OnNewMessage(0, 99, string.Empty, LocalizedText.GetText("SOCIAL.CHAT_BANNED") + dateTime.ToShortDateString(), 0, "--:--", 999, isVip: false));
 			}
 			else
 			{
