@@ -144,11 +144,11 @@ namespace Game.Tests
         [Fact]
         public void LostReceptionConnectionEndsTheBattleClientOnceAnotherLevelReplacesTheBattle()
         {
-            string output = QuickBattle("call", "PhotonServer.DropConnections", "TimeoutDisconnect", "Robots.Reseption", "wait", "MechAngar",
+            QuickBattle("call", "PhotonServer.DropConnections", "TimeoutDisconnect", "Robots.Reseption", "wait", "MechAngar",
                 "event", "ItemSubscribed", "{\"m_itemId\":6,\"m_itemType\":0,\"m_replication\":{}}", "frames", "1");
 
             Assert.Null(Core.Game.Instance.NetGame);
-            Assert.DoesNotContain("Avatar 6 added", output);
+            Assert.Null(Object.FindObjectOfType<LevelObjects.ForeignPlayer>());
         }
     }
 }
