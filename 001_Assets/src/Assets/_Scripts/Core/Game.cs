@@ -130,9 +130,11 @@ namespace Core {
                 return;
             if (m_battleLevel == null && Application.loadedLevelName != m_startLevel)
                 m_battleLevel = Application.loadedLevelName;
-            if (m_battleLevel != null && Application.loadedLevelName != m_battleLevel)
+            if (m_battleLevel == null)
+                return;
+            if (Application.loadedLevelName != m_battleLevel)
                 EndGame();
-            else if (m_battleLevel != null)
+            else
                 NetGame.Update();
         }
 
