@@ -12,8 +12,16 @@ namespace UnityEngine
         internal bool m_enabledCalled;
         internal bool m_started;
 
-        public GameObject gameObject { get { return m_gameObject; } }
-        public Transform transform { get { return m_gameObject.m_transform; } }
+        public GameObject gameObject { get { return Alive().m_gameObject; } }
+        public Transform transform { get { return Alive().m_gameObject.m_transform; } }
+
+        // as the engine, a destroyed component can't be used
+        private Component Alive()
+        {
+            if (m_destroyed)
+                throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+            return this;
+        }
 
         public override string name
         {

@@ -151,6 +151,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "m_friendPref(Clone)", "m_friendPref(Clone)" }, Elements(radar));
             HostTests.Continue("event", "ItemUnsubscribed", "{\"m_itemId\":7,\"m_itemType\":0}", "frames", "2");
             Assert.Equal(new[] { "m_arPrefabs[3](Clone)", "m_arPrefabs[2](Clone)", "m_arPrefabs[0](Clone)" }, Tiles(map));
+            // the map turns for our new team without the tile that left
+            Assert.DoesNotContain("[Exception]", HostTests.Continue("event", "ItemPropertiesChanged", "{\"m_itemId\":5,\"m_itemType\":0,\"m_newValues\":{\"m_ints\":{\"team\":2}}}", "frames", "1"));
             UI.Radar zone = Object.FindObjectOfType<UI.Radar>();
             Assert.Equal(124f, zone.m_safeZone.sizeDelta.x, 3);
             Assert.Equal(198.4f, zone.m_deathZone.sizeDelta.x, 3);

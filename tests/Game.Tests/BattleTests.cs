@@ -65,7 +65,8 @@ namespace Game.Tests
                     "wait", "MechAngar", "frames", "2", "print", "CustomGameDlg",
                     "answer", "Cl2Rc_JoinToCustomGame", "{\"m_success\":false}", "call", "GameListItem[Near].OnPress", "type", "CustomGameDlg.m_password", "pw1",
                     "call", "CustomGameDlg.OnPressOkPasswordDlg", "frames", "1",
-                    "call", "CustomGameDlg.OnPressCreateNewGame", "call", "Dropdown[m_cgMaxPlayers].set_value", "2", "call", "CustomGameDlg.OnPressCreateGame");
+                    "call", "CustomGameDlg.OnPressCreateNewGame", "call", "Dropdown[m_cgMaxPlayers].set_value", "2",
+                    "answer", "Cl2Rc_CreateCustomGame", "{\"m_success\":true}", "call", "CustomGameDlg.OnPressCreateGame");
             }
             finally
             {
@@ -80,6 +81,9 @@ namespace Game.Tests
             Assert.Equal("eu", create.m_region);
             Assert.Equal("Map", create.m_map);
             Assert.Equal(30, MMO.Client.Unity.Reseption.Rc.Instance.Money);
+
+            HostTests.Continue("call", "CustomGameDlg.OnPressBack2GameList", "call", "GameListItem[Near].OnPress", "call", "CustomGameDlg.OnPressCancelPasswordDlg");
+            Assert.False(Object.FindObjectOfType<UI.CustomGameDlg>().m_gameListLocker.gameObject.activeSelf);
         }
 
         [Fact]

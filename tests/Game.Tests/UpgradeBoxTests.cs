@@ -156,6 +156,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TopPlayersShowTheFirstPlayersOwnRow()
+        {
+            Garage("answer", "Cl2Rc_GetTopInfo", "{\"m_success\":true,\"m_topName1\":\"Sample\",\"m_topXp1\":9000,\"m_myPos\":1,\"m_myXp\":9000}", "wait", "MechAngar", "frames", "2");
+            Assert.Equal("1", Object.FindObjectOfType<UI.TopPlayerView>().m_itemsMyPos[1].m_position.text);
+        }
+
+        [Fact]
         public void TopPlayersRewardAfterBattleAndGiftChest()
         {
             string output = Garage("answer", "Cl2Rc_GetTopInfo", "{\"m_success\":true,\"m_topName1\":\"Ace\",\"m_topXp1\":9000,\"m_topName2\":\"Bee\",\"m_topXp2\":8000,\"m_myPos\":12,\"m_myXp\":1200,\"m_myPlusOneName\":\"Cat\",\"m_myPlusOneXp\":1300}",

@@ -57,6 +57,7 @@ namespace UI
 		public void OnPressCancelPasswordDlg()
 		{
 			m_enterPasswordDlg.gameObject.SetActive(value: false);
+			m_gameListLocker.gameObject.SetActive(value: false);
 		}
 
 		public void OnPressOkPasswordDlg()
@@ -85,12 +86,17 @@ namespace UI
 
 		private void Responce_RefrashServersList(IOperationHandler handler, EOpRet ret)
 		{
+			if (this == null)
+			{
+				return;
+			}
 			for (int num = m_gameList.childCount - 1; num >= 0; num--)
 			{
 				UnityEngine.Object.Destroy(m_gameList.GetChild(num).gameObject);
 			}
 			if (ret != 0)
 			{
+				m_gameListLocker.gameObject.SetActive(value: false);
 				return;
 			}
 			MMO.Common.Operations.Cl2Rc_GetOpenGameRooms.Response response = handler.GetResponse() as MMO.Common.Operations.Cl2Rc_GetOpenGameRooms.Response;
@@ -126,6 +132,7 @@ namespace UI
 		{
 			if (ret != 0)
 			{
+				m_gameListLocker.gameObject.SetActive(value: false);
 				return;
 			}
 			m_cgRegion.ClearOptions();
@@ -195,6 +202,7 @@ namespace UI
 		{
 			if (opRet != 0)
 			{
+				RcClient.Instance.Rc.Money += 10;
 				m_dlgLocker.gameObject.SetActive(value: false);
 			}
 		}

@@ -64,7 +64,7 @@ namespace UI
                 item.m_xp.text = "-";
             }
 
-            if (Reseption.RcClient.Instance.Rc.Top5Info.RelativeTop.xp > 0)
+            if (Reseption.RcClient.Instance.Rc.Top5Info.MyPos.xp > 0)
             {
                 if (Reseption.RcClient.Instance.Rc.Top5Info.RelativeTop.xp > 0)
                 {

@@ -23,7 +23,7 @@ namespace UI.Buttons
         public override void OnPointerClick(PointerEventData eventData)
         {
             m_onHold.Invoke();
-            m_onHold.Invoke();
+            base.OnPointerClick(eventData);
         }
 
         public override void OnPointerDown(PointerEventData eventData)

@@ -102,6 +102,7 @@ namespace UI
                 m_canvasGroup.alpha = 0.5f;
                 m_canvasGroup.interactable = false;
                 m_icon.color = Color.black;
+                m_currInstanceId = -1;
 
                 if (m_bulletsCount != null)
                     m_bulletsCount.text = string.Empty;
@@ -126,6 +127,8 @@ namespace UI
 
                 if (!controller.IsCanFire())
                     m_canvasGroup.alpha = 0.5f;
+                else
+                    m_canvasGroup.alpha = 1.0f;
 
                 UpdateBulletsLable(controller);
 

@@ -71,6 +71,7 @@ namespace UI.MiniMap
                 {
                     EntryPoint.AppEntry.DestroyGameObject(tileInfo.m_element.gameObject, 0);
                 }
+                m_arTiles.Remove(tile);
             }
         }
 

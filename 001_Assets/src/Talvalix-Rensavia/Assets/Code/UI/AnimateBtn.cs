@@ -8,6 +8,7 @@ namespace UI
     public class AnimateBtn : MonoBehaviour
     {
         public Sprite m_animSprite = null;
+        private Sprite m_defSprite = null;
 
         void OnEnable()
         {
@@ -16,7 +17,9 @@ namespace UI
         IEnumerator StartAnimateBtn()
         {
             Image image = GetComponent<Image>();
-            Sprite def = image.sprite;
+            if (m_defSprite == null)
+                m_defSprite = image.sprite;
+            Sprite def = m_defSprite;
 
             while (true)
             {

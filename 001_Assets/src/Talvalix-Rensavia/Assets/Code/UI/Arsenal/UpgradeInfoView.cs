@@ -165,7 +165,7 @@ namespace UI.Arsenal
 
         public void PressEndUpgrade()
         {
-            int iPrice = UpgradesInfo.CalcEndPrice(Math.Abs(m_iCurrLevel), m_root.SelectedVehicle);
+            int iPrice = UpgradesInfo.CalcEndPrice(Math.Abs(m_iCurrLevel), Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId);
             if (iPrice > Reseption.RcClient.Instance.Rc.Money)
             {
                 Transform newDlg = Instantiate<Transform>(m_buyMoneyDlgPref);
@@ -252,7 +252,7 @@ namespace UI.Arsenal
             m_buttonEndNow.gameObject.SetActive(true);
             m_time.gameObject.SetActive(true);
 
-            m_endPrice.text = UpgradesInfo.CalcEndPrice(Math.Abs(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level), m_root.SelectedVehicle).ToString();
+            m_endPrice.text = UpgradesInfo.CalcEndPrice(Math.Abs(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level), Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId).ToString();
 
             int iTimeUpgrade = UpgradesInfo.CalcTimeSeconds(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level, Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId);
             int iCurrtTimeResponce = (int)(Time.time - Reseption.RcClient.Instance.Rc.ActiveUpgrade.ResponceTime);
