@@ -267,7 +267,7 @@ namespace UnityEngine
             EngineLoop.StopCoroutines(this, null);
         }
 
-        // Invoke and InvokeRepeating call a method by name, private ones too.
+        // Invoke and InvokeRepeating call a method by name, private ones too; CancelInvoke drops the pending calls.
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddInvoke(this, methodName, time, -1f);
@@ -276,6 +276,11 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvokes(this, methodName);
         }
     }
 

@@ -483,6 +483,11 @@ namespace UnityEngine
             s_invokes.Add(new InvokeEntry { Owner = owner, Method = m, Due = Time.s_time + time, Repeat = repeat });
         }
 
+        internal static void CancelInvokes(MonoBehaviour owner, string name)
+        {
+            s_invokes.ForEach(e => e.Done |= e.Owner == owner && e.Method.Name == name);
+        }
+
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in s_invokes.ToArray())

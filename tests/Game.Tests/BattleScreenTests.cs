@@ -26,6 +26,8 @@ namespace Game.Tests
 
             // the last ten seconds
             Assert.Contains("m_roundTime: 8", HostTests.Continue("event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":0,\"m_params\":{\"m_ints\":{\"timer\":8}}}", "frames", "1", "print", "BattleUi"));
+            // the hidden timer shown first with them
+            Assert.Contains("m_roundTime: 8", Battle("event", "SceneObjectEvent", "{\"m_id\":0,\"m_eventId\":0,\"m_params\":{\"m_ints\":{\"timer\":8}}}", "frames", "1", "print", "BattleUi"));
         }
 
         [Fact]

@@ -225,6 +225,7 @@ namespace Core.Weapon
             {
                 m_shootDelayEffect.emissionRate = 0;
                 Destroy(m_shootDelayEffect.gameObject, 2f);    // Delete effect slowly
+                m_shootDelayEffect = null;
 
             }
             if (m_shootType == EWeaponShootType.HITSCAN)

@@ -75,10 +75,13 @@ namespace Core.Weapon
 
 				while (true)
 				{
-					transform.localPosition = Vector3.Lerp(Vector3.zero, offset, Mathf.PingPong(Time.time, m_animationTime));
+					transform.localPosition = Vector3.Lerp(Vector3.zero, offset, Mathf.PingPong(Time.time - startTime, m_animationTime) / m_animationTime);
 
 					if (!loop && Time.time - startTime > m_animationTime * 2f)
+					{
+						transform.localPosition = Vector3.zero;
 						yield break;
+					}
 
 					yield return null;
 				}

@@ -132,8 +132,8 @@ public class Map : MonoBehaviour
 
     public void ReplaceCell(Vector3 vPos, Transform pref)
     {
-        int iX = (int)(vPos.x / cellSize);
-        int iY = (int)(vPos.z / cellSize);
+        int iX = (int)System.Math.Floor(vPos.x / cellSize);
+        int iY = (int)System.Math.Floor(vPos.z / cellSize);
 
         ReplaceCell(iX, iY, pref);
 
@@ -182,8 +182,8 @@ public class Map : MonoBehaviour
 
     public void RotateCell(Vector3 vPos)
     {
-        int iX = (int)(vPos.x / cellSize);
-        int iY = (int)(vPos.z / cellSize);
+        int iX = (int)System.Math.Floor(vPos.x / cellSize);
+        int iY = (int)System.Math.Floor(vPos.z / cellSize);
 
         if (iX >= width || iY >= height || iX < 0 || iY < 0)
 

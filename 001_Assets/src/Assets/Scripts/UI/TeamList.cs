@@ -41,12 +41,12 @@ namespace UI
             if (Core.Game.Instance.Rules != null)
             {
                 Core.Game.Instance.Rules.onChangeLocalPlayerTeam -= OnLocalPlayerChangeTeam;
-                if(m_item != null)
-                {
-                    m_item.OnDestroy -= OnItemDestroy;
-                    m_item.PropertyChanged -= OnPropChanged;
-                    m_item.SetProperty -= OnSetProperty;
-                }
+            }
+            if(m_item != null)
+            {
+                m_item.OnDestroy -= OnItemDestroy;
+                m_item.PropertyChanged -= OnPropChanged;
+                m_item.SetProperty -= OnSetProperty;
             }
         }
         public void Init(Item item, RectTransform myTeam, RectTransform enamyTeam)
@@ -115,6 +115,8 @@ namespace UI
         {
             if(Core.Game.Instance.Rules.HaveEnamyTeam)
             {
+                if (Core.Game.Instance.Rules.LocalPlayer == null || Core.Game.Instance.Rules.LocalPlayer.Item == null)
+                    return;
                 if (m_item.Team == Core.Game.Instance.Rules.LocalPlayer.Item.Team)
                     transform.SetParent(m_myTeamList, false);
                 else

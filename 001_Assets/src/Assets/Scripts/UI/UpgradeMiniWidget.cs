@@ -23,6 +23,7 @@ namespace UI
         public MechSetup.SetupWeapons   m_setupWeapons;
 
         StaticData.item m_weaponItem;
+        Coroutine m_timerRoutine;
 
         //--------------------------------------------------------------------------------
         void OnEnable()
@@ -99,7 +100,9 @@ namespace UI
 
                 m_icon.sprite = LevelObjects.Factory.Instance.GetWeaponSprite(m_weaponItem.weapon_id.Value);
 
-                StartCoroutine(UpdateTimeAndPrice());
+                if (m_timerRoutine != null)
+                    StopCoroutine(m_timerRoutine);
+                m_timerRoutine = StartCoroutine(UpdateTimeAndPrice());
             }
         }
 

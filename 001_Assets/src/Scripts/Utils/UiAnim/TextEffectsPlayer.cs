@@ -9,6 +9,8 @@ namespace Utils.UiAnim
         Text m_source;
         public void ChangeText(string text)
         {
+            if (m_source == null)
+                m_source = GetComponent<Text>();
             if (m_source.text != text)
             {
                 m_source.text = text;

@@ -142,6 +142,7 @@ namespace UI
             {
                 m_emojiView.sprite = emo.Value.m_sprite;
                 m_emojiCloud.gameObject.SetActive(true);
+                CancelInvoke("HideEmoji");
                 Invoke("HideEmoji", 4);
             }
         }

@@ -50,7 +50,7 @@ namespace UI.Battle
         public int m_iRespTime;
         private float m_oldPlayerHp = 1.0f;
         private float m_fStartBattleTime;
-        private int m_iAccumPing;
+        private float m_iAccumPing;
         private int m_iMaxPing;
         private int m_iAccumFps;
         private int m_iMinFps;
@@ -444,7 +444,7 @@ namespace UI.Battle
             final.Init(iWinnerTeam, arInfo);
             var myId = Core.Game.Instance.NetGame.Avatar.Id;
            
-                AnalyticsManager.Instance.OnBattleEnd(m_gameResult, m_iMaxPing, m_iAccumPing);
+                AnalyticsManager.Instance.OnBattleEnd(m_gameResult, m_iMaxPing, (int)m_iAccumPing);
 
             Joystick.SetValue("sprint", Vector4.zero);
             Joystick.SetValue("jump", Vector4.zero);

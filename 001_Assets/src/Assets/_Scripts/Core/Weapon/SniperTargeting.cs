@@ -22,9 +22,10 @@ namespace Core {
                     return;
 
                 if (Time.time - m_oldCheckWeaponTime > 0.1f) {
+                    float elapsed = Time.time - m_oldCheckWeaponTime;
                     m_oldCheckWeaponTime = Time.time;
                     if (m_weapon.CheckAttack()) {
-                        m_timeAccum += 0.1f;
+                        m_timeAccum += elapsed;
                     } else {
                         m_timeAccum = 0f;
                     }

@@ -171,7 +171,7 @@ namespace UI.MechSetup
                 Utils.Analytics.AnalyticsManager.Instance.OnBuyWeapon(StaticDb.Instance.weapon[ret.m_weaponId].name.Value, Core.Game.Xp2LevelId(Reseption.RcClient.Instance.Rc.Xp).ToString());
             }
             
-            this.UpdateData(m_currWeaponId, m_selectedItemInList);
+            this.UpdateData(m_currWeaponId, m_selectedItemInList, m_selectSlotWeapon);
         }
 
         private ParamInfo GetParamInfo(ParamInfo.EParamType tp)
