@@ -179,7 +179,7 @@ namespace UnityEngine
     {
         Belarusian,
         English,
-        Polish,
+        Italian,
         Russian,
         Slovenian,
         Ukrainian

@@ -167,7 +167,10 @@ namespace Game.Tests
             Assert.Equal(3, StaticDb.Instance.vehicle[9].parts_to_craft.Value);
             Assert.Equal(1, StaticDb.Instance.vehicle[0].parts_to_craft.Value);
 
+            string started = null;
+            rc.OnStartSales += (token, vehicleId) => started = token + " " + vehicleId;
             Push(new Rc2Cl_StartSale("sale", 2));
+            Assert.Equal("sale 2", started);
             Assert.Equal("sale", rc.SalesInfo.token);
             Assert.Equal(2, rc.SalesInfo.vehicleId);
 

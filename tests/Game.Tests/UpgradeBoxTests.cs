@@ -156,6 +156,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoBoxOpensBeforeTheBoxStateArrives()
+        {
+            Assert.Equal(-1, new BoxSlots().Sec2Open);
+        }
+
+        [Fact]
+        public void TheBoxTableReadsAHeaderWithSpacesAroundItsSeparators()
+        {
+            StaticDb db = new StaticDb();
+            db.Load(new System.IO.StringReader("[box]\nid ; open_time\n1 ; 60"));
+            Assert.Equal(60, db.box[1].open_time.Value);
+        }
+
+        [Fact]
         public void TopPlayersShowTheFirstPlayersOwnRow()
         {
             Garage("answer", "Cl2Rc_GetTopInfo", "{\"m_success\":true,\"m_topName1\":\"Sample\",\"m_topXp1\":9000,\"m_myPos\":1,\"m_myXp\":9000}", "wait", "MechAngar", "frames", "2");

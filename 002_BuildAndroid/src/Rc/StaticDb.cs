@@ -87,7 +87,7 @@ public class StaticDb
             }
             else if (columns == null)
             {
-                columns = line.Split(';');
+                columns = Array.ConvertAll(line.Split(';'), c => c.Trim());
             }
             else
             {

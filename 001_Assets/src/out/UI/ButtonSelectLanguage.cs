@@ -20,7 +20,7 @@ namespace UI
                 case SystemLanguage.Ukrainian:
                     iLanguagePolicy = (int)ELanguage.RU;
                     break;
-                case SystemLanguage.Polish:
+                case SystemLanguage.Italian:
                     iLanguagePolicy = (int)ELanguage.IT;
                     break;
             }

@@ -37,6 +37,10 @@ namespace MMO.Client.Unity.Reseption
                     return -1;
                 }
                 int boxId = GetBoxBySlot(OpeningSlotIndex);
+                if (boxId < 0)
+                {
+                    return -1;
+                }
                 int iSec2Open = StaticDb.Instance.box[boxId].open_time.Value;
                 int secFromResponce = (int)(Time.time - ResponceTime);
                 return iSec2Open - secFromResponce - TimeDiff;

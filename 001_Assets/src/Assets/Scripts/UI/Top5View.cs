@@ -98,6 +98,7 @@ namespace UI
 
             if (gameObject.activeInHierarchy)
             {
+                StopAllCoroutines();
                 StartCoroutine(AnimateShow());
             }
             else

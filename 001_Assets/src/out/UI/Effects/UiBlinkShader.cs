@@ -16,9 +16,12 @@ namespace UI.Effects
 
         void OnEnable()
         {
-            m_material = m_image.material;
-            m_material = new Material(m_material);
-            m_image.material = m_material;
+            if (m_material == null)
+            {
+                m_material = m_image.material;
+                m_material = new Material(m_material);
+                m_image.material = m_material;
+            }
             StopAllCoroutines();
             StartCoroutine(AnimateUpdate());
         }

@@ -42,11 +42,6 @@ namespace MMO.Client.Unity.World.Objects
 
         protected override void OnPropertyChanged(string strName)
         {
-            if (m_damageEffect == null)
-            {
-                return;
-            }
-
             if (strName == "hp")
             {
                 if (m_eDamageAnimMode == EDamageAnimMode.UNDERGROUND)
@@ -69,7 +64,7 @@ namespace MMO.Client.Unity.World.Objects
 					}
                 }
 
-                if (InReplication == false)
+                if (InReplication == false && m_damageEffect != null)
                 {
                     NetGame.Instance.PoolObjectsFactory.SpawnEffect(m_damageEffect,
                                                                     transform.position, transform.rotation, 4);

@@ -28,10 +28,13 @@ namespace LevelObjects
             item.Jumped += m_movement.OnItemJump;
             item.LookedToPoint += OnItemLookedToPoint;
             item.OnDestroy += OnItemDestroy;
-            item.Teleported += () => {
-                transform.position = item.Position;
-                m_movement.SetServerMoveTarget(item.Position, 0f);
-            };
+            item.Teleported += OnItemTeleported;
+        }
+
+        private void OnItemTeleported()
+        {
+            transform.position = Item.Position;
+            m_movement.SetServerMoveTarget(Item.Position, 0f);
         }
 
         private void Update()
@@ -64,6 +67,7 @@ namespace LevelObjects
             Item.Jumped -= m_movement.OnItemJump;
             Item.LookedToPoint -= OnItemLookedToPoint;
             Item.OnDestroy -= OnItemDestroy;
+            Item.Teleported -= OnItemTeleported;
         }
     }
 }

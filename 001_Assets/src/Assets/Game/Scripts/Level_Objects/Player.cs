@@ -60,7 +60,12 @@ namespace LevelObjects
 
             UpdateWeapons();
             item.onChangeWeapon += UpdateWeapons;
-            item.Teleported += () => transform.position = item.Position;
+            item.Teleported += OnItemTeleported;
+        }
+
+        private void OnItemTeleported()
+        {
+            transform.position = Item.Position;
         }
 
         public void OnEnterToPickUpArea(Weapon weapon)
@@ -159,7 +164,10 @@ namespace LevelObjects
         private void OnDestroy()
         {
             if (Item != null)
+            {
                 ((MyItem)Item).onChangeWeapon -= UpdateWeapons;
+                Item.Teleported -= OnItemTeleported;
+            }
         }
 
         private void OnControllerColliderHit(ControllerColliderHit hit)

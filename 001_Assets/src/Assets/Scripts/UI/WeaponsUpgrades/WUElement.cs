@@ -105,7 +105,10 @@ namespace UI.WeaponsUpgrades
         void OnResive_TryEndUpgrade(IOperationHandler handler, EOpRet eRet)
         {
             if (eRet != EOpRet.Success)
+            {
+                m_finishBtn.gameObject.SetActive(true);
                 return;
+            }
 
             Cl2Rc_TryEndUpgrade.Handler operationHandler = handler as Cl2Rc_TryEndUpgrade.Handler;
             if (operationHandler != null)

@@ -95,7 +95,7 @@ namespace UI.Social.Friends
 					friendListItem.Online = state.m_online;
 				}
 			}
-			else
+			else if (state.m_friend)
 			{
 				FriendListItem friendListItem2 = Object.Instantiate(m_friendListItemPref);
 				friendListItem2.m_social = m_social;

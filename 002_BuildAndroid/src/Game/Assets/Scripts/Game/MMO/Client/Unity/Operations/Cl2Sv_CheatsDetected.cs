@@ -14,7 +14,7 @@ namespace MMO.Client.Unity.Operations
     {
       Handler handler = new Handler( game );
       handler.Request.m_itemId = itemId;
-      handler.Request.m_cheatType = 0;
+      handler.Request.m_cheatType = (byte)eType;
       handler.Request.m_fPosX = vPos.x;
       handler.Request.m_fPosY = vPos.y;
       handler.Request.m_fPosZ = vPos.z;
