@@ -115,6 +115,8 @@ namespace UI.WeaponsUpgrades
             {
                 if (operationHandler.Response.m_retCode == 0)
                     m_parent.UpdateView();
+                else
+                    m_finishBtn.gameObject.SetActive(true);
             }
         }
 
