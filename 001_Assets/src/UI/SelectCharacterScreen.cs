@@ -102,7 +102,7 @@ namespace UI
                     continue;
 
                 item itemData = Reseption.RcClient.Instance.Rc.FindItem(itemId);
-                var weaponView = GameObject.Instantiate(LevelObjects.Factory.Instance.m_weapons[itemData.weapon_id.Value].m_viewPref) as Core.Weapon.WeaponView;
+                var weaponView = GameObject.Instantiate(LevelObjects.Factory.Instance.m_weapons[itemData.weapon_id.Value].m_viewPref);
                 weaponView.transform.SetParent(slot.transform, false);
                 weaponView.transform.localPosition = Vector3.zero;
                 weaponView.transform.localRotation = Quaternion.identity;
@@ -136,7 +136,6 @@ namespace UI
         public void OnOpenGarageAndSelectVehicle(int id)
         {
             OnOpenGarage();
-            var gwg = m_garagePage.GetComponent<UI.Garage.GarageView>();
         }
 
         public void OnOpenGarage()
@@ -179,7 +178,7 @@ namespace UI
 
 		public void OnShowOptionsDlg()
 		{
-			m_optionsDlg = Instantiate(m_optionsDlgPref) as Transform;
+			m_optionsDlg = Instantiate(m_optionsDlgPref);
 			m_optionsDlg.SetParent(transform, false);
 			m_bShowOptions = true;
 
@@ -266,7 +265,6 @@ namespace UI
 
             Rc.Instance.GetBundles(delegate (MMO.Common.IOperationHandler handler, MMO.Common.EOpRet retCode)
             {
-                var data = handler as MMO.Client.Unity.Operations.Cl2Rc_GetBundles.Handler;
                 pnlBundles.Init(Reseption.RcClient.Instance.Rc.StarterBundle.id, Reseption.RcClient.Instance.Rc.StarterBundle.endtime, Reseption.RcClient.Instance.Rc.RotateBundle.id, Reseption.RcClient.Instance.Rc.RotateBundle.endtime);
             });
         }
@@ -289,9 +287,9 @@ namespace UI
             }
         }
 
-        private void OnServerQuestionTask(Rc2Cl_QuestionTask obj)
+        private void OnServerQuestionTask(Rc2Cl_QuestionTask task)
         {
-            m_serverQuestionDlg.Show(obj.m_text, obj.m_guid);
+            m_serverQuestionDlg.Show(task.m_text, task.m_guid);
         }
 
         private void OnReleaseBox(MMO.Common.Operations.Cl2Rc_TryReleaseBox.Response responce)
@@ -330,11 +328,11 @@ namespace UI
 			NetSettings.IsLocalGame = false;
 			if(Game.Instance.IsAppleReviw())
 			{
-				Core.GameSettings fs = new Core.GameSettings();
+				Core.GameSettings settings = new Core.GameSettings();
 				NetSettings.IsLocalGame = true;
-				fs.ServerAddress = "localhost";
-				fs.ApplicationName = "MMO";
-				Game.Instance.Init(fs);
+				settings.ServerAddress = "localhost";
+				settings.ApplicationName = "MMO";
+				Game.Instance.Init(settings);
 				Invoke("LoadMapDelayed", 1f);
 				m_startBtn.interactable = false;
 			}
@@ -353,8 +351,7 @@ namespace UI
 				}
 				if(!bMy)
 					return;
-				int iCount = 0;
-				bool bNotReady = false;
+				bool bAnyReady = false;
 				foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in members)
 				{
 					if(info == null)
@@ -362,11 +359,10 @@ namespace UI
 					
 					if(info.ready)
 					{
-						bNotReady = true;
+						bAnyReady = true;
 					}
-					iCount++;
 				}
-				if(bNotReady)
+				if(bAnyReady)
 				{
 					MMO.Client.Unity.Operations.Cl2Rc_GroupAction.SendRequest(Reseption.RcClient.Instance.Rc, EGroupAction.ACTION_RUN, null);
 				}
@@ -385,7 +381,7 @@ namespace UI
 			
 			if(m_buydlg == null)
 			{
-				m_buydlg = GameObject.Instantiate(m_buyGoldsDlgPref) as BuyCoinsDlg;
+				m_buydlg = GameObject.Instantiate(m_buyGoldsDlgPref);
 				m_buydlg.transform.SetParent(transform, false);
 			}
 			m_buydlg.gameObject.SetActive(true);
@@ -434,8 +430,8 @@ namespace UI
 
 						if (UnityEngine.Time.time - startTime > 1f && Utils.AdsManager.Instance.NoAdsCount > 2)
 						{
-							bool show2 = UnityEngine.RemoteSettings.GetBool("AdsOurBanners", true);
-							if (show2)
+							bool showOurBanners = UnityEngine.RemoteSettings.GetBool("AdsOurBanners", true);
+							if (showOurBanners)
 							{
 								m_ourAdsBanner.gameObject.SetActive(true);
 								Utils.Analytics.AnalyticsManager.Instance.OnShowOurBanner();
@@ -492,21 +488,18 @@ namespace UI
 					}
 					else
 					{
-						int iCount = 0;
-						bool bNotReady = true;
+						bool bAllReady = true;
 						foreach(MMO.Client.Unity.Reseption.Group.MemberInfo info in members)
 						{
 							if(info == null)
 								continue;
 							
-							iCount++;
-
 							if(!info.ready)
 							{
-								bNotReady = false;
+								bAllReady = false;
 							}
 						}
-						if(bNotReady)
+						if(bAllReady)
 						{
 							SetButtonsState(StartButtonsState.START);
 						}

@@ -51,14 +51,14 @@ namespace UI
 
 		private void OnCompeteBuy(MMO.Common.IOperationHandler handler)
 		{
-			MMO.Client.Unity.Operations.Cl2Sv_BuyGolds.Handler cl2Sv_BuyGolds;
-			if ((cl2Sv_BuyGolds = (handler as MMO.Client.Unity.Operations.Cl2Sv_BuyGolds.Handler)) != null && cl2Sv_BuyGolds.Response.m_bSuccess)
+			var golds = handler as MMO.Client.Unity.Operations.Cl2Sv_BuyGolds.Handler;
+			if (golds != null && golds.Response.m_bSuccess)
 			{
-				MMO.Client.Unity.Operations.Cl2Rc_TryChangeEquipSlot.SendRequest(Reseption.RcClient.Instance.Rc, string.Empty, cl2Sv_BuyGolds.Response.m_helmetInstanceId, (MMO.Common.IOperationHandler h, MMO.Common.EOpRet ret) =>
+				MMO.Client.Unity.Operations.Cl2Rc_TryChangeEquipSlot.SendRequest(Reseption.RcClient.Instance.Rc, string.Empty, golds.Response.m_helmetInstanceId, (MMO.Common.IOperationHandler h, MMO.Common.EOpRet ret) =>
 				{
 					this.m_root.ChangePreviewTank(this.m_root.SelectedVehicle);
 				});
-				MMO.Client.Unity.Operations.Cl2Rc_TryChangeEquipSlot.SendRequest(Reseption.RcClient.Instance.Rc, string.Empty, cl2Sv_BuyGolds.Response.m_healInstanceId, (MMO.Common.IOperationHandler h, MMO.Common.EOpRet ret) =>
+				MMO.Client.Unity.Operations.Cl2Rc_TryChangeEquipSlot.SendRequest(Reseption.RcClient.Instance.Rc, string.Empty, golds.Response.m_healInstanceId, (MMO.Common.IOperationHandler h, MMO.Common.EOpRet ret) =>
 				{
 					this.m_root.ChangePreviewTank(this.m_root.SelectedVehicle);
 				});
@@ -97,8 +97,8 @@ namespace UI
 			}
 			if (this.m_packType == ESalePackType.ePIRATE)
 			{
-				int num = (int)(UnityEngine.Time.time - Reseption.RcClient.Instance.Rc.LoginTime);
-				if ((float)StarterPackBanner.s_promoTime > (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)num)
+				int timeDiff = (int)(UnityEngine.Time.time - Reseption.RcClient.Instance.Rc.LoginTime);
+				if ((float)StarterPackBanner.s_promoTime > (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)timeDiff)
 				{
 					this.m_canvasGroup.alpha = 1f;
 					this.m_canvasGroup.blocksRaycasts = true;
@@ -107,8 +107,8 @@ namespace UI
 			}
 			else
 			{
-				int num2 = (int)(UnityEngine.Time.time - Reseption.RcClient.Instance.Rc.LoginTime);
-				if ((float)StarterPackBanner.s_promoTime < (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)num2 && (float)StarterPackBanner.s_promoTime * 3f > (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)num2)
+				int timeDiff = (int)(UnityEngine.Time.time - Reseption.RcClient.Instance.Rc.LoginTime);
+				if ((float)StarterPackBanner.s_promoTime < (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)timeDiff && (float)StarterPackBanner.s_promoTime * 3f > (float)Reseption.RcClient.Instance.Rc.AccountCreateSecondsTime + (float)timeDiff)
 				{
 					this.m_canvasGroup.alpha = 1f;
 					this.m_canvasGroup.blocksRaycasts = true;
@@ -152,50 +152,50 @@ namespace UI
 
 		public string Time2Str(int iTime)
 		{
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = iTime;
-			if (num4 >= 3600)
+			int iSec = 0;
+			int iMin = 0;
+			int iHour = 0;
+			int iCurr = iTime;
+			if (iCurr >= 3600)
 			{
-				num3 = num4 / 3600;
-				num4 %= 3600;
+				iHour = iCurr / 3600;
+				iCurr %= 3600;
 			}
-			if (num4 >= 60)
+			if (iCurr >= 60)
 			{
-				num2 = num4 / 60;
-				num4 %= 60;
+				iMin = iCurr / 60;
+				iCurr %= 60;
 			}
-			num = num4;
-			string text = string.Empty;
-			if (num3 > 0)
+			iSec = iCurr;
+			string res = string.Empty;
+			if (iHour > 0)
 			{
-				text = num3.ToString() + ":";
+				res = iHour.ToString() + ":";
 			}
-			if (num2 < 10 && num3 > 0)
+			if (iMin < 10 && iHour > 0)
 			{
-				text = text + "0" + num2.ToString() + ":";
+				res = res + "0" + iMin.ToString() + ":";
 			}
 			else
 			{
-				text = text + num2.ToString() + ":";
+				res = res + iMin.ToString() + ":";
 			}
-			if (num < 10)
+			if (iSec < 10)
 			{
-				if (num2 > 0 || num3 > 0)
+				if (iMin > 0 || iHour > 0)
 				{
-					text = text + "0" + num.ToString();
+					res = res + "0" + iSec.ToString();
 				}
 				else
 				{
-					text = text + "0" + num.ToString();
+					res = res + "0" + iSec.ToString();
 				}
 			}
 			else
 			{
-				text += num.ToString();
+				res += iSec.ToString();
 			}
-			return text;
+			return res;
 		}
 	}
 

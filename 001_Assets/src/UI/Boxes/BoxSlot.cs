@@ -18,12 +18,12 @@ namespace UI
             m_stateOpening.gameObject.SetActive(false);
             m_stateReady.gameObject.SetActive(false);
 
-            int openId = Reseption.RcClient.Instance.Rc.BoxSlots.GetBoxBySlot(m_slotIndex);
+            int boxId = Reseption.RcClient.Instance.Rc.BoxSlots.GetBoxBySlot(m_slotIndex);
             m_stateFilled.SlotIndex = m_slotIndex;
             m_stateOpening.SlotIndex = m_slotIndex;
             m_stateReady.SlotIndex = m_slotIndex;
 
-            if (openId < 0)
+            if (boxId < 0)
                 m_stateEmpty.gameObject.SetActive(true);
             else if (Reseption.RcClient.Instance.Rc.BoxSlots.OpeningSlotIndex != m_slotIndex)
             {

@@ -33,7 +33,7 @@ namespace UI.Clan {
             m_group.interactable = true;
             m_group.alpha = 1.0f;
             m_waiter.gameObject.SetActive(false);
-            if (retCode == (EOpRet)2)
+            if (retCode == EOpRet.Failed)
             {
                 return;
             }

@@ -17,9 +17,9 @@ namespace UI.Clan
             MMO.Client.Unity.Operations.Cl2Rc_GetClanInfo.SendRequest(Reseption.RcClient.Instance.Rc, Reseption.RcClient.Instance.Rc.ClanId, Responce_GetClanInfo);
         }
 
-        void Responce_GetClanInfo(MMO.Common.IOperationHandler arg1, MMO.Common.EOpRet arg2)
+        void Responce_GetClanInfo(MMO.Common.IOperationHandler handler, MMO.Common.EOpRet retCode)
         {
-            if (arg2 != MMO.Common.EOpRet.Success)
+            if (retCode != MMO.Common.EOpRet.Success)
             {
                 return;
             }

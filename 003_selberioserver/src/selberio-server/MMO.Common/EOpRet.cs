@@ -4,7 +4,7 @@ namespace MMO.Common
     public enum EOpRet
     {
         Success = 0,
-        // the operation did not reach its handler (refused by the server); CreateClanDlg tests it as (EOpRet)2
+        // the operation did not reach its handler (refused by the server)
         Failed = 2,
     }
 }

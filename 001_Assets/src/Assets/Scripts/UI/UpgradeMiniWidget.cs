@@ -72,7 +72,7 @@ namespace UI
         }
 
         //--------------------------------------------------------------------------------
-        void Responce_TryStartUpgrade(MMO.Common.IOperationHandler arg1, EOpRet arg2)
+        void Responce_TryStartUpgrade(MMO.Common.IOperationHandler handler, EOpRet retCode)
         {
             UpdateView();
         }
@@ -140,7 +140,7 @@ namespace UI
         }
 
         //--------------------------------------------------------------------------------
-        void Responce_TryEndUpgrade(MMO.Common.IOperationHandler arg1, EOpRet arg2)
+        void Responce_TryEndUpgrade(MMO.Common.IOperationHandler handler, EOpRet retCode)
         {
             UpdateView();
         }

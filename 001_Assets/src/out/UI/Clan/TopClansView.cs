@@ -16,9 +16,9 @@ namespace UI.Clan
             MMO.Client.Unity.Operations.Cl2Rc_GetTopClans.SendRequest(Reseption.RcClient.Instance.Rc, Responce_GetTopClans);
         }
 
-        void Responce_GetTopClans(IOperationHandler arg1, EOpRet arg2)
+        void Responce_GetTopClans(IOperationHandler handler, EOpRet retCode)
         {
-            if (arg2 != EOpRet.Success)
+            if (retCode != EOpRet.Success)
             {
                 return;
             }

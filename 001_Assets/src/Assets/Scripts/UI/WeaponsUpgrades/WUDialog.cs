@@ -35,7 +35,7 @@ namespace UI.WeaponsUpgrades
 	    }
 
         //--------------------------------------------------------------------------------
-        void Responce_TryStartUpgrade(IOperationHandler arg1, EOpRet arg2)
+        void Responce_TryStartUpgrade(IOperationHandler handler, EOpRet retCode)
         {
             foreach (var item in m_elements)
             {

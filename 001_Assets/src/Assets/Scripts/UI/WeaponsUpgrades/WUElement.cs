@@ -292,7 +292,7 @@ namespace UI.WeaponsUpgrades
         }
 
         //--------------------------------------------------------------------------------
-        void Responce_TryEndUpgrade(IOperationHandler arg1, EOpRet arg2)
+        void Responce_TryEndUpgrade(IOperationHandler handler, EOpRet retCode)
         {
             m_parent.UpdateView();
         }

@@ -16,7 +16,7 @@ namespace Core.Weapon
 
     public class WeaponController : MonoBehaviour
     {
-        private static int s_oldGenInstanceId = 0;
+        private static int s_nextInstanceId = 0;
 
         public WeaponViewEffect m_fireEffect;
         public WeaponViewEffect m_endFireEffect;
@@ -101,9 +101,9 @@ namespace Core.Weapon
 
         public void Init(BaseWeapon baseWeapon, WeaponSlot slot, ItemView owner)
         {
-            InstanceId = s_oldGenInstanceId;
+            InstanceId = s_nextInstanceId;
             Owner = owner;
-            s_oldGenInstanceId++;
+            s_nextInstanceId++;
             IsEnable = true;
             m_baseWeapon = baseWeapon;
             m_baseWeapon.onChangeState += BaseWeapon_OnChangeState;

@@ -222,8 +222,7 @@ namespace UI.MechSetup
 
             if (dbRecored.cooldown.Value > 0)
             {
-                var wpeedPerMinute = 60.0 / dbRecored.cooldown.Value;
-                speed = (int) wpeedPerMinute;
+                speed = (int) (60.0 / dbRecored.cooldown.Value);
             }
 
             info.m_obj.gameObject.SetActive(speed != 0);

@@ -122,14 +122,14 @@ namespace UI.Social.Chat
 
 		private void SetLableName(int iAccType, bool vip)
 		{
-			string text = Name;
-			if (text == string.Empty)
+			string label = Name;
+			if (label == string.Empty)
 			{
-				text = "<color=#FF0000>System</color>";
+				label = "<color=#FF0000>System</color>";
 				if (Message[0] == '!')
 				{
-					string arg = Message.Substring(1);
-					Message = LocalizedText.GetText("SOCIAL.CHAT_BANNED_BEGIN") + " '" + arg + "' " + LocalizedText.GetText("SOCIAL.CHAT_BANNED_END");
+					string bannedName = Message.Substring(1);
+					Message = LocalizedText.GetText("SOCIAL.CHAT_BANNED_BEGIN") + " '" + bannedName + "' " + LocalizedText.GetText("SOCIAL.CHAT_BANNED_END");
 				}
 			}
 			else
@@ -137,20 +137,20 @@ namespace UI.Social.Chat
 				switch (iAccType)
 				{
 				case 777:
-					text = "<color=#FF0000>" + text + "</color>";
+					label = "<color=#FF0000>" + label + "</color>";
 					break;
 				case 999:
-					text = "<color=#AAFF00>" + text + "</color>";
+					label = "<color=#AAFF00>" + label + "</color>";
 					break;
 				default:
 					if (vip)
 					{
-						text = "<color=#AAAA00>" + text + "</color>";
+						label = "<color=#AAAA00>" + label + "</color>";
 					}
 					break;
 				}
 			}
-			LableName = text;
+			LableName = label;
 		}
 	}
 }

@@ -41,21 +41,21 @@ namespace UI.Social.Friends
 		{
 			SetMessage(string.Empty);
 			ClearItems();
-			if (retCode != 0)
+			if (retCode != EOpRet.Success)
 			{
 				SetMessage("<color=#FF0000>Unknown error, try later.</color>");
 				return;
 			}
-			Cl2Rc_FindFriend.Handler handler2 = handler as Cl2Rc_FindFriend.Handler;
-			if (handler2.Response.m_arNames.Count == 0)
+			Cl2Rc_FindFriend.Handler findHandler = handler as Cl2Rc_FindFriend.Handler;
+			if (findHandler.Response.m_arNames.Count == 0)
 			{
 				SetMessage("<color=#FFFF00>Not found :(</color>");
 			}
-			foreach (KeyValuePair<int, string> item2 in handler2.Response.m_arNames)
+			foreach (KeyValuePair<int, string> found in findHandler.Response.m_arNames)
 			{
 				FindFriendItem item = Object.Instantiate(m_itemPref, m_content, worldPositionStays: false);
-				item.AccId = item2.Key;
-				item.m_name.text = item2.Value;
+				item.AccId = found.Key;
+				item.m_name.text = found.Value;
 				item.m_add.onClick.AddListener(delegate
 				{
 					OnPressAdd(item);

@@ -27,17 +27,17 @@ namespace UI.Social.Friends
 			Cl2Rc_DeleteFriend.SendRequest(RcClient.Instance.Rc, CurrSelected.Id, Resporce_Cl2Rc_DeleteFriend);
 		}
 
-		private void Resporce_Cl2Rc_DeleteFriend(IOperationHandler arg1, EOpRet arg2)
+		private void Resporce_Cl2Rc_DeleteFriend(IOperationHandler handler, EOpRet retCode)
 		{
-			MMO.Common.Operations.Cl2Rc_DeleteFriend.Response obj = arg1.GetResponse() as MMO.Common.Operations.Cl2Rc_DeleteFriend.Response;
-			if (obj.m_success)
+			MMO.Common.Operations.Cl2Rc_DeleteFriend.Response response = handler.GetResponse() as MMO.Common.Operations.Cl2Rc_DeleteFriend.Response;
+			if (response.m_success)
 			{
 				Rc2Cl_ChangeFriendState dataContainer = new Rc2Cl_ChangeFriendState
 				{
 					m_friend = false,
 					m_online = false,
 					m_name = "_DELETED",
-					m_friendId = obj.m_friendId
+					m_friendId = response.m_friendId
 				};
 				OnChangeFriendState(dataContainer);
 			}
@@ -97,11 +97,11 @@ namespace UI.Social.Friends
 			}
 			else if (state.m_friend)
 			{
-				FriendListItem friendListItem2 = Object.Instantiate(m_friendListItemPref);
-				friendListItem2.m_social = m_social;
-				friendListItem2.transform.SetParent(m_content, worldPositionStays: false);
-				friendListItem2.Init(state.m_friendId, state.m_name, this);
-				friendListItem2.Online = state.m_online;
+				FriendListItem newItem = Object.Instantiate(m_friendListItemPref);
+				newItem.m_social = m_social;
+				newItem.transform.SetParent(m_content, worldPositionStays: false);
+				newItem.Init(state.m_friendId, state.m_name, this);
+				newItem.Online = state.m_online;
 			}
 			if (CurrSelected != null && CurrSelected.Id == state.m_friendId)
 			{
@@ -111,8 +111,8 @@ namespace UI.Social.Friends
 
 		private void UpdateSort()
 		{
-			Dictionary<string, FriendListItem> dictionary = new Dictionary<string, FriendListItem>();
-			Dictionary<string, FriendListItem> dictionary2 = new Dictionary<string, FriendListItem>();
+			Dictionary<string, FriendListItem> online = new Dictionary<string, FriendListItem>();
+			Dictionary<string, FriendListItem> offline = new Dictionary<string, FriendListItem>();
 			for (int i = 0; i < m_content.childCount; i++)
 			{
 				FriendListItem component = m_content.GetChild(i).GetComponent<FriendListItem>();
@@ -120,29 +120,29 @@ namespace UI.Social.Friends
 				{
 					if (component.Online)
 					{
-						dictionary.Add(component.FriendName, component);
+						online.Add(component.FriendName, component);
 					}
 					else
 					{
-						dictionary2.Add(component.FriendName, component);
+						offline.Add(component.FriendName, component);
 					}
 				}
 			}
-			foreach (KeyValuePair<string, FriendListItem> item in dictionary)
+			foreach (KeyValuePair<string, FriendListItem> pair in online)
 			{
-				item.Value.transform.SetParent(null, worldPositionStays: false);
+				pair.Value.transform.SetParent(null, worldPositionStays: false);
 			}
-			foreach (KeyValuePair<string, FriendListItem> item2 in dictionary2)
+			foreach (KeyValuePair<string, FriendListItem> pair in offline)
 			{
-				item2.Value.transform.SetParent(null, worldPositionStays: false);
+				pair.Value.transform.SetParent(null, worldPositionStays: false);
 			}
-			foreach (KeyValuePair<string, FriendListItem> item3 in dictionary)
+			foreach (KeyValuePair<string, FriendListItem> pair in online)
 			{
-				item3.Value.transform.SetParent(m_content, worldPositionStays: false);
+				pair.Value.transform.SetParent(m_content, worldPositionStays: false);
 			}
-			foreach (KeyValuePair<string, FriendListItem> item4 in dictionary2)
+			foreach (KeyValuePair<string, FriendListItem> pair in offline)
 			{
-				item4.Value.transform.SetParent(m_content, worldPositionStays: false);
+				pair.Value.transform.SetParent(m_content, worldPositionStays: false);
 			}
 			m_content.GetComponent<GridLayoutGroup>().enabled = false;
 			m_content.GetComponent<GridLayoutGroup>().enabled = true;
