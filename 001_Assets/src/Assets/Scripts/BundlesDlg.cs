@@ -294,7 +294,7 @@ public class BundleDlg : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void ui(bool sucess)
+    void OnIapInitComplete(bool sucess)
     {
         if (sucess)
         {

@@ -253,10 +253,6 @@ namespace UI.Arsenal
             m_time.gameObject.SetActive(true);
 
             m_endPrice.text = UpgradesInfo.CalcEndPrice(Math.Abs(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level), Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId).ToString();
-
-            int iTimeUpgrade = UpgradesInfo.CalcTimeSeconds(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level, Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId);
-            int iCurrtTimeResponce = (int)(Time.time - Reseption.RcClient.Instance.Rc.ActiveUpgrade.ResponceTime);
-            int iWasteTimeSec = iTimeUpgrade - iCurrtTimeResponce - Reseption.RcClient.Instance.Rc.ActiveUpgrade.TimeDiff;
         }
 
         // Use this for initialization
@@ -271,12 +267,12 @@ namespace UI.Arsenal
             {
                 int iTimeUpgrade = UpgradesInfo.CalcTimeSeconds(Reseption.RcClient.Instance.Rc.ActiveUpgrade.Level, Reseption.RcClient.Instance.Rc.ActiveUpgrade.VehicleId);
                 int iCurrtTimeResponce = (int)(Time.time - Reseption.RcClient.Instance.Rc.ActiveUpgrade.ResponceTime);
-                int iWasteTimeSec = iTimeUpgrade - iCurrtTimeResponce - Reseption.RcClient.Instance.Rc.ActiveUpgrade.TimeDiff;
+                int iTimeLeftSec = iTimeUpgrade - iCurrtTimeResponce - Reseption.RcClient.Instance.Rc.ActiveUpgrade.TimeDiff;
                 
-                if (iWasteTimeSec >= 0)
+                if (iTimeLeftSec >= 0)
                 {
                     m_upgradeProgress.fillAmount = (float)(iCurrtTimeResponce + Reseption.RcClient.Instance.Rc.ActiveUpgrade.TimeDiff) / (float)iTimeUpgrade;
-                    m_time.text = Time2Str(iWasteTimeSec);
+                    m_time.text = Time2Str(iTimeLeftSec);
                 }
                 else
                 {

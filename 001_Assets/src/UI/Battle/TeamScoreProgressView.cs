@@ -31,7 +31,7 @@ namespace UI.Battle
             Core.Game.Instance.onGameRulesPropertyChanged -= OnGameRulesPropertyChanged;
         }
 
-        void OnConnectPlayer(MMO.Client.Unity.Item obj)
+        void OnConnectPlayer(MMO.Client.Unity.Item player)
         {
             OnGameRulesPropertyChanged("score1", Core.Game.Instance.NetGame.Scene.RulesImpl.GetProperty("score1"));
             OnGameRulesPropertyChanged("score2", Core.Game.Instance.NetGame.Scene.RulesImpl.GetProperty("score2"));

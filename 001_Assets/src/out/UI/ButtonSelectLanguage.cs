@@ -11,21 +11,21 @@ namespace UI
 
         private void OnEnable()
         {
-            int iLanguagePolicy = (int)ELanguage.EN;
+            int iDefaultLanguage = (int)ELanguage.EN;
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.Russian:
                 case SystemLanguage.Belarusian:
                 case SystemLanguage.Slovenian:
                 case SystemLanguage.Ukrainian:
-                    iLanguagePolicy = (int)ELanguage.RU;
+                    iDefaultLanguage = (int)ELanguage.RU;
                     break;
                 case SystemLanguage.Italian:
-                    iLanguagePolicy = (int)ELanguage.IT;
+                    iDefaultLanguage = (int)ELanguage.IT;
                     break;
             }
 
-            OnSelectLanguage(PlayerPrefs.GetInt("language", iLanguagePolicy));
+            OnSelectLanguage(PlayerPrefs.GetInt("language", iDefaultLanguage));
             GetComponent<Button>().onClick.AddListener(OnShowDlg);
         }
 

@@ -45,27 +45,24 @@ namespace UI.Boxes.OpenBoxDlg
                 {
                     m_steps.Add(() =>
                     {
-                        int __id = it.m_id;
                         m_skinOrHatsView.gameObject.SetActive(true);
-                        m_skinOrHatsView.InitSkin(StaticDb.Instance.vehicle[__id], it.m_addCount);
+                        m_skinOrHatsView.InitSkin(StaticDb.Instance.vehicle[it.m_id], it.m_addCount);
                     });
                 }
                 if (it.m_type == Cl2Rc_TryReleaseBox.EItemType.Custom_item)
                 {
                     m_steps.Add(() =>
                     {
-                        int __id = it.m_id;
                         m_skinOrHatsView.gameObject.SetActive(true);
-                        m_skinOrHatsView.InitHat(StaticDb.Instance.custom_item[__id], it.m_addCount);
+                        m_skinOrHatsView.InitHat(StaticDb.Instance.custom_item[it.m_id], it.m_addCount);
                     });
                 }
                 if (it.m_type == Cl2Rc_TryReleaseBox.EItemType.Weapon)
                 {
                     m_steps.Add(() =>
                     {
-                        int __id = it.m_id;
                         m_consumableView.gameObject.SetActive(true);
-                        m_consumableView.Init(StaticDb.Instance.weapon[__id], it.m_addCount);
+                        m_consumableView.Init(StaticDb.Instance.weapon[it.m_id], it.m_addCount);
                     });
                 }
             }

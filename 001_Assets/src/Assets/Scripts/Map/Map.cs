@@ -121,7 +121,7 @@ public class Map : MonoBehaviour
             }
 
         }
-        Transform tr = (Transform) GameObject.Instantiate(pref, vPos, Quaternion.identity);
+        Transform tr = GameObject.Instantiate(pref, vPos, Quaternion.identity);
         tr.name = pref.name;
         tr.parent = transform;
         tr.rotation = rot;
@@ -151,7 +151,7 @@ public class Map : MonoBehaviour
             DestroyImmediate(m_arCells[iY * width + iX].gameObject);
         }
 
-        var tr = (Transform) GameObject.Instantiate(pref);
+        var tr = GameObject.Instantiate(pref);
         tr.name = pref.name;
         tr.rotation = q;
         var tb = pref.GetComponent<TileBrushEx>();

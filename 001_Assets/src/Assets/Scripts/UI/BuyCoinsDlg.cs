@@ -179,10 +179,10 @@ namespace UI
 				{
 					base.gameObject.SetActive(value: false);
 					string eventName = "BuyGold";
-					Dictionary<string, object> dictionary = new Dictionary<string, object>();
-					dictionary.Add("count", iCount);
-					dictionary.Add("user_level", Game.Xp2LevelId(RcClient.Instance.Rc.Xp).ToString());
-					Analytics.CustomEvent(eventName, dictionary);
+					Dictionary<string, object> eventParams = new Dictionary<string, object>();
+					eventParams.Add("count", iCount);
+					eventParams.Add("user_level", Game.Xp2LevelId(RcClient.Instance.Rc.Xp).ToString());
+					Analytics.CustomEvent(eventName, eventParams);
 				}
 			});
 		}
@@ -282,8 +282,7 @@ namespace UI
 
 		private void OnEnable()
 		{
-			BoxInfoDlg[] array = m_boxInfoDlg;
-			foreach (BoxInfoDlg boxInfoDlg in array)
+			foreach (BoxInfoDlg boxInfoDlg in m_boxInfoDlg)
 			{
 				boxInfoDlg.gameObject.SetActive(value: false);
 			}

@@ -75,8 +75,7 @@ namespace UI
 				AppEntry.DestroyGameObject(m_effect.gameObject, 40f);
 			}
 			yield return new WaitForSeconds(0.1f);
-			Transform parent = m_pivots[iId - 1];
-			m_view = Factory.Instance.InstanceTankView(m_vehicleId, parent);
+			m_view = Factory.Instance.InstanceTankView(m_vehicleId, m_pivots[iId - 1]);
 			m_view.transform.localScale = Vector3.one;
 			m_view.EnableParticles(bEnable: false);
 			yield return new WaitForSeconds(1f);

@@ -90,28 +90,27 @@ namespace UI
 			{
 				return;
 			}
-			for (int num = m_gameList.childCount - 1; num >= 0; num--)
+			for (int i = m_gameList.childCount - 1; i >= 0; i--)
 			{
-				UnityEngine.Object.Destroy(m_gameList.GetChild(num).gameObject);
+				UnityEngine.Object.Destroy(m_gameList.GetChild(i).gameObject);
 			}
-			if (ret != 0)
+			if (ret != EOpRet.Success)
 			{
 				m_gameListLocker.gameObject.SetActive(value: false);
 				return;
 			}
 			MMO.Common.Operations.Cl2Rc_GetOpenGameRooms.Response response = handler.GetResponse() as MMO.Common.Operations.Cl2Rc_GetOpenGameRooms.Response;
-			foreach (SGameRoomInfo item in response.m_rooms)
+			foreach (SGameRoomInfo room in response.m_rooms)
 			{
-				SGameRoomInfo rr = item;
 				GameListItem gameListItem = UnityEngine.Object.Instantiate(m_gameListItemPref);
-				gameListItem.m_lockIcon.gameObject.SetActive(rr.m_isPrivate);
-				gameListItem.m_gameName.text = rr.m_name;
-				gameListItem.m_mapName.text = rr.m_map;
-				gameListItem.m_ping.text = GetServerPing(rr.m_region).ToString();
-				gameListItem.m_playersCount.text = rr.m_player + "/" + rr.m_maxPlayer;
+				gameListItem.m_lockIcon.gameObject.SetActive(room.m_isPrivate);
+				gameListItem.m_gameName.text = room.m_name;
+				gameListItem.m_mapName.text = room.m_map;
+				gameListItem.m_ping.text = GetServerPing(room.m_region).ToString();
+				gameListItem.m_playersCount.text = room.m_player + "/" + room.m_maxPlayer;
 				gameListItem.transform.SetParent(m_gameList, worldPositionStays: false);
-				gameListItem.transform.SetSiblingIndex(GetServerPing(rr.m_region));
-				gameListItem.Init(rr.m_guid, this, rr.m_isPrivate);
+				gameListItem.transform.SetSiblingIndex(GetServerPing(room.m_region));
+				gameListItem.Init(room.m_guid, this, room.m_isPrivate);
 			}
 			m_gameListLocker.gameObject.SetActive(value: false);
 		}
@@ -130,35 +129,34 @@ namespace UI
 
 		private void Responce_GetGameServersList(IOperationHandler handler, EOpRet ret)
 		{
-			if (ret != 0)
+			if (ret != EOpRet.Success)
 			{
 				m_gameListLocker.gameObject.SetActive(value: false);
 				return;
 			}
 			m_cgRegion.ClearOptions();
-			List<string> list = new List<string>();
+			List<string> serverNames = new List<string>();
 			foreach (MMO.Client.Unity.Reseption.GameServerInfo gameServer in RcClient.Instance.Rc.GameServers)
 			{
-				list.Add(gameServer.name);
+				serverNames.Add(gameServer.name);
 			}
-			m_cgRegion.AddOptions(list);
+			m_cgRegion.AddOptions(serverNames);
 			StartCoroutine(Lobby.CollectServersPing(this, RefrashGamesList));
 		}
 
 		public void OnPressRefrashList()
 		{
 			m_gameListLocker.gameObject.SetActive(value: true);
-			for (int num = m_gameList.childCount - 1; num >= 0; num--)
+			for (int i = m_gameList.childCount - 1; i >= 0; i--)
 			{
-				UnityEngine.Object.Destroy(m_gameList.GetChild(num).gameObject);
+				UnityEngine.Object.Destroy(m_gameList.GetChild(i).gameObject);
 			}
 			MMO.Client.Unity.Operations.Cl2Rc_GetGameServersList.SendRequest(RcClient.Instance.Rc, Responce_GetGameServersList);
 		}
 
 		public void OnPressCreateNewGame()
 		{
-			GameObject obj = new GameObject("TMP_Lobby");
-			m_lobby = obj.AddComponent<Lobby>();
+			m_lobby = new GameObject("TMP_Lobby").AddComponent<Lobby>();
 			m_lobby.FromCustomGame = true;
 			m_selectGamePage.gameObject.SetActive(value: false);
 			m_createGamePage.gameObject.SetActive(value: true);
@@ -193,14 +191,14 @@ namespace UI
 			}
 			RcClient.Instance.Rc.Money -= 10;
 			m_dlgLocker.gameObject.SetActive(value: true);
-			int result = 10;
-			int.TryParse(m_cgMaxPlayers.options[m_cgMaxPlayers.value].text, out result);
-			MMO.Client.Unity.Operations.Cl2Rc_CreateCustomGame.SendRequest(RcClient.Instance.Rc, Core.LocalStorage.Instance.m_selectedMech, result, m_cgRegion.options[m_cgRegion.value].text, m_cgIsPrivateGame.isOn ? m_cgPassword.text : string.Empty, m_cgMap.options[m_cgMap.value].text, Responce_Cl2Rc_CreateCustomGame);
+			int maxPlayers = 10;
+			int.TryParse(m_cgMaxPlayers.options[m_cgMaxPlayers.value].text, out maxPlayers);
+			MMO.Client.Unity.Operations.Cl2Rc_CreateCustomGame.SendRequest(RcClient.Instance.Rc, Core.LocalStorage.Instance.m_selectedMech, maxPlayers, m_cgRegion.options[m_cgRegion.value].text, m_cgIsPrivateGame.isOn ? m_cgPassword.text : string.Empty, m_cgMap.options[m_cgMap.value].text, Responce_Cl2Rc_CreateCustomGame);
 		}
 
 		private void Responce_Cl2Rc_CreateCustomGame(IOperationHandler handler, EOpRet opRet)
 		{
-			if (opRet != 0)
+			if (opRet != EOpRet.Success)
 			{
 				RcClient.Instance.Rc.Money += 10;
 				m_dlgLocker.gameObject.SetActive(value: false);

@@ -20,7 +20,7 @@ namespace UI
         this.GetComponent<Text>().text = RcClient.Instance.Rc.Golds.ToString();
       else
         this.GetComponent<Text>().text = RcClient.Instance.Rc.Money.ToString();
-      if (!((Object) this.m_addAnim != (Object) null))
+      if (this.m_addAnim == null)
         return;
       this.m_addAnim.gameObject.SetActive(false);
     }
@@ -37,13 +37,13 @@ namespace UI
       int diff = this.GetVal() - this.m_oldCount;
       this.m_oldCount = this.GetVal();
       this.GetComponent<Text>().text = this.GetVal().ToString();
-      if ((Object) this.m_addAnim != (Object) null)
+      if (this.m_addAnim != null)
       {
         this.StopAllCoroutines();
         this.m_addAnim.gameObject.SetActive(true);
         this.StartCoroutine(this.AnimCoins(diff));
       }
-      if (!((Object) this.m_audio != (Object) null))
+      if (this.m_audio == null)
         return;
       this.m_audio.Play();
     }
@@ -59,7 +59,7 @@ namespace UI
       float animTime = 1f;
       while (true)
       {
-        yield return (object) null;
+        yield return null;
         animTime -= Time.deltaTime;
         this.m_addAnim.color = new Color(startColor.r, startColor.g, startColor.b, animTime);
         if (animTime < 0.0f)

@@ -31,7 +31,7 @@ namespace UI.Group
       RcClient.Instance.Rc.OnChangeGroupState -= new System.Action<Rc2Cl_ChangeGroupState>(this.OnChangeGroupState);
     }
 
-    public void OnPressExitGroup() => MMO.Client.Unity.Operations.Cl2Rc_GroupAction.SendRequest(RcClient.Instance.Rc, EGroupAction.EG_LEAVE, (Action<IOperationHandler, EOpRet>) null);
+    public void OnPressExitGroup() => MMO.Client.Unity.Operations.Cl2Rc_GroupAction.SendRequest(RcClient.Instance.Rc, EGroupAction.EG_LEAVE, null);
 
     private void OnChangeGroupState(Rc2Cl_ChangeGroupState state)
     {
@@ -79,7 +79,7 @@ namespace UI.Group
     {
       while (true)
       {
-        yield return (object) new WaitForSeconds(0.05f);
+        yield return new WaitForSeconds(0.05f);
         this.m_canvasGroup.alpha += 0.05f;
         if (this.m_canvasGroup.alpha >= 0.99f)
           break;

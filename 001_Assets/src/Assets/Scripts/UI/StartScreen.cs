@@ -155,10 +155,10 @@ namespace UI
         }
         void CheckMessage()
         {
-            string strLog = RemoteSettings.GetString("Message", "!");
-            if (strLog.Length > 2)
+            string strMessage = RemoteSettings.GetString("Message", "!");
+            if (strMessage.Length > 2)
             {
-                m_serverWorksText.text = strLog;
+                m_serverWorksText.text = strMessage;
             }
         }
     }

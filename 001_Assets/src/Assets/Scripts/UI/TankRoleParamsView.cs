@@ -85,12 +85,12 @@ namespace UI
             m_rpAttackSpeedFill.fillAmount = CurrVehicle.attackspeed.Value / 200f;
             m_rpAttackSpeedValue.text = CurrVehicle.attackspeed.Value.ToString();
 
-            int iVal = CurrVehicle.hardness.Value - DiffVehicle.hardness.Value;
+            int iHp = CurrVehicle.hardness.Value - DiffVehicle.hardness.Value;
             int iSpeed = CurrVehicle.speed.Value - DiffVehicle.speed.Value;
             int iAttSpeed = CurrVehicle.attackspeed.Value - DiffVehicle.attackspeed.Value;
             int iAttackDamage = CurrVehicle.damage.Value - DiffVehicle.damage.Value;
 
-            UpdateDiff(m_rpHpFillAdd, m_rpHpFillSub, m_rpHpValueAdd, DiffVehicle.hardness.Value/5000f, iVal);
+            UpdateDiff(m_rpHpFillAdd, m_rpHpFillSub, m_rpHpValueAdd, DiffVehicle.hardness.Value/5000f, iHp);
             UpdateDiff(m_rpSpeedFillAdd, m_rpSpeedFillSub, m_rpSpeedValueAdd, DiffVehicle.speed.Value / 200f, iSpeed);
             UpdateDiff(m_rpAttackSpeedFillAdd, m_rpAttackSpeedFillSub, m_rpAttackSpeedValueAdd, DiffVehicle.attackspeed.Value / 200f, iAttSpeed);
             UpdateDiff(m_rpDamageFillAdd, m_rpDamageFillSub, m_rpDamageValueAdd, DiffVehicle.damage.Value / 200f, iAttackDamage);

@@ -66,9 +66,9 @@ namespace UI
                 OnLocalPlayerChangeTeam();
         }
 
-        private void OnSetProperty(Item obj)
+        private void OnSetProperty(Item item)
         {
-            if (obj.IsServerAiUser)
+            if (item.IsServerAiUser)
                 Destroy(gameObject);
         }
         private void OnPropChanged(Item item, string name, object val)

@@ -102,7 +102,7 @@ namespace UI
                 m_selectAccountDlg.gameObject.SetActive(true);
                 foreach (var key in operationHandler.Response.m_otherAccounts.Keys)
                 {
-                    Button oCurItem = GameObject.Instantiate(m_accountListPref) as Button;
+                    Button oCurItem = GameObject.Instantiate(m_accountListPref);
                     oCurItem.transform.SetParent(m_accountsList, false);
                     oCurItem.transform.GetComponentInChildren<Text>().text = operationHandler.Response.m_otherAccounts[key];
 

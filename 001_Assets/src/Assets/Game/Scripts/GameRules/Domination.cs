@@ -26,10 +26,10 @@ namespace Rules
                 view.DominationPoint = p;
                 view.transform.SetParent(m_uiLableParant, false);
 
-                DominationPointView views = Instantiate<DominationPointView>(m_dominationPointsPref);
-                views.DominationPoint = p;
-                views.UiMode = true;
-                views.transform.SetParent(m_dominationPointsParentInUi, false);
+                DominationPointView uiView = Instantiate<DominationPointView>(m_dominationPointsPref);
+                uiView.DominationPoint = p;
+                uiView.UiMode = true;
+                uiView.transform.SetParent(m_dominationPointsParentInUi, false);
             }
         }
 

@@ -50,7 +50,7 @@ namespace UI.Battle
         public int m_iRespTime;
         private float m_oldPlayerHp = 1.0f;
         private float m_fStartBattleTime;
-        private float m_iAccumPing;
+        private float m_fAccumPing;
         private int m_iMaxPing;
         private int m_iAccumFps;
         private int m_iMinFps;
@@ -245,13 +245,13 @@ namespace UI.Battle
         IEnumerator UpdatePingTime()
         {
             m_iMaxPing = Game.Instance.NetGame.PingTime;
-            m_iAccumPing = 0;
+            m_fAccumPing = 0;
             while (true)
             {
                 yield return new WaitForSeconds(0.5f);
                 m_textPing.text = "Ping: " + Game.Instance.NetGame.PingTime.ToString() + "ms | fps:" + ((int)(1 / Time.deltaTime)).ToString();
 
-                m_iAccumPing += (Game.Instance.NetGame.PingTime - m_iAccumPing) / 10;
+                m_fAccumPing += (Game.Instance.NetGame.PingTime - m_fAccumPing) / 10;
                 if (Game.Instance.NetGame.PingTime > m_iMaxPing)
                 {
                     m_iMaxPing = Game.Instance.NetGame.PingTime;
@@ -350,16 +350,16 @@ namespace UI.Battle
                 Vector3 targetDir = (Core.Game.Instance.Rules.LocalPlayer.transform.position - caster.Position).normalized;
                 forward.y = 0;
                 targetDir.y = 0;
-                float m_direction = 0.0f, angleDir = 0.0f;
+                float direction = 0.0f, angleDir = 0.0f;
 
                 float dotX = Vector3.Dot(Vector3.Cross(forward, targetDir), Vector3.up);
                 if (dotX > 0)
-                    m_direction = 1;
+                    direction = 1;
                 else
-                    m_direction = -1;
+                    direction = -1;
 
                
-                angleDir = m_direction * Vector3.Angle(forward, targetDir);
+                angleDir = direction * Vector3.Angle(forward, targetDir);
 
 
                 m_bloodTarget.transform.rotation = Quaternion.Euler(0, 0, 180 - angleDir);
@@ -444,7 +444,7 @@ namespace UI.Battle
             final.Init(iWinnerTeam, arInfo);
             var myId = Core.Game.Instance.NetGame.Avatar.Id;
            
-                AnalyticsManager.Instance.OnBattleEnd(m_gameResult, m_iMaxPing, (int)m_iAccumPing);
+                AnalyticsManager.Instance.OnBattleEnd(m_gameResult, m_iMaxPing, (int)m_fAccumPing);
 
             Joystick.SetValue("sprint", Vector4.zero);
             Joystick.SetValue("jump", Vector4.zero);

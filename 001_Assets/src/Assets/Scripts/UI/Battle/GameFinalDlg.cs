@@ -25,10 +25,10 @@ namespace UI.Battle
         {
             m_arInfo = info;
             var myId = Core.Game.Instance.NetGame.Avatar.Id;
-            foreach (var z in info.OrderBy(k => 1000000 - k.Kills))
+            foreach (var playerInfo in info.OrderBy(k => 1000000 - k.Kills))
             {
                 var el = Instantiate(m_teamListElementPref);
-                if (Core.Game.Instance.NetGame.Avatar.Team == z.Team || !(Core.Game.Instance.Rules.HaveEnamyTeam))
+                if (Core.Game.Instance.NetGame.Avatar.Team == playerInfo.Team || !(Core.Game.Instance.Rules.HaveEnamyTeam))
                 {
                     el.transform.SetParent(m_myTeamList, false);
                 }
@@ -36,7 +36,7 @@ namespace UI.Battle
                 {
                     el.transform.SetParent(m_enamyTeamList, false);
                 }
-                el.Init(z, myId == z.AvatarId);
+                el.Init(playerInfo, myId == playerInfo.AvatarId);
             }
 
             m_exit.onClick.AddListener(OnExit);

@@ -98,13 +98,13 @@ namespace UI.Garage
       while (true)
       {
         this.m_camera.transform.localPosition = Vector3.Lerp(this.m_camera.transform.localPosition, targetPos, Time.deltaTime * 3f);
-        yield return (object) null;
+        yield return null;
       }
     }
 
     public void TryBuySelectedHat()
     {
-      StaticData.custom_item Record = StaticDb.Instance.custom_item[(long) this.m_selectCustomItemId];
+      StaticData.custom_item Record = StaticDb.Instance.custom_item[this.m_selectCustomItemId];
       if (Record.is_hard_price.Value == 0 && Record.price.Value > RcClient.Instance.Rc.Golds)
       {
         this.m_root.OnPressShowBuyGoldsDlg();
@@ -116,20 +116,20 @@ namespace UI.Garage
           this.m_root.OnPressShowBuyGoldsDlg();
           return;
         }
-        Cl2Rc_TryBuyCustomItem.SendRequest(RcClient.Instance.Rc, Record.id.Value, (Action<IOperationHandler, EOpRet>) ((handler, retCode) =>
+        Cl2Rc_TryBuyCustomItem.SendRequest(RcClient.Instance.Rc, Record.id.Value, (handler, retCode) =>
         {
           if (!(handler as Cl2Rc_TryBuyCustomItem.Handler).Response.m_success)
             return;
           LocalStorage.Instance.m_hatId = this.m_selectCustomItemId;
           LocalStorage.Instance.Save();
           AnalyticsManager.Instance.OnBuyHat(Record.name.Value, Record.price.Value, Record.is_hard_price.Value != 0, IAP.IsVipUser());
-        }));
+        });
       }
     }
 
     public void TryBuySelectedParachute()
     {
-      StaticData.custom_item Record = StaticDb.Instance.custom_item[(long) this.m_selectCustomItemId];
+      StaticData.custom_item Record = StaticDb.Instance.custom_item[this.m_selectCustomItemId];
       if (Record.is_hard_price.Value == 0 && Record.price.Value > RcClient.Instance.Rc.Golds)
       {
         this.m_root.OnPressShowBuyGoldsDlg();
@@ -141,14 +141,14 @@ namespace UI.Garage
           this.m_root.OnPressShowBuyGoldsDlg();
           return;
         }
-        Cl2Rc_TryBuyCustomItem.SendRequest(RcClient.Instance.Rc, Record.id.Value, (Action<IOperationHandler, EOpRet>) ((handler, retCode) =>
+        Cl2Rc_TryBuyCustomItem.SendRequest(RcClient.Instance.Rc, Record.id.Value, (handler, retCode) =>
         {
           if (!(handler as Cl2Rc_TryBuyCustomItem.Handler).Response.m_success)
             return;
           LocalStorage.Instance.m_parachuteId = this.m_selectCustomItemId;
           LocalStorage.Instance.Save();
           AnalyticsManager.Instance.OnBuyParachute(Record.name.Value, Record.price.Value, Record.is_hard_price.Value != 0, IAP.IsVipUser());
-        }));
+        });
       }
     }
 
@@ -160,7 +160,7 @@ namespace UI.Garage
       }
       else
       {
-        StaticData.vehicle vehicle = StaticDb.Instance.vehicle[(long) this.m_selectVehicleId];
+        StaticData.vehicle vehicle = StaticDb.Instance.vehicle[this.m_selectVehicleId];
         if (vehicle.is_hard_price.Value == 0 && vehicle.price.Value > RcClient.Instance.Rc.Golds)
         {
           this.m_root.OnPressShowBuyGoldsDlg();
@@ -172,7 +172,7 @@ namespace UI.Garage
             this.m_root.OnPressShowBuyGoldsDlg();
             return;
           }
-          RcClient.Instance.Rc.TryBuyVehicle(vehicle.id.Value, string.Empty, string.Empty, string.Empty, (Action<IOperationHandler, EOpRet>) ((handler, retCode) =>
+          RcClient.Instance.Rc.TryBuyVehicle(vehicle.id.Value, string.Empty, string.Empty, string.Empty, (handler, retCode) =>
           {
             TryBuyVehicle.Handler buyHandler = handler as TryBuyVehicle.Handler;
             if (!buyHandler.Response.m_bSuccess)
@@ -182,22 +182,22 @@ namespace UI.Garage
             {
               {
                 "name",
-                (object) StaticDb.Instance.vehicle[(long) buyHandler.Response.m_iVehicleId].name.Value
+                StaticDb.Instance.vehicle[buyHandler.Response.m_iVehicleId].name.Value
               },
               {
                 "user_level",
-                (object) Game.Xp2LevelId(RcClient.Instance.Rc.Xp).ToString()
+                Game.Xp2LevelId(RcClient.Instance.Rc.Xp).ToString()
               },
               {
                 "money",
-                (object) RcClient.Instance.Rc.Money
+                RcClient.Instance.Rc.Money
               },
               {
                 "golds",
-                (object) RcClient.Instance.Rc.Golds
+                RcClient.Instance.Rc.Golds
               }
             });
-          }));
+          });
         }
       }
     }
@@ -218,7 +218,7 @@ namespace UI.Garage
 
     public void OnPressSelectVehicle(int id)
     {
-      if (!StaticDb.Instance.vehicle.ContainsKey((long) this.m_selectVehicleId))
+      if (!StaticDb.Instance.vehicle.ContainsKey(this.m_selectVehicleId))
         this.m_selectVehicleId = 0;
       this.m_selectVehicleId = id;
     }
@@ -232,7 +232,7 @@ namespace UI.Garage
         this.m_selectButton.gameObject.SetActive(true);
         return;
       }
-      if (!StaticDb.Instance.custom_item.ContainsKey((long) id))
+      if (!StaticDb.Instance.custom_item.ContainsKey(id))
       {
         this.m_selectButton.gameObject.SetActive(false);
         return;
@@ -261,7 +261,7 @@ namespace UI.Garage
       {
         if (this.m_selectVehicleId != this.m_oldSelectId)
         {
-          if (!StaticDb.Instance.vehicle.ContainsKey((long) this.m_selectVehicleId))
+          if (!StaticDb.Instance.vehicle.ContainsKey(this.m_selectVehicleId))
           {
             foreach (KeyValuePair<long, StaticData.vehicle> keyValuePair in StaticDb.Instance.vehicle)
             {

@@ -31,23 +31,23 @@ namespace UI.Garage
       Sprite icon = LevelObjects.Factory.Instance.m_hats[this.m_customItemDbId].m_icon;
       this.m_icon1.sprite = icon;
       this.m_icon2.sprite = icon;
-      StaticData.custom_item Record = StaticDb.Instance.custom_item[(long) this.m_customItemDbId];
+      StaticData.custom_item Record = StaticDb.Instance.custom_item[this.m_customItemDbId];
       this.m_rays.color = LevelObjects.Factory.Instance.m_grades[Record.grade.Value].m_color;
       this.m_pazzleBg.color = this.m_rays.color;
       this.m_progressCount.text = "0/" + Record.parts_to_craft.Value.ToString();
       this.m_progress.fillAmount = 0.0f;
-      foreach (StaticData.item obj in RcClient.Instance.Rc.Items)
+      foreach (StaticData.item item in RcClient.Instance.Rc.Items)
       {
-        if (!obj.custom_item_id.IsNull && obj.custom_item_id.Value == this.m_customItemDbId)
+        if (!item.custom_item_id.IsNull && item.custom_item_id.Value == this.m_customItemDbId)
         {
-          if (obj.count.Value >= Record.parts_to_craft.Value)
+          if (item.count.Value >= Record.parts_to_craft.Value)
           {
             this.m_stateOpen.gameObject.SetActive(true);
             this.m_statePazzle.gameObject.SetActive(false);
             break;
           }
-          this.m_progressCount.text = obj.count.Value.ToString() + "/" + Record.parts_to_craft.Value.ToString();
-          this.m_progress.fillAmount = (float) obj.count.Value / (float) Record.parts_to_craft.Value;
+          this.m_progressCount.text = item.count.Value.ToString() + "/" + Record.parts_to_craft.Value.ToString();
+          this.m_progress.fillAmount = (float) item.count.Value / (float) Record.parts_to_craft.Value;
           break;
         }
       }

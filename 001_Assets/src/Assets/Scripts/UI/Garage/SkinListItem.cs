@@ -27,23 +27,23 @@ namespace UI.Garage
       Sprite vehicleSprite = LevelObjects.Factory.Instance.GetVehicleSprite(this.m_vehicleDbId);
       this.m_icon1.sprite = vehicleSprite;
       this.m_icon2.sprite = vehicleSprite;
-      StaticData.vehicle Record = StaticDb.Instance.vehicle[(long) this.m_vehicleDbId];
+      StaticData.vehicle Record = StaticDb.Instance.vehicle[this.m_vehicleDbId];
       this.m_rays.color = LevelObjects.Factory.Instance.m_grades[Record.grade.Value].m_color;
       this.m_pazzleBg.color = this.m_rays.color;
       this.m_progressCount.text = "0/" + Record.parts_to_craft.Value.ToString();
       this.m_progress.fillAmount = 0.0f;
-      foreach (StaticData.item obj in RcClient.Instance.Rc.Items)
+      foreach (StaticData.item item in RcClient.Instance.Rc.Items)
       {
-        if (!obj.vehicle_id.IsNull && obj.vehicle_id.Value == this.m_vehicleDbId)
+        if (!item.vehicle_id.IsNull && item.vehicle_id.Value == this.m_vehicleDbId)
         {
-          if (obj.count.Value >= Record.parts_to_craft.Value)
+          if (item.count.Value >= Record.parts_to_craft.Value)
           {
             this.m_stateOpen.gameObject.SetActive(true);
             this.m_statePazzle.gameObject.SetActive(false);
             break;
           }
-          this.m_progressCount.text = obj.count.Value.ToString() + "/" + Record.parts_to_craft.Value.ToString();
-          this.m_progress.fillAmount = (float) obj.count.Value / (float) Record.parts_to_craft.Value;
+          this.m_progressCount.text = item.count.Value.ToString() + "/" + Record.parts_to_craft.Value.ToString();
+          this.m_progress.fillAmount = (float) item.count.Value / (float) Record.parts_to_craft.Value;
           break;
         }
       }

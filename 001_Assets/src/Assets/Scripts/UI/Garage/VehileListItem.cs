@@ -13,9 +13,9 @@ namespace UI.Garage
     {
       get
       {
-        foreach (StaticData.item obj in RcClient.Instance.Rc.Items)
+        foreach (StaticData.item item in RcClient.Instance.Rc.Items)
         {
-          if (obj.vehicle_id.Value == this.m_iDbVhicleId)
+          if (item.vehicle_id.Value == this.m_iDbVhicleId)
             return true;
         }
         return false;
@@ -24,7 +24,7 @@ namespace UI.Garage
 
     public StaticData.vehicle Record
     {
-      get => StaticDb.Instance.vehicle[(long) this.m_iDbVhicleId];
+      get => StaticDb.Instance.vehicle[this.m_iDbVhicleId];
     }
   }
 }

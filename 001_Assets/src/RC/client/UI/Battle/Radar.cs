@@ -20,7 +20,7 @@ namespace UI
             Game.Instance.WaitPlayerConnected(OnLocalPlayerConnected);
         }
 
-        void OnLocalPlayerConnected(Item obj)
+        void OnLocalPlayerConnected(Item player)
         {
             if(gameObject.activeInHierarchy)
             {

@@ -75,9 +75,9 @@ namespace UI.MechSetup
             }
             else
             {
-                foreach (var ptm in m_params)
+                foreach (var param in m_params)
                 {
-                    ptm.m_obj.gameObject.SetActive(false);
+                    param.m_obj.gameObject.SetActive(false);
                 }
             }
 
