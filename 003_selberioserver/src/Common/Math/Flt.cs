@@ -32,10 +32,10 @@ namespace MMO.Common.Mathv
         {
             if (val > 0)
             {
-                return (sbyte)(((float)val) * 127.0f);
+                return (sbyte)(val * 127.0f);
             }
 
-            return (sbyte)(((float)val) * 128.0f);
+            return (sbyte)(val * 128.0f);
         }
     }
 }

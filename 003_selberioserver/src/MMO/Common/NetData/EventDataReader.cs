@@ -55,9 +55,9 @@ namespace MMO.Common.NetData
     /// <param name="eventId">Тип эвента</param>
     public static object From(Dictionary<byte, object> netData, byte eventId)
     {
-      byte[] boiss = netData[0] as byte[];
+      byte[] bytes = netData[0] as byte[];
       Type type = s_mapPackId2Type[eventId];
-      object data = GetSerializer(eventId,type).Deserialize(boiss, type, 0, boiss.Length);
+      object data = GetSerializer(eventId,type).Deserialize(bytes, type, 0, bytes.Length);
       return data;
     }
 

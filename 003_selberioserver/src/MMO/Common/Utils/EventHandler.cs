@@ -24,9 +24,9 @@ namespace MMO.Common.NetData
     /// </summary>
     public Action<T> m_handler;
 
-    public EventHandler(Action<T> hl)
+    public EventHandler(Action<T> handler)
     {
-      m_handler = hl;
+      m_handler = handler;
     }
 
     public bool Exec()
