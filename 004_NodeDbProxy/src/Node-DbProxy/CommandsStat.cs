@@ -100,7 +100,7 @@ namespace StaticData.Upgrades
 
         public static int GetUpgradeLevel(item weaponItem, EWeaponUpgradeType type)
         {
-            switch ((EUpgradeType)(byte)type)
+            switch ((EUpgradeType)type)
             {
                 case EUpgradeType.Tower:
                     return weaponItem.upgrade_tower.Value;
@@ -131,7 +131,7 @@ namespace StaticData.Upgrades
 
         public static int CalcTimeSeconds(item weaponItem, EUpgradeType type)
         {
-            return CalcTimeSeconds(weaponItem, (EWeaponUpgradeType)(byte)type);
+            return CalcTimeSeconds(weaponItem, (EWeaponUpgradeType)type);
         }
 
         // the money to finish now the upgrade under way for that long
@@ -143,7 +143,7 @@ namespace StaticData.Upgrades
 
         public static int CalcEndPrice(item weaponItem, EUpgradeType type, int elapsedSeconds)
         {
-            return CalcEndPrice(weaponItem, (EWeaponUpgradeType)(byte)type, elapsedSeconds);
+            return CalcEndPrice(weaponItem, (EWeaponUpgradeType)type, elapsedSeconds);
         }
 
         // the stat the type upgrades, with the levels done: the damage, the range, the reload time,
