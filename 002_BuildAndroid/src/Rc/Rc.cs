@@ -363,7 +363,7 @@ namespace MMO.Client.Unity.Reseption
 
         public void                 OnEvent(EventData eventData)
         {
-            IEventHandler report = EventDataReader.ReadData(this, (byte)eventData.Code, eventData.Parameters);
+            IEventHandler report = EventDataReader.ReadData(this, eventData.Code, eventData.Parameters);
             if (report != null)
                 report.Exec();
             else
@@ -551,12 +551,12 @@ namespace MMO.Client.Unity.Reseption
         {
             if (Group == null)
             {
-                if (data.m_state == 0)
+                if ((EGroupStateCommand)data.m_state == EGroupStateCommand.GS_CREATE)
                     Group = new Group(data.m_accId, data.m_name);
             }
             else
             {
-                if(data.m_state == 1)
+                if((EGroupStateCommand)data.m_state == EGroupStateCommand.GS_CLOSE)
                     Group = null;
                 else
                     Group.ProcessRcEvent(data);
@@ -593,24 +593,24 @@ namespace MMO.Client.Unity.Reseption
             }
         }
 
-        private void                OnEvent_Rc2Cl_UpdateStaticDb(Rc2Cl_UpdateStaticDb obj)
+        private void                OnEvent_Rc2Cl_UpdateStaticDb(Rc2Cl_UpdateStaticDb data)
         {
             StaticData.Data.ReplicateTables local = StaticDb.Instance.GetReplicationTables();
 
             local.bullet.Clear();
-            foreach (var it in obj.m_replication.bullet)
+            foreach (var it in data.m_replication.bullet)
                 local.bullet.Add(it.Key, it.Value);
 
             local.interactor.Clear();
-            foreach (var it in obj.m_replication.interactor)
+            foreach (var it in data.m_replication.interactor)
                 local.interactor.Add(it.Key, it.Value);
 
             local.vehicle.Clear();
-            foreach (var it in obj.m_replication.vehicle)
+            foreach (var it in data.m_replication.vehicle)
                 local.vehicle.Add(it.Key, it.Value);
 
             local.weapon.Clear();
-            foreach (var it in obj.m_replication.weapon)
+            foreach (var it in data.m_replication.weapon)
                 local.weapon.Add(it.Key, it.Value);
         }
 
@@ -623,17 +623,17 @@ namespace MMO.Client.Unity.Reseption
                 OnServerQuestionTask(task);
         }
 
-        private void                OnEvent_Rc2Cl_UpdateClanInfo(Rc2Cl_UpdateClanInfo obj)
+        private void                OnEvent_Rc2Cl_UpdateClanInfo(Rc2Cl_UpdateClanInfo data)
         {
-            if (ClanId == -1 && obj.m_clanId > 0)
+            if (ClanId == -1 && data.m_clanId > 0)
             {
                 //значит клан только добавился, потому выбыдаем
                 m_peer.Disconnect();
                 return;
             }
-            ClanId = obj.m_clanId;
+            ClanId = data.m_clanId;
             ClanInfo = null;
-            Operations.Cl2Rc_GetClanInfo.SendRequest(this, obj.m_clanId);
+            Operations.Cl2Rc_GetClanInfo.SendRequest(this, data.m_clanId);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace MMO.Client.Unity.Reseption
 
         public void LoadAsynch(Action finish = null)
         {
-            Operations.Cl2Rc_GetBoxesState.SendRequest(Rc.Instance, delegate(IOperationHandler arg1, EOpRet arg2)
+            Operations.Cl2Rc_GetBoxesState.SendRequest(Rc.Instance, delegate(IOperationHandler handler, EOpRet retCode)
             {
                 if (finish != null)
                 {

@@ -82,7 +82,7 @@ namespace MMO.Client.Unity.World.Objects
             if (Enabled == false &&
                 m_replaceObject != null)
             {
-                m_replaceObjInstance = Instantiate(m_replaceObject, transform.position, transform.rotation) as Transform;
+                m_replaceObjInstance = Instantiate(m_replaceObject, transform.position, transform.rotation);
                 m_replaceObjInstance.gameObject.isStatic = true;
             }
         }

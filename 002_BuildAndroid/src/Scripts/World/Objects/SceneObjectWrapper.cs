@@ -32,8 +32,7 @@ namespace MMO.Client.Unity.World.Objects
             {
                 if (m_id == -1)
                 {
-                    UniqueId obj = GetComponent<UniqueId>();
-                    m_id = obj.id;
+                    m_id = GetComponent<UniqueId>().id;
                 }
                 return m_id;
             }
@@ -60,10 +59,10 @@ namespace MMO.Client.Unity.World.Objects
                 Transform t = transform.parent;
                 while (t != null)
                 {
-                    SceneObjectWrapper rc = t.GetComponent<SceneObjectWrapper>();
-                    if (rc != null)
+                    SceneObjectWrapper wrapper = t.GetComponent<SceneObjectWrapper>();
+                    if (wrapper != null)
                     {
-                        return rc;
+                        return wrapper;
                     }
                     t = t.parent;
                 }
@@ -195,8 +194,7 @@ namespace MMO.Client.Unity.World.Objects
                 }
             }
 
-            UniqueId obj = gameObject.AddComponent<UniqueId>();
-            obj.RebuildId();
+            gameObject.AddComponent<UniqueId>().RebuildId();
             m_id = -1;
             m_id = Id;
         }
@@ -240,10 +238,10 @@ namespace MMO.Client.Unity.World.Objects
 
                         if (wrapper.value != null)
                         {
-                            SceneObjectWrapper rp = wrapper.value as SceneObjectWrapper;
-                            if (rp != null)
+                            SceneObjectWrapper referenced = wrapper.value as SceneObjectWrapper;
+                            if (referenced != null)
                             {
-                                wrapper.value = new MMO.Common.World.SceneObjectId() { id = rp.Id };
+                                wrapper.value = new MMO.Common.World.SceneObjectId() { id = referenced.Id };
                             }
                         }
                         list.Add(wrapper);

@@ -150,7 +150,7 @@ namespace MMO.Client.Unity
 
         public void                 OnEvent(EventData eventData)
         {
-            IEventHandler report = EventDataReader.ReadData(this, (byte)eventData.Code, eventData.Parameters);
+            IEventHandler report = EventDataReader.ReadData(this, eventData.Code, eventData.Parameters);
             if (report != null)
                 report.Exec();
             else

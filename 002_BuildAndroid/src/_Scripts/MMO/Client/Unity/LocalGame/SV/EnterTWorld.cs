@@ -115,28 +115,28 @@ namespace MMO.Client.Unity.LocalGame.SV
                     {
                         StaticData.Bonuses.Bonus bonus = StaticData.Bonuses.BonusDb.m_bonuses[generator.bonusId];
                         
-                        ItemSubscribed item2 = new ItemSubscribed();
+                        ItemSubscribed weaponItem = new ItemSubscribed();
                         {
-                            item2.m_interestAreaId = 0;
-                            item2.m_itemId = Peer.NextItemId;
-                            item2.m_itemType = (int)EItemType.Static;
+                            weaponItem.m_interestAreaId = 0;
+                            weaponItem.m_itemId = Peer.NextItemId;
+                            weaponItem.m_itemType = (int)EItemType.Static;
 
-                            item2.m_positionX = generator.Pos.x;
-                            item2.m_positionY = generator.Pos.y;
-                            item2.m_positionZ = generator.Pos.z;
-                            item2.m_rotation = generator.RotEuler.y;
+                            weaponItem.m_positionX = generator.Pos.x;
+                            weaponItem.m_positionY = generator.Pos.y;
+                            weaponItem.m_positionZ = generator.Pos.z;
+                            weaponItem.m_rotation = generator.RotEuler.y;
 
 
-                            item2.m_propertiesRevision = -1;
+                            weaponItem.m_propertiesRevision = -1;
 
-                            item2.m_avatarsItemId = Peer.NextItemId;
+                            weaponItem.m_avatarsItemId = Peer.NextItemId;
 
-                            item2.m_replication = new ItemReplicationSnapshot();
-                            item2.m_replication.m_state = (int)EWeaponState.Idle;
-                            item2.m_replication.m_weaponId = bonus.m_recordWeapon.id.Value;
+                            weaponItem.m_replication = new ItemReplicationSnapshot();
+                            weaponItem.m_replication.m_state = (int)EWeaponState.Idle;
+                            weaponItem.m_replication.m_weaponId = bonus.m_recordWeapon.id.Value;
                         }
-                        Peer.AddSvItem(item2);
-                        Peer.SendEvent2Client(item2);
+                        Peer.AddSvItem(weaponItem);
+                        Peer.SendEvent2Client(weaponItem);
                     }
                 }
 
